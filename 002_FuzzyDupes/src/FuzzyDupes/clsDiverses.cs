@@ -1,0 +1,824 @@
+namespace FuzzyDupes
+{
+    using VALSANO.Common;
+    using VALSANO.DBImport;
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Data;
+    using System.Diagnostics;
+    using System.Globalization;
+    using System.IO;
+    using System.Reflection;
+    using System.Windows.Forms;
+
+    public class clsProject
+    {
+        private bool bCanceled;
+        private bool bCancelDelete;
+        private bool IsDeleting;
+        private CollFieldOptions pCollFields = new CollFieldOptions();
+        private double pClusterThreshold = 0.6666666667;
+        private Hashtable pConnectionParams;
+        private UniversalDB.DBFTypes pDBMS;
+        private bool pDirty;
+        private bool pIsProjectOpen;
+        private string pID = "";
+        private string pProjPath = "";
+        private string pSafeID = "";
+        private double pThreshold = 90.0;
+        private int pVersionMajor;
+        private int pVersionMinor;
+        public UniversalDB UDB;
+        private ProgressChangeEventHandler ProgressChangeEvent;
+
+        public event ProgressChangeEventHandler ProgressChange
+        {
+            add
+            {
+                this.ProgressChangeEvent = (ProgressChangeEventHandler) Delegate.Combine(this.ProgressChangeEvent, value);
+            }
+            remove
+            {
+                this.ProgressChangeEvent = (ProgressChangeEventHandler) Delegate.Remove(this.ProgressChangeEvent, value);
+            }
+        }
+
+        public clsProject()
+        {
+            this.Reset();
+            this.UDB = new UniversalDB();
+        }
+
+        public void Cancel()
+        {
+            if (this.IsDeleting)
+            {
+                this.bCancelDelete = true;
+            }
+            else if (this.UDB != null)
+            {
+                this.bCanceled = this.UDB.Cancel();
+            }
+        }
+
+        public bool CanDelete
+        {
+            get
+            {
+                bool flag = false;
+                flag = ((((this.UDB.dbType == UniversalDB.DBFTypes.Access) || (this.UDB.dbType == UniversalDB.DBFTypes.ADODB)) || ((this.UDB.dbType == UniversalDB.DBFTypes.OLEDB) || (this.UDB.dbType == UniversalDB.DBFTypes.SQLServer))) || (this.UDB.dbType == UniversalDB.DBFTypes.Outlook)) || (this.UDB.dbType == UniversalDB.DBFTypes.WindowsContacts);
+                return (flag && this.IsProjectOpen);
+            }
+        }
+
+        public void CloseProject()
+        {
+            this.Reset();
+            this.pProjPath = "";
+        }
+
+        private bool ContinueOpen40Project()
+        {
+            Hashtable hashtable = new Hashtable();
+            this.pConnectionParams = hashtable;
+            string str = "";
+            string s = "";
+            string str3 = "";
+            string str4 = "";
+            INIFile file = new INIFile
+            {
+                Filename = this.pProjPath
+            };
+            s = file.INIRead("Database", "DBMS", "0");
+            switch (s)
+            {
+                case "0":
+                    this.pDBMS = UniversalDB.DBFTypes.NONE;
+                    str = file.INIRead("Database", "ConnectionString", "");
+                    break;
+
+                case "1":
+                    this.pDBMS = UniversalDB.DBFTypes.Access;
+                    str = file.INIRead("Database", "Connection", "");
+                    // Only the file path is taken from the stored connection string; every other
+                    // part of it is dropped.
+                    str3 = Strings.FindBlock(str, "Data Source=", ";");
+                    str4 = file.INIRead("Database", "Table", "");
+                    hashtable.Add("Filename", str3);
+                    hashtable.Add("Tablename", str4);
+                    break;
+
+                case "2":
+                    this.pDBMS = UniversalDB.DBFTypes.SQLServer;
+                    str = file.INIRead("Database", "Connection", "");
+                    string text3 = Strings.FindBlock(str, "Data Source=", ";");
+                    string text4 = Strings.FindBlock(str, "Initial Catalog=", ";");
+                    string text5 = Strings.FindBlock(str, "Integrated Security=", ";");
+                    string text9 = Strings.FindBlock(str, "User ID=", ";");
+                    hashtable.Add("Server", text3);
+                    hashtable.Add("Catalog", text4);
+                    // Stored as a bool, not a string: true only when the connection string says
+                    // "Integrated Security=SSPI", in any letter case.
+                    hashtable.Add("Trusted", text5.ToUpper() == "SSPI");
+                    hashtable.Add("UserID", text9);
+                    str4 = file.INIRead("Database", "Table", "");
+                    hashtable.Add("Tablename", str4);
+                    break;
+
+                case "3":
+                    this.pDBMS = UniversalDB.DBFTypes.Excel;
+                    str = file.INIRead("Database", "Connection", "");
+                    str3 = Strings.FindBlock(str, "Data Source=", ";");
+                    str4 = file.INIRead("Database", "Table", "");
+                    hashtable.Add("Filename", str3);
+                    hashtable.Add("Tablename", str4);
+                    break;
+
+                case "4":
+                    this.pDBMS = UniversalDB.DBFTypes.CVS;
+                    str3 = file.INIRead("Textfile", "Filename", "");
+                    string str5 = file.INIRead("Textfile", "Delimiter", "");
+                    string str6 = file.INIRead("Textfile", "TextMarker", "");
+                    string str7 = file.INIRead("Textfile", "DezimalMarker", "");
+                    string str9 = file.INIRead("Textfile", "ConvertFromAscii", "");
+                    // This reads the "Delimiter" key again with "HDR" as the default, so
+                    // ColumnHeaders comes from the delimiter value rather than from any header
+                    // key.
+                    string str8 = file.INIRead("Textfile", "Delimiter", "HDR");
+                    hashtable.Add("Filename", str3);
+                    hashtable.Add("Delimiter", str5);
+                    hashtable.Add("TextMarker", str6);
+                    hashtable.Add("DecimalMarker", str7);
+                    hashtable.Add("ConvertFromAscii", Strings.ParseBool(str9));
+                    hashtable.Add("ColumnHeaders", Strings.ParseBool(str8));
+                    break;
+
+                case "5":
+                    this.pDBMS = UniversalDB.DBFTypes.Outlook;
+                    str = file.INIRead("Outlook", "OutlookFolder", "");
+                    hashtable.Add("Folder001", str);
+                    break;
+
+                case "7":
+                    this.pDBMS = UniversalDB.DBFTypes.ADODB;
+                    str = file.INIRead("Database", "Connection", "");
+                    hashtable.Add("Connectionstring", str);
+                    str = file.INIRead("Database", "Table", "");
+                    hashtable.Add("Tablename", str);
+                    break;
+
+                // Unknown codes, including "6", leave the project with no data source but still
+                // count as a successful load.
+                default:
+                    this.pDBMS = UniversalDB.DBFTypes.NONE;
+                    break;
+            }
+            // The table was already assigned when the method started, so this assignment changes
+            // nothing; the method always returns true.
+            this.pConnectionParams = hashtable;
+            return true;
+        }
+
+        /// <summary>
+        /// Deletes every row of TBLDelete by its value in the ID column and returns how many
+        /// deletions were reported as successful. It returns 0 without touching anything when the
+        /// source type cannot delete or the connection does not open.
+        /// </summary>
+        public int DeleteRecords(DataTable TBLDelete)
+        {
+            EditBase editBase = this.GetEditBase();
+            if (editBase == null)
+            {
+                return 0;
+            }
+            if (!editBase.OpenConnection())
+            {
+                return 0;
+            }
+            // Cancel() checks IsDeleting to decide which flag to set, so both must be set before
+            // the loop starts.
+            this.bCancelDelete = false;
+            this.IsDeleting = true;
+            int num = 0;
+            if (this.ProgressChangeEvent != null)
+            {
+                this.ProgressChangeEvent(0);
+            }
+            int PercentDone = 0;
+            int num3 = TBLDelete.Rows.Count;
+            int num4 = 0;
+            foreach (DataRow row in TBLDelete.Rows)
+            {
+                try
+                {
+                    // A row that throws counts as not deleted and does not stop the loop; only the
+                    // returned count shows the failure.
+                    if (editBase.DeleteRecord(row[this.ID]))
+                    {
+                        num++;
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                num4++;
+                if (this.ProgressChangeEvent != null)
+                {
+                    // Progress is reported only when the whole percentage changes. For example,
+                    // with 250 rows, row 3 gives 3*100/250 = 1. The loop only runs when there is
+                    // at least one row, so the division never sees zero.
+                    int num2 = (num4 * 100) / num3;
+                    if (num2 != PercentDone)
+                    {
+                        this.ProgressChangeEvent(num2);
+                        PercentDone = num2;
+                    }
+                }
+                // Cancelling stops after the current row, so rows already deleted stay deleted.
+                if (this.bCancelDelete)
+                {
+                    break;
+                }
+            }
+            editBase.Dispose();
+            if (this.ProgressChangeEvent != null)
+            {
+                this.ProgressChangeEvent(100);
+            }
+            this.IsDeleting = false;
+            return num;
+        }
+
+        /// <summary>
+        /// Returns null for sources that cannot be edited, which matches the types CanDelete
+        /// accepts. OLEDB sources share the Access editor.
+        /// </summary>
+        public EditBase GetEditBase()
+        {
+            EditBase base2 = null;
+            switch (this.UDB.dbType)
+            {
+                case UniversalDB.DBFTypes.Access:
+                    base2 = new EditAccess();
+                    break;
+
+                case UniversalDB.DBFTypes.ADODB:
+                    base2 = new EditADODB();
+                    break;
+
+                case UniversalDB.DBFTypes.OLEDB:
+                    base2 = new EditAccess();
+                    break;
+
+                case UniversalDB.DBFTypes.SQLServer:
+                    base2 = new EditSQLServer();
+                    break;
+
+                case UniversalDB.DBFTypes.Outlook:
+                    base2 = new EditOutlook();
+                    break;
+
+                case UniversalDB.DBFTypes.WindowsContacts:
+                    base2 = new EditWindowsContacts();
+                    break;
+
+                default:
+                    return null;
+            }
+            if (base2 == null)
+            {
+                return null;
+            }
+            base2.Project = this;
+            return base2;
+        }
+
+        public bool IsProjectOpen => this.pIsProjectOpen;
+
+        /// <summary>
+        /// Loads the project at ProjPath. It returns false when the file is missing, when the
+        /// old-format conversion fails, or when no field sections are found. Any earlier state is
+        /// cleared by Reset only after the file is known to exist.
+        /// </summary>
+        public bool OpenProject()
+        {
+            this.bCanceled = false;
+            if (!HelperFunctions.FileExists(this.pProjPath))
+            {
+                return false;
+            }
+            this.Reset();
+            INIFile file = new INIFile
+            {
+                Filename = this.pProjPath
+            };
+            string str = "";
+            this.pVersionMajor = 0;
+            this.pVersionMinor = 0;
+            str = file.INIRead("Version", "Major", "0");
+            this.pVersionMajor = str.SafeInt();
+            str = file.INIRead("Version", "Minor", "0");
+            this.pVersionMinor = str.SafeInt();
+            // A missing Version section reads as major version 0, so files without it take the
+            // old-format path.
+            if (this.pVersionMajor < 5)
+            {
+                if (!this.ContinueOpen40Project())
+                {
+                    return false;
+                }
+            }
+            else
+            {
+                str = file.INIRead("Database", "DBMS", "0");
+                try
+                {
+                    // Version 5 and later files store the enum name. The parse ignores letter
+                    // case, and a numeric string is also accepted as the underlying value.
+                    this.pDBMS = (UniversalDB.DBFTypes)Enum.Parse(typeof(UniversalDB.DBFTypes), str, true);
+                }
+                catch (Exception)
+                {
+                    // Version 0 never reaches this branch, because any major version below 5 takes
+                    // the old-format path, so an unreadable DBMS always becomes NONE here.
+                    if (this.pVersionMajor != 0)
+                    {
+                        this.pDBMS = UniversalDB.DBFTypes.NONE;
+                    }
+                    else
+                    {
+                        this.pDBMS = UniversalDB.DBFTypes.Access;
+                    }
+                }
+                Hashtable hashtable = new Hashtable();
+                ArrayList list = file.INIReadKeys("Connection");
+                foreach (string str2 in list)
+                {
+                    string str3 = file.INIRead("Connection", str2, "");
+                    // Every key in the Connection section comes back as a string, while the
+                    // old-format path can store bool values such as Trusted. Passwords are never
+                    // saved, so the caller has to supply them again.
+                    hashtable.Add(str2, str3);
+                }
+                this.pConnectionParams = hashtable;
+            }
+            str = file.INIRead("Database", "ID", "");
+            if (str != "")
+            {
+                this.pID = str;
+                // SafeID stays empty when no ID is stored. Reset does not clear it, so it can keep
+                // a value from an earlier project.
+                this.pSafeID = this.Brackets(str);
+            }
+            str = file.INIRead("Database", "Threshold", "90");
+            this.pThreshold = str.SafeDouble();
+            str = file.INIRead("Database", "ClusterThreshold", "0.666666666666667");
+            // Old files wrote the cluster threshold in the machine's number format, while newer
+            // ones use en-US. Group separators are blanked so that "1,000" cannot be read as a
+            // thousands-grouped number.
+            NumberFormatInfo provider = this.pVersionMajor < 5 ? new CultureInfo(CultureInfo.CurrentCulture.LCID).NumberFormat : new CultureInfo("en-US", false).NumberFormat;
+            provider.NumberGroupSeparator = "";
+            NumberFormatInfo format = provider;
+            try
+            {
+                this.pClusterThreshold = double.Parse(str, format);
+            }
+            catch (Exception)
+            {
+                this.pClusterThreshold = 0.6666666666667;
+            }
+            int num = 0;
+            bool flag = true;
+            // Field sections are numbered without gaps, starting at Field_001, and reading stops
+            // at the first section with an empty Fieldname. Any sections after a gap are ignored.
+            while (flag)
+            {
+                bool flag3;
+                bool flag4;
+                num++;
+                str = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "Fieldname", "");
+                flag = str.Length > 0;
+                if (flag)
+                {
+                    string fieldname = str;
+                    // Version 0 files have no Cluster or DSearch keys, so every field is switched
+                    // on for both.
+                    if (this.pVersionMajor == 0)
+                    {
+                        flag3 = true;
+                        flag4 = true;
+                    }
+                    else
+                    {
+                        flag3 = false;
+                        str = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "Cluster", "");
+                        flag3 = Strings.ParseBool(str);
+                        flag4 = false;
+                        str = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "DSearch", "");
+                        flag4 = Strings.ParseBool(str);
+                    }
+                    str = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "Weight", "1");
+                    // A missing or non-numeric Weight is read as 1, and any fractional part is
+                    // lost before it is stored as a double.
+                    int defaultValue = Convert.ToInt32(str.SafeInt(1));
+                    str = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "CompareNull", "0");
+                    bool flag5 = Strings.ParseBool(str);
+                    str = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "NormalizeStandard", "1");
+                    bool flag6 = Strings.ParseBool(str);
+                    string str4 = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "NormalizeRule1", "DEFAULT");
+                    string str5 = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "NormalizeRule2", "");
+                    string str6 = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "NormalizeRule3", "");
+                    this.pCollFields.Add(fieldname, flag3, flag4, defaultValue, flag5, flag6, str4, str5, str6);
+                }
+            }
+            // A project with no fields is rejected after showing a message, and it stays marked as
+            // not open.
+            if (this.pCollFields.Count == 0)
+            {
+                Program.ErrMsgBox(FuzzyDupes.Properties.Resources.ProjectNoFields);
+                return false;
+            }
+            this.pIsProjectOpen = true;
+            return true;
+        }
+
+        /// <summary>
+        /// Clears all project state except ProjPath and ConnectionParams. Thresholds become 0, and
+        /// the version is set to 5 so that a new project counts as current format.
+        /// </summary>
+        public void Reset()
+        {
+            this.pDirty = false;
+            this.pDBMS = UniversalDB.DBFTypes.NONE;
+            this.pID = "";
+            this.pThreshold = 0.0;
+            this.pClusterThreshold = 0.0;
+            this.pIsProjectOpen = false;
+            this.pCollFields.Clear();
+            this.pVersionMajor = 5;
+            this.pVersionMinor = 0;
+            this.bCanceled = false;
+            if (this.UDB != null)
+            {
+                if (this.UDB.DS != null)
+                {
+                    this.UDB.DS.Dispose();
+                    this.UDB.DS = null;
+                    // A forced collection frees the memory of a large loaded dataset right away
+                    // instead of waiting for the next collection.
+                    GC.Collect();
+                }
+            }
+        }
+
+        public bool ReopenProject(int MaxRecords)
+        {
+            this.bCanceled = false;
+            if (!this.UDB.ReopenDatabase(this.pDBMS, this.pConnectionParams, MaxRecords))
+            {
+                return false;
+            }
+            // The database layer may change the connection parameters while opening, so the
+            // project keeps a copy of what it ended up using.
+            this.pConnectionParams = (Hashtable)this.UDB.ConnectionParams.Clone();
+            if (this.bCanceled)
+            {
+                return false;
+            }
+            // Without an ID column, line numbers in the added "_Line#" column serve as the record
+            // key.
+            if ((this.ID == "") && !this.UDB.AddLineNumbers("_Line#", true))
+            {
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Rewrites the whole file from scratch: the old file is deleted first so that no sections
+        /// from it remain. The file's own version number is written, so the saved file always loads
+        /// through the version 5 path.
+        /// </summary>
+        public bool SaveProject()
+        {
+            if (this.pProjPath == "")
+            {
+                this.pProjPath = Program.ApplicationRoot + "unnamed.fdp";
+            }
+            if (HelperFunctions.FileExists(this.pProjPath))
+            {
+                try
+                {
+                    File.Delete(this.pProjPath);
+                }
+                catch (Exception exception)
+                {
+                    Program.ErrMsgBox(exception.Message);
+                    return false;
+                }
+            }
+            INIFile file = new INIFile
+            {
+                Filename = this.pProjPath
+            };
+            file.INIWrite("Version", "Major", FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileMajorPart.ToString());
+            file.INIWrite("Version", "Minor", FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileMinorPart.ToString());
+            file.INIWrite("Database", "DBMS", this.pDBMS.ToString());
+            if (this.pConnectionParams != null)
+            {
+                foreach (string str in this.pConnectionParams.Keys)
+                {
+                    // Passwords are never written to the file.
+                    if ((str != "Password") && (str != "DBPassword"))
+                    {
+                        file.INIWrite("Connection", str, this.pConnectionParams[str].ToString());
+                    }
+                }
+            }
+            file.INIWrite("Database", "ID", this.pID);
+            // Numbers are written in the format produced by SQLDouble, which the loader reads back
+            // with en-US rules for version 5 and later files.
+            file.INIWrite("Database", "Threshold", Strings.SQLDouble(this.pThreshold));
+            file.INIWrite("Database", "ClusterThreshold", Strings.SQLDouble(this.pClusterThreshold));
+            int num = 0;
+            int num3 = this.pCollFields.Count - 1;
+            for (int i = 0; i <= num3; i++)
+            {
+                // Fields used for neither search nor clustering are skipped. Saved sections are
+                // renumbered without gaps so that the loader's stop-at-first-gap loop finds all of
+                // them.
+                if (this.pCollFields[i].DSearch || this.pCollFields[i].Cluster)
+                {
+                    num++;
+                    string targetBlock = "Field_" + Strings.LeadingZero(num.ToString(), 3);
+                    file.INIWrite(targetBlock, "Fieldname", this.pCollFields[i].Fieldname);
+                    file.INIWrite(targetBlock, "Cluster", Strings.Bool2Int(this.pCollFields[i].Cluster).ToString());
+                    file.INIWrite(targetBlock, "DSearch", Strings.Bool2Int(this.pCollFields[i].DSearch).ToString());
+                    file.INIWrite(targetBlock, "Weight", this.pCollFields[i].Weight.ToString());
+                    // This writes the bool name (True/False) rather than the 1/0 used by the other
+                    // flags, so the loader's ParseBool has to accept both forms.
+                    file.INIWrite(targetBlock, "CompareNull", this.pCollFields[i].CompareNull.ToString());
+                    file.INIWrite(targetBlock, "NormalizeStandard", Strings.Bool2Int(this.pCollFields[i].NormalizeStandard).ToString());
+                    file.INIWrite(targetBlock, "NormalizeRule1", this.pCollFields[i].NormalizeRule1);
+                    file.INIWrite(targetBlock, "NormalizeRule2", this.pCollFields[i].NormalizeRule2);
+                    file.INIWrite(targetBlock, "NormalizeRule3", this.pCollFields[i].NormalizeRule3);
+                }
+            }
+            this.pDirty = false;
+            return true;
+        }
+
+        public void SetProjektOpen()
+        {
+            this.pIsProjectOpen = true;
+        }
+
+        /// <summary>
+        /// The copy's settings come from UDB, not from the project's own fields: DBMS is taken from
+        /// UDB.dbType and the connection parameters from UDB. The field list is a new list that
+        /// holds the same FieldOptions objects, so changes to a field's options show up in both
+        /// projects.
+        /// </summary>
+        public clsProject Clone(bool CloneDataset)
+        {
+            clsProject target = new clsProject();
+            target.Reset();
+            target.ProjPath = this.ProjPath;
+            target.DBMS = this.UDB.dbType;
+            target.UDB = this.UDB.Clone(CloneDataset);
+            target.ID = this.ID;
+            target.Threshold = this.Threshold;
+            target.ClusterThreshold = this.ClusterThreshold;
+            target.ConnectionParams = (Hashtable)this.UDB.ConnectionParams.Clone();
+            target.CollFields.Clear();
+            // GetRange makes a new list but does not copy the items in it.
+            target.CollFields.AddRange(this.CollFields.GetRange(0, this.CollFields.Count));
+            target.VersionMajor = this.VersionMajor;
+            target.VersionMinor = this.VersionMinor;
+            return target;
+        }
+
+        /// <summary>
+        /// Wraps a name in square brackets unless it already starts with "[" and ends with "]". For
+        /// example, "Cust ID" becomes "[Cust ID]".
+        /// </summary>
+        private string Brackets(string S)
+        {
+            if ((Strings.StrLeft(S, 1) != "[") || (Strings.StrRight(S, 1) != "]"))
+            {
+                return ("[" + S + "]");
+            }
+            return S;
+        }
+
+        private string NoBrackets(string S)
+        {
+            if ((Strings.StrLeft(S, 1) == "[") && (Strings.StrRight(S, 1) == "]"))
+            {
+                // StrMid is 1-based, so this strips the first and last characters. For example,
+                // "[ID]" becomes "ID".
+                return Strings.StrMid(S, 2, S.Length - 2);
+            }
+            return S;
+        }
+
+        private void UnloadSplash()
+        {
+        }
+
+        public bool Canceled => this.bCanceled;
+
+        public string ProjPath
+        {
+            get
+            {
+                return this.pProjPath;
+            }
+            set
+            {
+                this.pProjPath = value;
+            }
+        }
+
+        public bool Dirty
+        {
+            get
+            {
+                return this.pDirty;
+            }
+            set
+            {
+                this.pDirty = value;
+            }
+        }
+
+        public UniversalDB.DBFTypes DBMS
+        {
+            get
+            {
+                return this.pDBMS;
+            }
+            set
+            {
+                this.pDBMS = value;
+                this.pDirty = true;
+            }
+        }
+
+        public Hashtable ConnectionParams
+        {
+            get
+            {
+                return this.pConnectionParams;
+            }
+            set
+            {
+                this.pConnectionParams = value;
+            }
+        }
+
+        public string ID
+        {
+            get
+            {
+                return this.pID;
+            }
+            set
+            {
+                this.pID = value;
+                // SafeID is derived from ID here, so the two always change together.
+                this.pSafeID = this.Brackets(value);
+                this.pDirty = true;
+            }
+        }
+
+        public string SafeID => this.pSafeID;
+
+        public double Threshold
+        {
+            get
+            {
+                return this.pThreshold;
+            }
+            set
+            {
+                this.pThreshold = value;
+                this.pDirty = true;
+            }
+        }
+
+        public double ClusterThreshold
+        {
+            get
+            {
+                return this.pClusterThreshold;
+            }
+            set
+            {
+                this.pClusterThreshold = value;
+                this.pDirty = true;
+            }
+        }
+
+        public CollFieldOptions CollFields
+        {
+            get
+            {
+                return this.pCollFields;
+            }
+            set
+            {
+                this.pCollFields = value;
+            }
+        }
+
+        public int VersionMajor
+        {
+            get
+            {
+                return this.pVersionMajor;
+            }
+            set
+            {
+                this.pVersionMajor = value;
+            }
+        }
+
+        public int VersionMinor
+        {
+            get
+            {
+                return this.pVersionMinor;
+            }
+            set
+            {
+                this.pVersionMinor = value;
+            }
+        }
+
+        public delegate void ProgressChangeEventHandler(int PercentDone);
+    }
+
+    public class FieldOptions
+    {
+        public bool Cluster;
+        public object CurrentValue = DBNull.Value;
+        public bool DSearch;
+        public string Fieldname = "";
+        public bool CompareNull;
+        public bool NormalizeStandard = true;
+        public string NormalizeRule1 = "DEFAULT";
+        public string NormalizeRule2 = "";
+        public string NormalizeRule3 = "";
+        public double Weight;
+    }
+
+    public class CollFieldOptions : List<FieldOptions>
+    {
+        public void Add(string Fieldname, bool Cluster, bool DSearch, double Weight, bool CompareNull, bool NormalizeStandard, string NormalizeRule1, string NormalizeRule2, string NormalizeRule3)
+        {
+            FieldOptions item = new FieldOptions
+            {
+                Fieldname = Fieldname,
+                Cluster = Cluster,
+                DSearch = DSearch,
+                Weight = Weight,
+                CompareNull = CompareNull,
+                NormalizeStandard = NormalizeStandard,
+                NormalizeRule1 = NormalizeRule1,
+                NormalizeRule2 = NormalizeRule2,
+                NormalizeRule3 = NormalizeRule3
+            };
+            base.Add(item);
+        }
+
+        public FieldOptions GetItem(string Fieldname)
+        {
+            FieldOptions options = null;
+            int num2 = this.Count - 1;
+            for (int i = 0; i <= num2; i++)
+            {
+                options = base[i];
+                if (options.Fieldname == Fieldname)
+                {
+                    return options;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Pads the list with default options until the index exists, so asking past the end grows
+        /// the collection instead of throwing.
+        /// </summary>
+        public FieldOptions GetItemAt(int index)
+        {
+            while (index >= this.Count)
+            {
+                base.Add(new FieldOptions());
+            }
+            return base[index];
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace FuzzyDupes
+{
+    internal class clsProgramState
+    {
+
+        public clsProgramState()
+        {
+        }
+    }
+}

@@ -1,0 +1,82 @@
+using System;
+
+namespace VALSANO.UniversalDB
+{
+	/// <summary>
+	/// Describes one table by catalog, schema and name; fields are public and stay as set, and an
+	/// empty string means the part is absent and is left out of the qualified name.
+	/// </summary>
+	public class CTableName
+	{
+		//Public (IN)
+		public string TableCatalog;
+		public string TableSchema;
+		public string TableName;
+		public string TableType;
+
+		//Constructor
+		public CTableName()
+		{
+			TableCatalog = "";
+			TableSchema = "";
+			TableName = "";
+			TableType = "";
+		}
+
+		//Constructor
+		public CTableName(string Catalog, string Schema, string Name)
+		{
+			TableCatalog = Catalog;
+			TableSchema = Schema;
+			TableName = Name;
+			TableType = "";
+		}
+
+		//Constructor
+		public CTableName(string Catalog, string Schema, string Name, string Type)
+		{
+			TableCatalog = Catalog;
+			TableSchema = Schema;
+			TableName = Name;
+			TableType = Type;
+		}
+
+		public string CompleteTableName(string DBMSName, string Quotes)
+		{
+			string r = "";
+			// A case-insensitive substring match, so any DBMS name containing "postgres" drops the
+			// catalog. A null DBMSName throws here.
+			if (DBMSName.ToUpperInvariant().IndexOf("POSTGRES") >= 0)
+			{
+				if (TableSchema != "")
+					r += UniversalDB.QuoteIdentifier(TableSchema, Quotes);
+				if (TableName != "")
+				{
+					// A dot only goes between present parts, so an empty schema gives just the
+					// quoted name and all empty parts give "".
+					if (r != "")
+						r += ".";
+					r += UniversalDB.QuoteIdentifier(TableName, Quotes);
+				}
+			}
+			else
+			{
+				if (TableCatalog != "")
+					r += UniversalDB.QuoteIdentifier(TableCatalog, Quotes);
+				if (TableSchema != "")
+				{
+					if (r != "")
+						r += ".";
+					r += UniversalDB.QuoteIdentifier(TableSchema, Quotes);
+				}
+				if (TableName != "")
+				{
+					if (r != "")
+						r += ".";
+					r += UniversalDB.QuoteIdentifier(TableName, Quotes);
+				}
+			}
+			return r;
+		}
+	}
+}
