@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Globalization;
 namespace Welriria
 {
-    public delegate void ReadWriteValue(object sender, ref string str);
-
     [ToolboxBitmapAttribute(typeof(Welriria.BcTrialVersion), "Welriria.BcTrialVersion.bmp")]
     public class BcTrialVersion : System.ComponentModel.Component
     {
