@@ -1,5 +1,5 @@
 using KS.DBImport;
-using KS.Common;
+using VALSANO.Common;
 
 namespace FuzzyDupes
 {

@@ -1,6 +1,6 @@
 using System.Data;
 using Janus.Windows.UI.CommandBars;
-using KS.Common;
+using VALSANO.Common;
 using System;
 
 namespace FuzzyDupes

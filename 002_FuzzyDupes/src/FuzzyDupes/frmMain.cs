@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
-using KS.Common;
+using VALSANO.Common;
 using VALSANO.GridMain;
 using KS.DBImport;
 using KS.FuzzyDupesNet;

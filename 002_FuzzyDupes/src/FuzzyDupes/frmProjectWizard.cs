@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Data;
 using System.Windows.Forms;
-using KS.Common;
+using VALSANO.Common;
 using KS.DBImport;
 using Janus.Windows.GridEX;
 using Janus.Windows.GridEX.EditControls;
