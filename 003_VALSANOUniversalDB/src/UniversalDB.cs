@@ -92,7 +92,7 @@ namespace VALSANO.UniversalDB
                     return false;
                 var p = new Hashtable
                 {
-                    { "Filename", file }, { "Delimiter", frm.Delimiter }, { "TextMarker", frm.TextMarker },
+                    { "Filename", file }, { "Delimiter", frm.Delimiter == "\t" ? "TAB" : frm.Delimiter }, { "TextMarker", frm.TextMarker },
                     { "DecimalMarker", frm.DezimalMarker }, { "ConvertFromAscii", frm.ConvertFromAscii }, { "ColumnHeaders", frm.ColumnHeaders }
                 };
                 return this.ReopenDatabase(DBFTypes.CSV, p, this.MaxRecords);
@@ -146,7 +146,8 @@ namespace VALSANO.UniversalDB
             var reader = new clsCSVReader
             {
                 Filename = file,
-                Delimiter = Params["Delimiter"].SafeString(),
+                // A tab is kept as "TAB": the project file trims it off a value.
+                Delimiter = Params["Delimiter"].SafeString().Equals("TAB", StringComparison.OrdinalIgnoreCase) ? "\t" : Params["Delimiter"].SafeString(),
                 TextMarker = Params["TextMarker"].SafeString(),
                 DecimalMarker = Params["DecimalMarker"].SafeString(),
                 ConvertFromAscii = Params["ConvertFromAscii"].SafeBool(),

@@ -1,4 +1,4 @@
-using KS.DBImport;
+using VALSANO.UniversalDB;
 using VALSANO.Common;
 
 namespace FuzzyDupes
@@ -7,7 +7,7 @@ namespace FuzzyDupes
     {
 
         #region " Members "
-        private WindowsContactsReader ContactsReader;
+        private clsWindowsContactsReader ContactsReader;
         private string m_Path = "";
             #endregion
 
@@ -20,7 +20,7 @@ namespace FuzzyDupes
             return false;
         }
 
-        ContactsReader = new WindowsContactsReader();
+        ContactsReader = new clsWindowsContactsReader();
       
         m_Path = "";
         if (pProject.ConnectionParams.ContainsKey("Path"))

@@ -1,7 +1,7 @@
 namespace FuzzyDupes
 {
     using VALSANO.Common;
-    using VALSANO.DBImport;
+    using VALSANO.UniversalDB;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -136,7 +136,7 @@ namespace FuzzyDupes
                     break;
 
                 case "4":
-                    this.pDBMS = UniversalDB.DBFTypes.CVS;
+                    this.pDBMS = UniversalDB.DBFTypes.CSV;
                     str3 = file.INIRead("Textfile", "Filename", "");
                     string str5 = file.INIRead("Textfile", "Delimiter", "");
                     string str6 = file.INIRead("Textfile", "TextMarker", "");

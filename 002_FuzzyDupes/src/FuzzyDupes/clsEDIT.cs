@@ -1,7 +1,7 @@
 namespace FuzzyDupes
 {
     using VALSANO.Common;
-    using VALSANO.DBImport;
+    using VALSANO.UniversalDB;
     using System;
     using System.Data;
     using System.Data.Common;
@@ -94,7 +94,7 @@ namespace FuzzyDupes
 
     internal class EditOutlook : EditBase
     {
-        private SelectOutlookContactFolderDialog DlgOutlook;
+        private frmSelectOutlookContactFolder DlgOutlook;
 
         public override void CloseConnection()
         {
@@ -128,7 +128,7 @@ namespace FuzzyDupes
             }
             // The folder dialog object is used only as the Outlook session for deletion;
             // CloseConnection closes Outlook and disposes it.
-            this.DlgOutlook = new SelectOutlookContactFolderDialog();
+            this.DlgOutlook = new frmSelectOutlookContactFolder();
             this.DlgOutlook.InitDelete();
             return true;
         }

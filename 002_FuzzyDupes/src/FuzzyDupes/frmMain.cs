@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using System.Drawing;
 using VALSANO.Common;
 using VALSANO.GridMain;
-using KS.DBImport;
+using VALSANO.UniversalDB;
 using KS.FuzzyDupesNet;
 using KS.VisualStyles;
 using Janus.Windows.GridEX;
@@ -1752,7 +1752,7 @@ namespace FuzzyDupes
         }
 
         //--------------------------------------------------------------------------------------
-        private KS.FuzzyDupesNet.FuzzyDupes GetInitializedFuzzyDupesObject(DataSet DS, DataSet DSImport, KS.DBImport.ImportFieldCollection ImportFields)
+        private KS.FuzzyDupesNet.FuzzyDupes GetInitializedFuzzyDupesObject(DataSet DS, DataSet DSImport, VALSANO.UniversalDB.ImportFieldCollection ImportFields)
         //--------------------------------------------------------------------------------------
         {
             var wResult = new KS.FuzzyDupesNet.FuzzyDupes();
@@ -1772,7 +1772,7 @@ namespace FuzzyDupes
             }
 
             // Init all Fields
-            KS.DBImport.ImportFieldEntry iField = null;
+            VALSANO.UniversalDB.ImportFieldEntry iField = null;
             int wFieldIndex = -1;
             FieldOptions iOpt = null;
             foreach (DataColumn iCol in DS.Tables[0].Columns)
@@ -3117,7 +3117,7 @@ namespace FuzzyDupes
         private Janus.Windows.UI.CommandBars.UICommand Separator19;
         private Janus.Windows.UI.CommandBars.UICommand mnuCheckAll1;
         private Janus.Windows.UI.CommandBars.UICommand mnuUncheckAll1;
-        private KS.DBImport.DBImport dbImport1;
+        private VALSANO.UniversalDB.DBImport dbImport1;
 
         protected override void Dispose(bool disposing)
         {
@@ -3294,7 +3294,7 @@ namespace FuzzyDupes
             this.imlDupeGrid = new System.Windows.Forms.ImageList(this.components);
             this.tmr_close = new System.Windows.Forms.Timer(this.components);
             this.timer_startup = new System.Windows.Forms.Timer(this.components);
-            this.dbImport1 = new KS.DBImport.DBImport();
+            this.dbImport1 = new VALSANO.UniversalDB.DBImport();
             ((System.ComponentModel.ISupportInitialize)(this.uiPanelManager1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.uiPanel0)).BeginInit();
             this.uiPanel0.SuspendLayout();

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Data;
 using System.Windows.Forms;
 using VALSANO.Common;
-using KS.DBImport;
+using VALSANO.UniversalDB;
 using Janus.Windows.GridEX;
 using Janus.Windows.GridEX.EditControls;
 using Janus.Windows.UI.Tab;
@@ -37,17 +37,17 @@ namespace FuzzyDupes
         private void cboDataSource_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (this.cboDataSource.SelectedValue == null) return;
-            if (!(this.cboDataSource.SelectedValue is KS.DBImport.UniversalDB.DBFTypes)) return;
-            switch ((KS.DBImport.UniversalDB.DBFTypes)this.cboDataSource.SelectedValue)
+            if (!(this.cboDataSource.SelectedValue is VALSANO.UniversalDB.UniversalDB.DBFTypes)) return;
+            switch ((VALSANO.UniversalDB.UniversalDB.DBFTypes)this.cboDataSource.SelectedValue)
             {
-                case KS.DBImport.UniversalDB.DBFTypes.ODBC:
-                case KS.DBImport.UniversalDB.DBFTypes.Outlook:
+                case VALSANO.UniversalDB.UniversalDB.DBFTypes.ODBC:
+                case VALSANO.UniversalDB.UniversalDB.DBFTypes.Outlook:
                     this.lbl64BitInfo.Text = Properties.Resources.DataSource32BitHint;
                     this.lbl64BitInfo.Visible = Program.Is64bit;
                     break;
-                case KS.DBImport.UniversalDB.DBFTypes.Access:
-                case KS.DBImport.UniversalDB.DBFTypes.Excel:
-                case KS.DBImport.UniversalDB.DBFTypes.BulkMailer:
+                case VALSANO.UniversalDB.UniversalDB.DBFTypes.Access:
+                case VALSANO.UniversalDB.UniversalDB.DBFTypes.Excel:
+                case VALSANO.UniversalDB.UniversalDB.DBFTypes.BulkMailer:
                     this.lbl64BitInfo.Text = Properties.Resources.MsJet32BitHint;
                     this.lbl64BitInfo.Visible = Program.Is64bit;
                     break;
@@ -121,15 +121,15 @@ namespace FuzzyDupes
         private void FillDataSources()
         {
             this.cboDataSource.Items.Clear();
-            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_CSV, KS.DBImport.UniversalDB.DBFTypes.CSV);
-            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_Excel, KS.DBImport.UniversalDB.DBFTypes.Excel);
-            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_Access, KS.DBImport.UniversalDB.DBFTypes.Access);
-            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_SQLServer, KS.DBImport.UniversalDB.DBFTypes.SQLServer);
-            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_WindowsContacts, KS.DBImport.UniversalDB.DBFTypes.WindowsContacts);
-            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_Outlook, KS.DBImport.UniversalDB.DBFTypes.Outlook);
-            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_Sharepoint, KS.DBImport.UniversalDB.DBFTypes.Sharepoint);
-            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_BulkMailer, KS.DBImport.UniversalDB.DBFTypes.BulkMailer);
-            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_ODBC, KS.DBImport.UniversalDB.DBFTypes.ODBC);
+            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_CSV, VALSANO.UniversalDB.UniversalDB.DBFTypes.CSV);
+            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_Excel, VALSANO.UniversalDB.UniversalDB.DBFTypes.Excel);
+            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_Access, VALSANO.UniversalDB.UniversalDB.DBFTypes.Access);
+            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_SQLServer, VALSANO.UniversalDB.UniversalDB.DBFTypes.SQLServer);
+            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_WindowsContacts, VALSANO.UniversalDB.UniversalDB.DBFTypes.WindowsContacts);
+            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_Outlook, VALSANO.UniversalDB.UniversalDB.DBFTypes.Outlook);
+            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_Sharepoint, VALSANO.UniversalDB.UniversalDB.DBFTypes.Sharepoint);
+            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_BulkMailer, VALSANO.UniversalDB.UniversalDB.DBFTypes.BulkMailer);
+            this.cboDataSource.Items.Add(Properties.Resources.PWDDS_ODBC, VALSANO.UniversalDB.UniversalDB.DBFTypes.ODBC);
             this.cboDataSource.SelectedIndex = 0;
         }
 
@@ -657,21 +657,21 @@ namespace FuzzyDupes
                 bool bProvideIDs = true;
                 switch (pProject.UDB.dbType)
                 {
-                    case KS.DBImport.UniversalDB.DBFTypes.Access:
-                    case KS.DBImport.UniversalDB.DBFTypes.SQLServer:
-                    case KS.DBImport.UniversalDB.DBFTypes.Outlook:
-                    case KS.DBImport.UniversalDB.DBFTypes.BulkMailer:
-                    case KS.DBImport.UniversalDB.DBFTypes.Sharepoint:
-                    case KS.DBImport.UniversalDB.DBFTypes.WindowsContacts:
+                    case VALSANO.UniversalDB.UniversalDB.DBFTypes.Access:
+                    case VALSANO.UniversalDB.UniversalDB.DBFTypes.SQLServer:
+                    case VALSANO.UniversalDB.UniversalDB.DBFTypes.Outlook:
+                    case VALSANO.UniversalDB.UniversalDB.DBFTypes.BulkMailer:
+                    case VALSANO.UniversalDB.UniversalDB.DBFTypes.Sharepoint:
+                    case VALSANO.UniversalDB.UniversalDB.DBFTypes.WindowsContacts:
                         bProvideIDs = true;
                         break;
-                    case KS.DBImport.UniversalDB.DBFTypes.None:
-                    case KS.DBImport.UniversalDB.DBFTypes.CSV:
-                    case KS.DBImport.UniversalDB.DBFTypes.Excel:
+                    case VALSANO.UniversalDB.UniversalDB.DBFTypes.NONE:
+                    case VALSANO.UniversalDB.UniversalDB.DBFTypes.CSV:
+                    case VALSANO.UniversalDB.UniversalDB.DBFTypes.Excel:
                         bProvideIDs = false;
                         break;
-                    case KS.DBImport.UniversalDB.DBFTypes.ODBC:
-                        if (KS.DBImport.UniversalDB.IsExcelDB(this.pProject.UDB.dbName))
+                    case VALSANO.UniversalDB.UniversalDB.DBFTypes.ODBC:
+                        if (VALSANO.UniversalDB.UniversalDB.IsExcelDB(this.pProject.UDB.dbName))
                         {
                             bProvideIDs = false;
                         }
@@ -886,37 +886,37 @@ namespace FuzzyDupes
 
             this.pProject.UDB.MaxRecords = 1; //We're reading just one record for exploration purposes
             this.pProject.UDB.ParentForm = this;
-            switch ((KS.DBImport.UniversalDB.DBFTypes)this.cboDataSource.SelectedValue)
+            switch ((VALSANO.UniversalDB.UniversalDB.DBFTypes)this.cboDataSource.SelectedValue)
             {
-                case KS.DBImport.UniversalDB.DBFTypes.Access:
+                case VALSANO.UniversalDB.UniversalDB.DBFTypes.Access:
                     bOK = this.pProject.UDB.OpenAccess();
                     break;
-                case KS.DBImport.UniversalDB.DBFTypes.SQLServer:
+                case VALSANO.UniversalDB.UniversalDB.DBFTypes.SQLServer:
                     bOK = this.pProject.UDB.OpenSQLServer();
                     break;
-                case KS.DBImport.UniversalDB.DBFTypes.Excel:
+                case VALSANO.UniversalDB.UniversalDB.DBFTypes.Excel:
                     bOK = this.pProject.UDB.OpenExcel();
                     break;
-                case KS.DBImport.UniversalDB.DBFTypes.CSV:
+                case VALSANO.UniversalDB.UniversalDB.DBFTypes.CSV:
                     bOK = this.pProject.UDB.OpenCSV();
                     break;
-                case KS.DBImport.UniversalDB.DBFTypes.Outlook:
+                case VALSANO.UniversalDB.UniversalDB.DBFTypes.Outlook:
                     bOK = this.pProject.UDB.OpenOutlook();
                     if (bOK) SetOutlookStandardFields();
                     break;
-                case KS.DBImport.UniversalDB.DBFTypes.WindowsContacts:
+                case VALSANO.UniversalDB.UniversalDB.DBFTypes.WindowsContacts:
                     bOK = this.pProject.UDB.OpenWindowsContacts();
                     if (bOK) SetWindowsContactStandardFields();
                     break;
-                case KS.DBImport.UniversalDB.DBFTypes.Sharepoint:
+                case VALSANO.UniversalDB.UniversalDB.DBFTypes.Sharepoint:
                     bOK = this.pProject.UDB.OpenSharePoint();
                     if (bOK) SetSharepointFields();
                     break;
-                case KS.DBImport.UniversalDB.DBFTypes.BulkMailer:
+                case VALSANO.UniversalDB.UniversalDB.DBFTypes.BulkMailer:
                     bOK = this.pProject.UDB.OpenBulkMailer3();
                     if (bOK) SetBulkMailerFields();
                     break;
-                case KS.DBImport.UniversalDB.DBFTypes.ODBC:
+                case VALSANO.UniversalDB.UniversalDB.DBFTypes.ODBC:
                     bOK = this.pProject.UDB.OpenDotNetDatalink();
                     break;
 
