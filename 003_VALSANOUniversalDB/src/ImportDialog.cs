@@ -65,7 +65,7 @@ namespace VALSANO.UniversalDB
             var cmdHelp = new Button { Text = Resources.Import7, Location = new Point(8, 8), Width = 80 };
             cmdOK.Click += this.cmdOK_Click;
             cmdHelp.Click += (s, e) => modGlobal.OpenURL(this.HelpURL);
-            var bottom = new Panel { Dock = DockStyle.Bottom, Height = 40 };
+            var bottom = new Panel { Dock = DockStyle.Bottom, Height = 40, Width = 594 };
             bottom.Controls.AddRange(new Control[] { cmdHelp, cmdOK, cmdCancel });
 
             this.Controls.AddRange(new Control[] { this.GRD, top, bottom });
