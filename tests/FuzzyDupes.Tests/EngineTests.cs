@@ -1,0 +1,215 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using KS.FuzzyDupesNet;
+using Xunit;
+
+namespace FuzzyDupes.Tests
+{
+    // The matching engine, configured as frmMain's GetInitializedFuzzyDupesObject does (MapWeight: 0.5 normal,
+    // 0.75 high, 10 identical, -10 not identical), on the Normalize.xml that ships beside the program.
+    public class EngineTests
+    {
+        private const double Normal = 0.5, High = 0.75, MustDiffer = -10;
+        private static readonly string Xml = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Normalize.xml");
+
+        // Column spec: "Name" (carried only) or "Name:weight:rule[:c][:n]" (c = cluster, n = CompareNull, weight 0 = not compared).
+        private static DataTable Table(string columns, params object[][] rows)
+        {
+            var t = new DataTable("Data");
+            foreach (string spec in columns.Split(' '))
+                t.Columns.Add(spec.Split(':')[0], spec == "ID" ? typeof(int) : typeof(string));
+            t.PrimaryKey = new[] { t.Columns[0] };
+            foreach (object[] r in rows)
+                t.Rows.Add(r);
+            t.ExtendedProperties["spec"] = columns;
+            return t;
+        }
+
+        private static KS.FuzzyDupesNet.FuzzyDupes Engine(DataTable t, DataTable import = null)
+        {
+            var fd = new KS.FuzzyDupesNet.FuzzyDupes();
+            fd.License("Example-Vendor", "LICENSE-KEY-PLACEHOLDER");
+            var rules = new NormalizationRules();
+            rules.LoadFormats(Xml);
+            string[] specs = ((string)t.ExtendedProperties["spec"]).Split(' ');
+            foreach (DataColumn c in t.Columns)
+            {
+                string[] p = specs[c.Ordinal].Split(':');
+                int imp = import != null && import.Columns.Contains(c.ColumnName) ? import.Columns[c.ColumnName].Ordinal : -1;
+                if (p.Length == 1)
+                    fd.SetColumnOption(c.Ordinal, false, false, 0, false, c.ColumnName, imp);
+                else
+                {
+                    fd.SetColumnOption(c.Ordinal, p.Contains("c"), p[1] != "0", double.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture), p.Contains("n"), c.ColumnName, imp);
+                    fd.SetNormalizeOption(c.Ordinal, true, rules.GetNormalizeList(p[2], "", ""));
+                }
+            }
+            return fd;
+        }
+
+        private static DataTable Search(DataTable t, DupeReturnResults mode = DupeReturnResults.FuzzyDupesDupes)
+        {
+            var fd = Engine(t);
+            DataTable r = fd.DupeSearch(t, 90, 2.0 / 3, mode, true, null);
+            Assert.False(fd.Canceled);
+            fd.Dispose();
+            return r;
+        }
+
+        private static int[] Ids(DataTable t) => t.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["ID"])).OrderBy(i => i).ToArray();
+
+        private static string GroupOf(DataTable t, int id) => t.Rows.Cast<DataRow>().Where(r => (int)r["ID"] == id).Select(r => (string)r["FuzzyDupesID"]).SingleOrDefault();
+
+        private static DataTable People() => Table("ID Name:0.5:FULLNAME Street:0.75:STREETADDRESS City:0.5::c:n",
+            new object[] { 1, "Hans Meier", "Hauptstr. 5", "Berlin" },
+            new object[] { 2, "hans  MEIER", "Hauptstr 5", "Berlin" },        // case and spacing
+            new object[] { 3, "Hans Meyer", "Hauptstr 5", "Berlin" },         // typo
+            new object[] { 4, "Herr Hans Meier", "Hauptstraße 5", "Berlin" }, // salutation and street rules
+            new object[] { 5, "Anna Schmidt", "Gartenweg 1", "Berlin" },
+            new object[] { 6, "Hans Meier", "Hauptstr 5", "Hamburg" },
+            new object[] { 7, "Hans Kurz", "Hauptstr 5", "Berlin" });
+
+        [Fact]
+        public void DupeSearchGroupsTyposCaseSpacingAndRuleReplacements()
+        {
+            DataTable r = Search(People());
+            Assert.Null(r.DataSet);
+            Assert.Empty(r.PrimaryKey);
+            Assert.Equal(new[] { "ID", "Name", "Street", "City", "FuzzyMatchFactor", "FuzzyDupesID" }, r.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal(typeof(double), r.Columns["FuzzyMatchFactor"].DataType);
+            Assert.Equal(new[] { 1, 2, 3, 4 }, Ids(r));
+            Assert.Single(r.Rows.Cast<DataRow>().Select(x => x["FuzzyDupesID"]).Distinct());
+            Assert.All(r.Rows.Cast<DataRow>(), x => Assert.InRange((double)x["FuzzyMatchFactor"], 0.9, 1.0));
+
+            DataTable all = Search(People(), DupeReturnResults.FuzzyDupesDupesAll);
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7 }, Ids(all));
+            Assert.Equal(4, all.Rows.Cast<DataRow>().Select(x => x["FuzzyDupesID"]).Distinct().Count());
+            Assert.NotEqual(GroupOf(all, 1), GroupOf(all, 6));
+        }
+
+        [Fact]
+        public void MustDifferColumnKeepsARecordOutOfTheGroup()
+        {
+            // 1-2 and 2-3 are duplicates, 1 and 3 share the source that must differ: 3 stays out of 1's group.
+            DataTable r = Search(Table("ID Name:0.5::c Source:-10:",
+                new object[] { 1, "Hans Meier", "A" }, new object[] { 2, "Hans Meier", "B" }, new object[] { 3, "Hans Meier", "A" }));
+            Assert.Equal(new[] { 1, 2 }, Ids(r));
+        }
+
+        [Fact]
+        public void OnlyRecordsSharingTheClusterKeyAreCompared()
+        {
+            DataTable r = Search(Table("ID Name:0.5: Zip:0::c",
+                new object[] { 1, "Hans Meier", "10115" }, new object[] { 2, "Hans Meier", "10115" }, new object[] { 3, "Hans Meier", "20095" }));
+            Assert.Equal(new[] { 1, 2 }, Ids(r));
+        }
+
+        [Fact]
+        public void CompareNullDecidesWhetherEmptyValuesCount()
+        {
+            object[][] rows = { new object[] { 1, "Berlin", "Schmidt" }, new object[] { 2, "Berlin", null }, new object[] { 3, "Berlin", null } };
+            // Skipped when empty: all three are duplicates by City.
+            Assert.Equal(new[] { 1, 2, 3 }, Ids(Search(Table("ID City:0.5::c Last:0.5:", rows))));
+            // Empty is a value: only the two empty ones are equal.
+            Assert.Equal(new[] { 2, 3 }, Ids(Search(Table("ID City:0.5::c Last:0.5::n", rows))));
+        }
+
+        private static DataTable DupeResult()
+        {
+            DataTable t = Table("ID Date FuzzyMatchFactor FuzzyDupesID",
+                new object[] { 1, "2020", "1", "G1" }, new object[] { 2, "2019", "1", "G1" }, new object[] { 3, "2021", "1", "G1" },
+                new object[] { 4, "2018", "1", "G2" });
+            t.Columns.Add("FuzzyDupesDeleteFlag", typeof(bool));
+            return t;
+        }
+
+        [Theory]
+        [InlineData(DeleteOrders.Newer, DeleteReturnResults.FuzzyDupesDeleteListe, new[] { 1, 3 })]
+        [InlineData(DeleteOrders.Newer, DeleteReturnResults.FuzzyDupesCleanResult, new[] { 2, 4 })]
+        [InlineData(DeleteOrders.Older, DeleteReturnResults.FuzzyDupesDeleteListe, new[] { 1, 2 })]
+        [InlineData(DeleteOrders.Older, DeleteReturnResults.FuzzyDupesCleanResult, new[] { 3, 4 })]
+        public void DeleteDupesKeepsOneRecordPerGroupBySortColumn(DeleteOrders order, DeleteReturnResults mode, int[] expected)
+        {
+            DataTable t = DupeResult();
+            var fd = new KS.FuzzyDupesNet.FuzzyDupes();
+            DataTable r = fd.DeleteDupes(t, t.Columns.Count - 2, 1, t.Columns.Count - 2, order, mode);
+            Assert.False(fd.Canceled);
+            Assert.Equal(expected, Ids(r));
+            Assert.Equal(t.Columns.Count, r.Columns.Count);
+        }
+
+        // Database: 1 matches the first import record, 2 and 3 have none. The import has other columns in another order.
+        private static DataTable Db() => Table("ID Name:0.5::c City:0.5:",
+            new object[] { 1, "Hans Meier", "Berlin" }, new object[] { 2, "Anna Schmidt", "Berlin" }, new object[] { 3, "Peter Schulz", "Hamburg" });
+
+        private static DataTable Import()
+        {
+            var t = new DataTable();
+            t.Columns.Add("City");
+            t.Columns.Add("Name");
+            t.Rows.Add("Berlin", "Hans Meyer");
+            t.Rows.Add("Köln", "Eva Lang");
+            return t;
+        }
+
+        [Theory]
+        [InlineData(MatchReturnResults.FuzzyMatchNegativeList, new[] { 2, 3 })]
+        [InlineData(MatchReturnResults.FuzzyMatchPositiveList, new[] { 1 })]
+        [InlineData(MatchReturnResults.FuzzyMatchBoth, new[] { 1, 2, 3 })]
+        public void FuzzyMatchListsDatabaseRecordsWithOrWithoutAMatch(MatchReturnResults mode, int[] expected)
+        {
+            DataTable db = Db(), imp = Import();
+            DataTable r = Engine(db, imp).FuzzyMatch(db, imp, 90, 2.0 / 3, mode, true, null);
+            Assert.Equal(expected, Ids(r));
+            Assert.Equal(new[] { "ID", "Name", "City", "FuzzyMatchFactor" }, r.Columns.Cast<DataColumn>().Take(4).Select(c => c.ColumnName));
+            Assert.All(r.Rows.Cast<DataRow>(), x => Assert.Equal((int)x["ID"] == 1 ? 1 : 0, (int)x[r.Columns.Count - 1]));
+        }
+
+        [Theory]
+        [InlineData(MergeReturnResults.FuzzyMergeNewOnly, "Eva Lang:1")]
+        [InlineData(MergeReturnResults.FuzzyMergeOnlyDupes, "Hans Meier:0 Hans Meyer:1")]
+        [InlineData(MergeReturnResults.FuzzyMergeClean, "Hans Meier:0 Anna Schmidt:0 Peter Schulz:0 Eva Lang:1")]
+        [InlineData(MergeReturnResults.FuzzyMergeNewDupes, "Hans Meyer:1 Eva Lang:0")]
+        public void FuzzyMergeModes(MergeReturnResults mode, string expected)
+        {
+            DataTable db = Db(), imp = Import();
+            DataTable r = Engine(db, imp).FuzzyMerge(db, imp, 90, 2.0 / 3, mode, true, null);
+            Assert.Equal(expected, string.Join(" ", r.Rows.Cast<DataRow>().Select(x => x["Name"] + ":" + x[r.Columns.Count - 1])));
+            Assert.Equal(typeof(int), r.Columns[r.Columns.Count - 1].DataType);
+            Assert.Equal("FuzzyMatchFactor", r.Columns[3].ColumnName);
+            if (mode == MergeReturnResults.FuzzyMergeOnlyDupes)
+                Assert.Single(r.Rows.Cast<DataRow>().Select(x => x["FuzzyDupesID"]).Distinct());
+            DataRow eva = r.Rows.Cast<DataRow>().FirstOrDefault(x => (string)x["Name"] == "Eva Lang");
+            if (eva != null)
+                Assert.True(eva.IsNull("ID") && (string)eva["City"] == "Köln");
+        }
+
+        [Fact]
+        public void ExactMatchFiltersByKeyAcrossColumnTypes()
+        {
+            DataTable db = Db();
+            var keys = new DataTable();
+            keys.Columns.Add("ID", typeof(string));
+            keys.Rows.Add("2");
+            keys.Rows.Add("3");
+            var fd = new KS.FuzzyDupesNet.FuzzyDupes();
+            DataTable neg = fd.ExactMatch(db, keys, 0, ExactMatchReturnResults.dbResultsNegative);
+            Assert.Equal(new[] { 1 }, Ids(neg));
+            Assert.Null(neg.DataSet);
+            Assert.Equal(new[] { 2, 3 }, Ids(fd.ExactMatch(db, keys, 0, ExactMatchReturnResults.dbResultsPositive)));
+            Assert.False(fd.Canceled);
+        }
+
+        [Fact]
+        public void NormalizeXmlShipsEveryRuleAndABadPathThrows()
+        {
+            var ds = new DataSet();
+            ds.ReadXml(Xml);
+            var ids = ds.Tables["Formats"].Rows.Cast<DataRow>().Select(r => (string)r["ID"]).ToList();
+            Assert.Empty("STANDARD DEFAULT EMAIL FULLNAME COMPANYBRANCH TITLE FIRSTNAME LASTNAME PHONENUMBER STREETADDRESS ZIPCODE CITY COUNTRY STATE".Split(' ').Except(ids));
+            Assert.ThrowsAny<Exception>(() => new NormalizationRules().LoadFormats(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "missing", "Normalize.xml")));
+        }
+    }
+}
