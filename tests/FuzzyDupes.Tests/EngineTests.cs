@@ -62,14 +62,14 @@ namespace FuzzyDupes.Tests
 
         private static string GroupOf(DataTable t, int id) => t.Rows.Cast<DataRow>().Where(r => (int)r["ID"] == id).Select(r => (string)r["FuzzyDupesID"]).SingleOrDefault();
 
-        private static DataTable People() => Table("ID Name:0.5:FULLNAME Street:0.75:STREETADDRESS City:0.5::c:n",
-            new object[] { 1, "Hans Meier", "Hauptstr. 5", "Berlin" },
-            new object[] { 2, "hans  MEIER", "Hauptstr 5", "Berlin" },        // case and spacing
-            new object[] { 3, "Hans Meyer", "Hauptstr 5", "Berlin" },         // typo
-            new object[] { 4, "Herr Hans Meier", "Hauptstraße 5", "Berlin" }, // salutation and street rules
-            new object[] { 5, "Anna Schmidt", "Gartenweg 1", "Berlin" },
-            new object[] { 6, "Hans Meier", "Hauptstr 5", "Hamburg" },
-            new object[] { 7, "Hans Kurz", "Hauptstr 5", "Berlin" });
+        private static DataTable People() => Table("ID Name:0.5:FULLNAME Street:0.75:STREETADDRESS City:0.5::c:n Phone:10:",
+            new object[] { 1, "Hans Meier", "Hauptstr. 5", "Berlin", "030 1234" },
+            new object[] { 2, "hans  MEIER", "Hauptstr 5", "Berlin", "(030) 1234" },      // case, spacing, punctuation
+            new object[] { 3, "Hans Meyer", "Hauptstr 5", "Berlin", "030-1234" },         // typo
+            new object[] { 4, "Herr Hans Meier", "Hauptstraße 5", "Berlin", "030/1234" }, // salutation and street rules
+            new object[] { 5, "Anna Schmidt", "Gartenweg 1", "Berlin", "030 1234" },
+            new object[] { 6, "Hans Meier", "Hauptstr 5", "Berlin", "040 1234" },         // must be identical
+            new object[] { 7, "Hans Kurz", "Hauptstr 5", "Berlin", "030 1234" });
 
         [Fact]
         public void DupeSearchGroupsTyposCaseSpacingAndRuleReplacements()
@@ -77,7 +77,7 @@ namespace FuzzyDupes.Tests
             DataTable r = Search(People());
             Assert.Null(r.DataSet);
             Assert.Empty(r.PrimaryKey);
-            Assert.Equal(new[] { "ID", "Name", "Street", "City", "FuzzyMatchFactor", "FuzzyDupesID" }, r.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal(new[] { "ID", "Name", "Street", "City", "Phone", "FuzzyMatchFactor", "FuzzyDupesID" }, r.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Equal(typeof(double), r.Columns["FuzzyMatchFactor"].DataType);
             Assert.Equal(new[] { 1, 2, 3, 4 }, Ids(r));
             Assert.Single(r.Rows.Cast<DataRow>().Select(x => x["FuzzyDupesID"]).Distinct());
@@ -96,6 +96,29 @@ namespace FuzzyDupes.Tests
             DataTable r = Search(Table("ID Name:0.5::c Source:-10:",
                 new object[] { 1, "Hans Meier", "A" }, new object[] { 2, "Hans Meier", "B" }, new object[] { 3, "Hans Meier", "A" }));
             Assert.Equal(new[] { 1, 2 }, Ids(r));
+        }
+
+        [Fact]
+        public void CancelInTheProgressWindowReturnsNull()
+        {
+            // 3000 records without cluster columns: every pair is compared, long enough to press Cancel.
+            DataTable t = Table("ID Name:0.5:", Enumerable.Range(0, 3000).Select(i => new object[] { i, "Name " + i * 7919 }).ToArray());
+            var clicker = new System.Threading.Thread(() =>
+            {
+                for (int n = 0; n < 100; n++, System.Threading.Thread.Sleep(50))
+                {
+                    var f = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault();
+                    if (f != null)
+                    {
+                        f.BeginInvoke(new Action(() => ((System.Windows.Forms.Button)f.CancelButton).PerformClick()));
+                        return;
+                    }
+                }
+            });
+            clicker.Start();
+            var fd = Engine(t);
+            Assert.Null(fd.DupeSearch(t, 90, 2.0 / 3, DupeReturnResults.FuzzyDupesDupes, true, null));
+            Assert.True(fd.Canceled);
         }
 
         [Fact]

@@ -291,7 +291,8 @@ namespace KS.FuzzyDupesNet
             var seen = new HashSet<int>();
             for (int i = 0; i < a.Length && !pCancel; i++)
             {
-                pProgress = (int)(1000L * i / a.Length);
+                double done = (double)i / a.Length;
+                pProgress = (int)(1000 * (self ? 1 - (1 - done) * (1 - done) : done)); // self: row i has a.Length - i pairs
                 IEnumerable<int> candidates;
                 int first = self ? i + 1 : 0;
                 if (cl.Length == 0)
