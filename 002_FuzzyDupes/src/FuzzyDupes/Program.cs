@@ -47,11 +47,7 @@ namespace FuzzyDupes
 
         public static bool Is64bit { get { return IntPtr.Size == 8; } }
 
-        public static string CurrentGUIStyle
-        {
-            get { return GetMySetting("GUIStyleV8", "Studio2010").SafeString(); }
-            set { SaveMySetting("GUIStyleV8", value); }
-        }
+        public static string CurrentGUIStyle = "";
 
         public static Janus.Windows.UI.InheritableBoolean JanusBool(bool b)
         {

@@ -7,14 +7,14 @@ using VALSANO.Common;
 using VALSANO.GridMain;
 using KS.DBImport;
 using KS.FuzzyDupesNet;
-using KS.VisualStyles;
+using VALSANO.VisualStyles;
 using Janus.Windows.GridEX;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace FuzzyDupes
 {
-    public class frmMain : KS.VisualStyles.VistaWindow, KS.VisualStyles.IVisualStyleMenuHandler
+    public class frmMain : VALSANO.VisualStyles.VistaWindow, VALSANO.VisualStyles.IVisualStyleMenuHandler
     {
         #region "Publics"
 
@@ -24,7 +24,7 @@ namespace FuzzyDupes
 
         #region "Privates"
 
-        private KS.VisualStyles.VisualStyleMenuHandler m_VisualStyleMenuHandler;
+        private VALSANO.VisualStyles.VisualStyleMenuHandler m_VisualStyleMenuHandler;
         private clsMRU MRU;
         private bool bActivated = false;        
         private ISupportsEdit LastEditControl = null;
@@ -70,7 +70,7 @@ namespace FuzzyDupes
             InitializeComponent();
             SuspendLayout();
 
-            this.m_VisualStyleMenuHandler = new KS.VisualStyles.VisualStyleMenuHandler();
+            this.m_VisualStyleMenuHandler = new VALSANO.VisualStyles.VisualStyleMenuHandler();
             this.m_VisualStyleMenuHandler.Initialize(this, this.uiCommandManager1, this.MainMenu, this.mnuGUIStyles);
 
             string hs;

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using KS.VisualStyles;
+using VALSANO.VisualStyles;
 using Janus.Windows.UI.Tab;
 using Janus.Windows.EditControls;
 using Janus.Windows.GridEX.EditControls;
@@ -8,7 +8,7 @@ using Janus.Windows.GridEX;
 
 namespace FuzzyDupes
 {
-    partial class frmProjectWizard : KS.VisualStyles.VistaWindow
+    partial class frmProjectWizard : VALSANO.VisualStyles.VistaWindow
     {
         /// <summary>
         /// Required designer variable.

@@ -12,7 +12,7 @@ using KS.FuzzyDupesNet;
 
 namespace FuzzyDupes
 {
-    public partial class frmProjectWizard : KS.VisualStyles.VistaWindow
+    public partial class frmProjectWizard : VALSANO.VisualStyles.VistaWindow
     {
 
         private clsProject pProject;
