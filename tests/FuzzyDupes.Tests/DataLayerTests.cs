@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Text;
 using VALSANO.UniversalDB;
@@ -6,7 +7,7 @@ using Xunit;
 
 namespace FuzzyDupes.Tests
 {
-    // A CSV project as a .fdp file, loaded the way frmMain does: OpenProject, then ReopenProject.
+    // A CSV project in its .fdp file, loaded the way frmMain does: OpenProject, then ReopenProject.
     public class DataLayerTests : IDisposable
     {
         private readonly string Dir = Path.Combine(Path.GetTempPath(), "FuzzyDupesTests" + Guid.NewGuid().ToString("N"));
@@ -15,17 +16,23 @@ namespace FuzzyDupes.Tests
 
         public void Dispose() { Directory.Delete(this.Dir, true); }
 
+        // Saved by SaveProject and read back by OpenProject, as the program keeps a project.
         private clsProject OpenCsvProject(string Delimiter)
         {
             string d = Delimiter == "TAB" ? "\t" : Delimiter;
             string csv = Path.Combine(this.Dir, "Kunden.csv");
             File.WriteAllText(csv, $"Name{d}Ort\r\n\"Müller{d} Hans\"{d}Köln\r\nMeier{d}\"Bonn\r\nBeuel\"\r\nSchulz{d}Ulm\r\n", Encoding.UTF8);
-            string fdp = Path.Combine(this.Dir, "Kunden.fdp");
-            File.WriteAllText(fdp, "[Version]\r\nMajor=5\r\n[Database]\r\nDBMS=CSV\r\nID=\r\n[Connection]\r\nFilename=" + csv
-                + $"\r\nDelimiter={Delimiter}\r\nTextMarker=\"\r\nDecimalMarker=,\r\nConvertFromAscii=False\r\nColumnHeaders=True\r\n"
-                + "[Field_001]\r\nFieldname=Name\r\nCluster=1\r\nDSearch=1\r\n");
-            var project = new clsProject { ProjPath = fdp };
+            var saved = new clsProject { ProjPath = Path.Combine(this.Dir, "Kunden.fdp"), DBMS = UniversalDB.DBFTypes.CSV, ID = "" };
+            saved.ConnectionParams = new Hashtable
+            {
+                { "Filename", csv }, { "Delimiter", Delimiter }, { "TextMarker", "\"" }, { "DecimalMarker", "," },
+                { "ConvertFromAscii", false }, { "ColumnHeaders", true }
+            };
+            saved.CollFields.Add("Name", true, true, 1, false, true, "DEFAULT", "", "");
+            Assert.True(saved.SaveProject());
+            var project = new clsProject { ProjPath = saved.ProjPath };
             Assert.True(project.OpenProject());
+            Assert.Equal(UniversalDB.DBFTypes.CSV, project.DBMS);
             return project;
         }
 
