@@ -1,0 +1,70 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using VALSANO.UniversalDB;
+using Xunit;
+
+namespace FuzzyDupes.Tests
+{
+    // Windows Contacts: a folder tree of *.contact XML files, written here in the schema Contact.cs reads.
+    public class ContactsTests : IDisposable
+    {
+        private readonly string Dir = Path.Combine(Path.GetTempPath(), "FuzzyDupesContacts" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose() { Directory.Delete(this.Dir, true); }
+
+        private string WriteContact(string Folder, string Given, string Family, string More = "")
+        {
+            string folder = Path.Combine(this.Dir, Folder);
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, Given + " " + Family + ".contact");
+            File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\r\n<c:contact c:Version=\"1\" xmlns:c=\"http://schemas.microsoft.com/Contact\">"
+                + "<c:CreationDate>2009-03-01T10:00:00Z</c:CreationDate><c:ContactIDCollection><c:ContactID c:ElementID=\"1\"><c:Value>" + Guid.NewGuid()
+                + "</c:Value></c:ContactID></c:ContactIDCollection><c:NameCollection><c:Name><c:FormattedName>" + Given + " " + Family + "</c:FormattedName><c:GivenName>"
+                + Given + "</c:GivenName><c:FamilyName>" + Family + "</c:FamilyName></c:Name></c:NameCollection>" + More + "</c:contact>");
+            return file;
+        }
+
+        private static string Labelled(string Element, string Content, params string[] Labels)
+        {
+            return "<c:" + Element + ">" + Content + "<c:LabelCollection>" + string.Concat(Labels.Select(l => "<c:Label>" + l + "</c:Label>"))
+                + "</c:LabelCollection></c:" + Element + ">";
+        }
+
+        [Fact]
+        public void TheReaderMapsEachFileToARowUpToTheLimit()
+        {
+            string anna = WriteContact("", "Anna", "Schmidt", "<c:Gender>Female</c:Gender><c:Notes>VIP</c:Notes><c:EmailAddressCollection>"
+                + "<c:EmailAddress><c:Type>SMTP</c:Type><c:Address>anna@privat.example</c:Address></c:EmailAddress>"
+                + Labelled("EmailAddress", "<c:Type>SMTP</c:Type><c:Address>anna@firma.example</c:Address>", "Preferred") + "</c:EmailAddressCollection>"
+                + "<c:PhoneNumberCollection>" + Labelled("PhoneNumber", "<c:Number>0221 1</c:Number>", "Voice", "Business")
+                + Labelled("PhoneNumber", "<c:Number>0221 2</c:Number>", "Fax", "Business") + Labelled("PhoneNumber", "<c:Number>0170 3</c:Number>", "Cellular")
+                + "</c:PhoneNumberCollection><c:PhysicalAddressCollection>" + Labelled("PhysicalAddress", "<c:Street>Hauptstr. 1</c:Street><c:Locality>Köln</c:Locality>"
+                + "<c:PostalCode>50667</c:PostalCode>", "Business") + "</c:PhysicalAddressCollection><c:PositionCollection>"
+                + Labelled("Position", "<c:Company>ACME GmbH</c:Company><c:JobTitle>Einkauf</c:JobTitle>", "Business") + "</c:PositionCollection>"
+                + "<c:DateCollection>" + Labelled("Date", "<c:Value>1980-05-17T00:00:00Z</c:Value>", "wab:Birthday") + "</c:DateCollection>"
+                + "<c:UrlCollection>" + Labelled("Url", "<c:Value>http://anna.example</c:Value>", "Personal") + "</c:UrlCollection>");
+            WriteContact("Work", "Bernd", "Meier");
+            WriteContact("Work", "Carla", "Huber");
+            var reader = new clsWindowsContactsReader();
+
+            Assert.Equal(2, reader.GetDataset(this.Dir, 2).Tables[0].Rows.Count);
+            File.WriteAllText(Path.Combine(this.Dir, "broken.contact"), "<c:contact xmlns:c=\"http://schemas.microsoft.com/Contact\"><c:NameCollection>");
+            DataTable t = reader.GetDataset(this.Dir, 0).Tables[0];
+
+            Assert.Equal(3, t.Rows.Count);
+            Assert.Equal(1, reader.ErrorCount);
+            DataRow a = t.Select("LastName = 'Schmidt'").Single();
+            Assert.Equal(anna, a["FilePath"]);
+            Assert.Equal(new object[] { "Anna Schmidt", "Anna", "anna@firma.example", "Frau", "VIP" },
+                new[] { a["DisplayName"], a["FirstName"], a["Email"], a["Gender"], a["Comment"] });
+            Assert.Equal(new object[] { "0221 1", "0221 2", "0170 3", DBNull.Value, "Hauptstr. 1", "Köln", "50667", "ACME GmbH", "Einkauf", "http://anna.example" },
+                new[] { a["BusinessTelephoneNumber"], a["BusinessFaxNumber"], a["MobileTelephoneNumber"], a["HomeTelephoneNumber"], a["BusinessAddressStreet"],
+                    a["BusinessAddressCity"], a["BusinessAddressPostalCode"], a["CompanyName"], a["JobTitle"], a["PersonalHomePage"] });
+            Assert.Equal(new DateTime(1980, 5, 17), a["Birthday"]);
+            Assert.Equal(DBNull.Value, a["Anniversary"]);
+            Assert.Equal(new[] { "Work", "Work" }, t.Select("Folder <> ''").Select(r => (string)r["Folder"]));
+        }
+    }
+}
