@@ -477,7 +477,7 @@ namespace VALSANO.UniversalDB
             //Mit Outlook-Objekt verbinden
             try
             {
-                object o = Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0006F03A-0000-0000-C000-000000000046")));
+                object o = new Microsoft.Office.Interop.Outlook.Application();
                 mobjOutlook = (Microsoft.Office.Interop.Outlook.Application)o;
             }
             catch
@@ -577,11 +577,11 @@ namespace VALSANO.UniversalDB
             }
             // The session is released here, so DeleteItem needs InitDelete to open a new one
             // first.
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(mobjNamespace);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(mobjNamespace)) System.Runtime.InteropServices.Marshal.ReleaseComObject(mobjNamespace);
             mobjNamespace = null;
 
             //Verbindung zum Outlook-Objekt lösen
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(mobjOutlook);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(mobjOutlook)) System.Runtime.InteropServices.Marshal.ReleaseComObject(mobjOutlook);
             mobjOutlook = null;
             this.cmdCheckAll.Enabled = TV.GetNodeCount(false) > 0;
             this.cmdCheckNone.Enabled = TV.GetNodeCount(false) > 0;
@@ -983,7 +983,7 @@ namespace VALSANO.UniversalDB
                                     {
                                         if (Item != null)
                                         {
-                                            System.Runtime.InteropServices.Marshal.ReleaseComObject(Item);
+                                            if (System.Runtime.InteropServices.Marshal.IsComObject(Item)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Item);
                                             Item = null;
                                         }
                                     }
@@ -1014,7 +1014,7 @@ namespace VALSANO.UniversalDB
                                         {
                                             if (Item != null)
                                             {
-                                                System.Runtime.InteropServices.Marshal.ReleaseComObject(Item);
+                                                if (System.Runtime.InteropServices.Marshal.IsComObject(Item)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Item);
                                                 Item = null;
                                             }
                                         }
@@ -1025,7 +1025,7 @@ namespace VALSANO.UniversalDB
                                 // above returns before this point.
                                 if (Items != null)
                                 {
-                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Items);
+                                    if (System.Runtime.InteropServices.Marshal.IsComObject(Items)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Items);
                                     Items = null;
                                 }
                             }
@@ -1086,7 +1086,7 @@ namespace VALSANO.UniversalDB
                                     }
                                     finally
                                     {
-                                        System.Runtime.InteropServices.Marshal.ReleaseComObject(Item);
+                                        if (System.Runtime.InteropServices.Marshal.IsComObject(Item)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Item);
                                     }
                                     Item = Items.GetNext();
                                     while (Item != null)
@@ -1113,14 +1113,14 @@ namespace VALSANO.UniversalDB
                                         }
                                         finally
                                         {
-                                            System.Runtime.InteropServices.Marshal.ReleaseComObject(Item);
+                                            if (System.Runtime.InteropServices.Marshal.IsComObject(Item)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Item);
                                         }
                                         Item = Items.GetNext();
                                     }
                                 }
                                 if (Items != null)
                                 {
-                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Items);
+                                    if (System.Runtime.InteropServices.Marshal.IsComObject(Items)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Items);
                                     Items = null;
                                 }
                             }
@@ -1383,7 +1383,7 @@ namespace VALSANO.UniversalDB
                 {
                     if (objItem != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(objItem);
+                        if (System.Runtime.InteropServices.Marshal.IsComObject(objItem)) System.Runtime.InteropServices.Marshal.ReleaseComObject(objItem);
                         objItem = null;
                     }
                 }
@@ -1408,7 +1408,7 @@ namespace VALSANO.UniversalDB
                 try
                 {
                     mobjNamespace.Logoff();
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(mobjNamespace);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(mobjNamespace)) System.Runtime.InteropServices.Marshal.ReleaseComObject(mobjNamespace);
                     mobjNamespace = null;
                 }
                 catch
@@ -1421,7 +1421,7 @@ namespace VALSANO.UniversalDB
                 try
                 {
                     mobjOutlook.Quit();
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(mobjOutlook);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(mobjOutlook)) System.Runtime.InteropServices.Marshal.ReleaseComObject(mobjOutlook);
                     mobjOutlook = null;
                 }
                 catch
