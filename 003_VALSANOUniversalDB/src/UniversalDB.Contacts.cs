@@ -40,7 +40,10 @@ namespace VALSANO.UniversalDB
             return this.ReopenDatabase(DBFTypes.WindowsContacts, new Hashtable { { "Path", path } }, this.MaxRecords);
         }
 
-        /// <summary>The dialog imports the ticked folders (up to MaxRecords rows) when the user clicks OK.</summary>
+        /// <summary>
+        /// The dialog imports the ticked folders (up to MaxRecords rows) when the user clicks OK. All
+        /// ticked folders are kept: a limited import reads (FoldersColl) only the first of them.
+        /// </summary>
         public bool OpenOutlook()
         {
             using (var frm = new frmSelectOutlookContactFolder { MaxRows = this.MaxRecords })
@@ -50,8 +53,16 @@ namespace VALSANO.UniversalDB
                 if (!frm.bOK)
                     return false;
                 var p = new Hashtable();
-                for (int i = 0; i < frm.FoldersColl.Count; i++)
-                    p.Add("Folder" + (i + 1).ToString("000"), frm.FoldersColl[i]);
+                void AddTicked(TreeNodeCollection Nodes)
+                {
+                    foreach (TreeNode n in Nodes)
+                    {
+                        if (n.Checked && n.Tag is Microsoft.Office.Interop.Outlook.MAPIFolder f && !p.ContainsValue(f.EntryID))
+                            p.Add("Folder" + (p.Count + 1).ToString("000"), f.EntryID);
+                        AddTicked(n.Nodes);
+                    }
+                }
+                AddTicked(frm.TV.Nodes);
                 this.SetSource(frm.DataSet, DBFTypes.Outlook, p, TypeString(DBFTypes.Outlook), frm.DataSet.Tables[0].TableName);
                 return true;
             }
