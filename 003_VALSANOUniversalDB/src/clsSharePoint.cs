@@ -314,7 +314,7 @@ namespace VALSANO.UniversalDB
                 dr["List"] = ListName;
                 if (item.Attributes["ows_ID"] != null)
                 {
-                    dr["ID"] = ObjectExtensions.SafeInt(item.Attributes["ows_ID"]);
+                    dr["ID"] = ObjectExtensions.SafeInt(item.Attributes["ows_ID"].Value);
                 }
                 this.SetDataRowValue("ows_Title", "LastName", ref dr, item);
                 this.SetDataRowValue("ows_FirstName", "FirstName", ref dr, item);
