@@ -32,7 +32,15 @@ namespace SharePointLists
             var l = new HttpListener();
             l.Prefixes.Add("http://127.0.0.1:" + Port + "/");
             l.Start();
-            new Thread(() => { try { while (true) Answer(l.GetContext(), ListFile); } catch when (!l.IsListening) { } }) { IsBackground = true }.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext c;
+                    try { c = l.GetContext(); } catch (Exception) { return; } // closed
+                    try { Answer(c, ListFile); } catch (Exception) { } // the client went away
+                }
+            }) { IsBackground = true }.Start();
             return l;
         }
 
