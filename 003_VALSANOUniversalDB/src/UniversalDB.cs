@@ -123,6 +123,13 @@ namespace VALSANO.UniversalDB
             return null;
         }
 
+        /// <summary>An open connection, or null.</summary>
+        public System.Data.OleDb.OleDbConnection OpenAccessConnection(Hashtable Params)
+        {
+            NotAvailable(DBFTypes.Access);
+            return null;
+        }
+
         private static bool NotAvailable(DBFTypes Type)
         {
             modGlobal.ErrMsgBox(string.Format(Resources.UDB1, TypeString(Type)));

@@ -64,7 +64,7 @@ namespace FuzzyDupes
             {
                 if (!pMenu.Commands[0].Commands.Contains("MRUSeparator"))
                 {
-                    UICommand cmd = new UICommand("MRUSeparator", "", CommandType.Separator);
+                    UICommand cmd = new UICommand("MRUSeparator", "", Janus.Windows.UI.CommandBars.CommandType.Separator);
                     index = pMenu.Commands[0].Commands.Count - 1;
                     pMenu.Commands[0].Commands.Insert(index, cmd);
                 }
