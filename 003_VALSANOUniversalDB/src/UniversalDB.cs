@@ -14,7 +14,7 @@ namespace VALSANO.UniversalDB
     /// One data source of a project: opens it with the user (Open*) or again from its stored
     /// ConnectionParams (ReopenDatabase) and holds the loaded table in DS.Tables[0].
     /// </summary>
-    public class UniversalDB
+    public partial class UniversalDB
     {
         public enum DBFTypes { NONE, CSV, Excel, Access, SQLServer, WindowsContacts, Outlook, Sharepoint, BulkMailer, ODBC, ADODB, OLEDB }
 
@@ -105,7 +105,6 @@ namespace VALSANO.UniversalDB
         public bool OpenSQLServer() { return NotAvailable(DBFTypes.SQLServer); }
         public bool OpenWindowsContacts() { return NotAvailable(DBFTypes.WindowsContacts); }
         public bool OpenOutlook() { return NotAvailable(DBFTypes.Outlook); }
-        public bool OpenSharePoint() { return NotAvailable(DBFTypes.Sharepoint); }
         public bool OpenBulkMailer3() { return NotAvailable(DBFTypes.BulkMailer); }
         public bool OpenDotNetDatalink() { return NotAvailable(DBFTypes.ODBC); }
 
@@ -135,6 +134,8 @@ namespace VALSANO.UniversalDB
         /// </summary>
         public bool ReopenDatabase(DBFTypes Type, Hashtable Params, int MaxRecords)
         {
+            if (Type == DBFTypes.Sharepoint)
+                return this.ReopenSharePoint(Params, MaxRecords);
             if (Type != DBFTypes.CSV)
                 return NotAvailable(Type);
             string file = Params["Filename"].SafeString();
