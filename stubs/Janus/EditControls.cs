@@ -104,6 +104,13 @@ namespace Janus.Windows.EditControls
         public PanelVisualStyle VisualStyle { get => style; set { style = value; Invalidate(); } }
         public FrameStyle FrameStyle { get => frameStyle; set { frameStyle = value; Invalidate(); } }
 
+        // Docked children added while the designer suspends layout get their bounds once the control exists.
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            PerformLayout();
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             var line = StyleColors.Of((int)style)[3];

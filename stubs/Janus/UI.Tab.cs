@@ -136,6 +136,13 @@ namespace Janus.Windows.UI.Tab
                 p.SetBounds(b, HeaderHeight + b, Math.Max(0, Width - 2 * b), Math.Max(0, Height - HeaderHeight - 2 * b));
         }
 
+        // Pages added while the designer suspends layout get their bounds once the control exists.
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            PerformLayout();
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             var s = StyleColors.Of((int)style);
