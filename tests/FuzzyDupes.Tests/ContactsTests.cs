@@ -8,7 +8,7 @@ using Xunit;
 namespace FuzzyDupes.Tests
 {
     // Windows Contacts: a folder tree of *.contact XML files, written here in the schema Contact.cs reads.
-    public class ContactsTests : IDisposable
+    public partial class ContactsTests : IDisposable
     {
         private readonly string Dir = Path.Combine(Path.GetTempPath(), "FuzzyDupesContacts" + Guid.NewGuid().ToString("N"));
 
