@@ -103,7 +103,6 @@ namespace VALSANO.UniversalDB
         public bool OpenExcel() { return NotAvailable(DBFTypes.Excel); }
         public bool OpenAccess() { return NotAvailable(DBFTypes.Access); }
         public bool OpenSQLServer() { return NotAvailable(DBFTypes.SQLServer); }
-        public bool OpenSharePoint() { return NotAvailable(DBFTypes.Sharepoint); }
         public bool OpenBulkMailer3() { return NotAvailable(DBFTypes.BulkMailer); }
         public bool OpenDotNetDatalink() { return NotAvailable(DBFTypes.ODBC); }
 
@@ -140,6 +139,8 @@ namespace VALSANO.UniversalDB
         /// </summary>
         public bool ReopenDatabase(DBFTypes Type, Hashtable Params, int MaxRecords)
         {
+            if (Type == DBFTypes.Sharepoint)
+                return this.ReopenSharePoint(Params, MaxRecords);
             if (Type == DBFTypes.WindowsContacts || Type == DBFTypes.Outlook)
                 return this.ReopenContacts(Type, Params, MaxRecords);
             if (Type != DBFTypes.CSV)
