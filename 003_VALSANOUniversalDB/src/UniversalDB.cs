@@ -103,8 +103,6 @@ namespace VALSANO.UniversalDB
         public bool OpenExcel() { return NotAvailable(DBFTypes.Excel); }
         public bool OpenAccess() { return NotAvailable(DBFTypes.Access); }
         public bool OpenSQLServer() { return NotAvailable(DBFTypes.SQLServer); }
-        public bool OpenWindowsContacts() { return NotAvailable(DBFTypes.WindowsContacts); }
-        public bool OpenOutlook() { return NotAvailable(DBFTypes.Outlook); }
         public bool OpenBulkMailer3() { return NotAvailable(DBFTypes.BulkMailer); }
         public bool OpenDotNetDatalink() { return NotAvailable(DBFTypes.ODBC); }
 
@@ -143,6 +141,8 @@ namespace VALSANO.UniversalDB
         {
             if (Type == DBFTypes.Sharepoint)
                 return this.ReopenSharePoint(Params, MaxRecords);
+            if (Type == DBFTypes.WindowsContacts || Type == DBFTypes.Outlook)
+                return this.ReopenContacts(Type, Params, MaxRecords);
             if (Type != DBFTypes.CSV)
                 return NotAvailable(Type);
             string file = Params["Filename"].SafeString();
