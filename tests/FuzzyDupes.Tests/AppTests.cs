@@ -1,0 +1,78 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Janus.Windows.UI.CommandBars;
+using KS.FuzzyDupesNet;
+using VALSANO.UniversalDB;
+using Xunit;
+
+namespace FuzzyDupes.Tests
+{
+    // The main window's first jobs, through frmMain's own code.
+    public class AppTests : IDisposable
+    {
+        private readonly string Dir = Path.Combine(Path.GetTempPath(), "FuzzyDupesApp" + Guid.NewGuid().ToString("N"));
+
+        public AppTests() { Directory.CreateDirectory(this.Dir); }
+
+        public void Dispose() { Directory.Delete(this.Dir, true); }
+
+        private static object Call(object target, string method, params object[] args) =>
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+
+        private static T Field<T>(object target, string name) =>
+            (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+
+        [Fact]
+        public void ACsvProjectIsSearchedAsTheMainWindowConfiguresTheEngine()
+        {
+            string csv = Path.Combine(this.Dir, "people.csv");
+            File.WriteAllText(csv, "First;Last;City\r\nAnna;Meier;Berlin\r\nAnna;Maier;Berlin\r\nPeter;Schmidt;Bonn\r\nKlaus;Becker;Ulm\r\n");
+            var project = new clsProject { ProjPath = Path.Combine(this.Dir, "people.fdp"), DBMS = UniversalDB.DBFTypes.CSV, ID = "" };
+            project.ConnectionParams = new Hashtable { { "Filename", csv }, { "Delimiter", ";" }, { "TextMarker", "\"" }, { "ColumnHeaders", true } };
+            foreach (string name in new[] { "First", "Last", "City" })
+                project.CollFields.Add(name, true, true, 1, false, true, "", "", "");
+            Assert.True(project.ReopenProject(0));
+            Program.Project = project;
+
+            using (var main = new frmMain())
+            {
+                var engine = (KS.FuzzyDupesNet.FuzzyDupes)Call(main, "GetInitializedFuzzyDupesObject", project.UDB.DS, null, null);
+                DataTable result = engine.DupeSearch(project.UDB.DS.Tables[0], 80, project.ClusterThreshold, DupeReturnResults.FuzzyDupesDupes, false, null);
+                Assert.Equal(new[] { 1, 2 }, result.Rows.Cast<DataRow>().Select(r => (int)r["_Line#"]).OrderBy(n => n));
+                Assert.Single(result.Rows.Cast<DataRow>().Select(r => r["FuzzyDupesID"]).Distinct());
+            }
+        }
+
+        [Fact]
+        public void RecentFilesKeepSixNewestFirstWithoutDuplicates()
+        {
+            var saved = Enumerable.Range(1, 6).Select(i => Program.GetMySetting("MRU0" + i, "")).ToArray();
+            try
+            {
+                for (int i = 1; i <= 6; i++)
+                    Program.SaveMySetting("MRU0" + i, "");
+                using (var main = new frmMain())
+                {
+                    var menu = Field<UICommandBar>(main, "MainMenu");
+                    var mru = new clsMRU(menu);
+                    for (int i = 1; i <= 8; i++)
+                        mru.AddMRUItem(Path.Combine(this.Dir, i + ".fdp"));
+                    mru.AddMRUItem(Path.Combine(this.Dir, "5.fdp"));
+
+                    var entries = menu.Commands[0].Commands.Cast<UICommand>().Where(c => c.Key == "MRU").Select(c => Path.GetFileName(c.TagString)).ToArray();
+                    Assert.Equal(new[] { "5.fdp", "8.fdp", "7.fdp", "6.fdp", "4.fdp", "3.fdp" }, entries);
+                    Assert.Equal(Path.Combine(this.Dir, "5.fdp"), Program.GetMySetting("MRU01", ""));
+                }
+            }
+            finally
+            {
+                for (int i = 1; i <= 6; i++)
+                    Program.SaveMySetting("MRU0" + i, saved[i - 1]);
+            }
+        }
+    }
+}
