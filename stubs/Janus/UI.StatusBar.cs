@@ -83,6 +83,8 @@ namespace Janus.Windows.UI.StatusBar
             if (item == null)
                 return;
             item.Available = visible;
+            if (item is ToolStripControlHost host)
+                host.Control.Visible = visible; // Mono leaves a hosted control shown otherwise
             if (item is ToolStripProgressBar pb)
                 pb.Value = Math.Max(pb.Minimum, Math.Min(pb.Maximum, value));
             else if (item is ToolStripStatusLabel l)
