@@ -68,6 +68,14 @@ namespace Janus.Windows.EditControls
         public new object SelectedValue { get => (SelectedItem as UIComboBoxItemCollection.Item)?.Value; set => SelectedIndex = Items.IndexOf(value); }
         public event CancelEventHandler DroppingDown;
 
+        // A drop-down list keeps a text set by code even when no item matches it (yet).
+        string unlisted;
+        public override string Text
+        {
+            get => DropDownStyle == ComboBoxStyle.DropDownList && SelectedIndex < 0 && unlisted != null ? unlisted : base.Text;
+            set { unlisted = value; base.Text = value; }
+        }
+
         public ComboStyle ComboStyle
         {
             get => DropDownStyle == ComboBoxStyle.DropDownList ? ComboStyle.DropDownList : ComboStyle.Combo;

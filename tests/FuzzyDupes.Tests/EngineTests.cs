@@ -127,6 +127,10 @@ namespace FuzzyDupes.Tests
             DataTable r = Search(Table("ID Name:0.5: Zip:0::c",
                 new object[] { 1, "Hans Meier", "10115" }, new object[] { 2, "Hans Meier", "10115" }, new object[] { 3, "Hans Meier", "20095" }));
             Assert.Equal(new[] { 1, 2 }, Ids(r));
+            // Empty cluster columns (standard fields a source leaves blank) do not keep a pair apart.
+            r = Search(Table("ID Name:0.5::c Street:0.5::c City:0.5::c",
+                new object[] { 1, "Hans Meier", "", null }, new object[] { 2, "Hans Meier", "", null }, new object[] { 3, "Eva Lang", "", null }));
+            Assert.Equal(new[] { 1, 2 }, Ids(r));
         }
 
         [Fact]

@@ -4,7 +4,7 @@
 // compared columns (weights 0.25 / 0.5 / 0.75); weight 10 requires identical values, -10 different ones. An empty value
 // skips the column unless CompareNull is set; then empty is a value of its own (two empties are equal).
 // Candidates: two records must share a key (first or last two characters) in at least ClusterThreshold (a fraction)
-// of the cluster columns; without cluster columns every pair is compared. Pairs at or above Threshold (percent) form
+// of the cluster columns that both have a value in (empty counts as a value with CompareNull); without cluster columns every pair is compared. Pairs at or above Threshold (percent) form
 // groups, joined best pair first and transitively, never joining records that break a 10 / -10 condition.
 // Results are new tables (no DataSet, no constraints): the source columns, then FuzzyMatchFactor (fraction),
 // FuzzyDupesID (group id, string) and/or FuzzyDupesFlag (int).
@@ -270,7 +270,8 @@ namespace KS.FuzzyDupesNet
                 bestB = bestA;
             }
             int[] cl = Enumerable.Range(0, pAct.Length).Where(k => pAct[k].Cluster).ToArray();
-            int need = Math.Min(cl.Length, Math.Max(1, (int)Math.Ceiling(clusterThreshold * cl.Length - 1e-9)));
+            Func<int, int> need = filled => Math.Max(1, (int)Math.Ceiling(clusterThreshold * filled - 1e-9));
+            int[] filledB = b.Select(r => cl.Count(c => Keys(r[c], pAct[c]).Any())).ToArray();
             var index = new Dictionary<string, List<int>>[cl.Length];
             for (int c = 0; c < cl.Length; c++)
             {
@@ -315,7 +316,8 @@ namespace KS.FuzzyDupesNet
                             }
                         }
                     }
-                    candidates = count.Where(p => p.Value >= need).Select(p => p.Key).ToList();
+                    int filledA = cl.Count(c => Keys(a[i][c], pAct[c]).Any());
+                    candidates = count.Where(p => p.Value >= need(Math.Min(filledA, filledB[p.Key]))).Select(p => p.Key).ToList();
                 }
                 foreach (int j in candidates)
                 {
