@@ -9,9 +9,6 @@ using KS.FuzzyDupesNet;
 using VALSANO.UniversalDB;
 using Xunit;
 
-// Tests that show forms or message boxes look at Application.OpenForms: run them one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace FuzzyDupes.Tests
 {
     // The main window's first jobs, through frmMain's own code.
