@@ -16,7 +16,7 @@ namespace VALSANO.UniversalDB
     /// </summary>
     public partial class UniversalDB
     {
-        public enum DBFTypes { NONE, CSV, Excel, Access, SQLServer, WindowsContacts, Outlook, Sharepoint, BulkMailer, ODBC, ADODB, OLEDB }
+        public enum DBFTypes { NONE, CSV, Excel, Access, SQLServer, WindowsContacts, Outlook, Sharepoint, BulkMailer, ODBC, OLEDB }
 
         public delegate void ShowStatusEventHandler(string S, bool WaitCursor);
         public delegate void ProgressChangeEventHandler(int PercentDone);
@@ -31,7 +31,7 @@ namespace VALSANO.UniversalDB
         public string[] PrimaryKeys { get; private set; }
         /// <summary>Opening and closing quote of the source's SQL names, e.g. "[]"; "" for none.</summary>
         public string QuotedIdentifiers { get; private set; } = "";
-        public string CompleteTablename => QuoteIdentifier(this.Tablename, this.QuotedIdentifiers);
+        public string CompleteTablename { get; private set; } = "";
         /// <summary>Row limit of the Open* methods; 0 loads all rows.</summary>
         public int MaxRecords { get; set; }
         /// <summary>Owner of the dialogs the Open* methods show.</summary>
@@ -54,7 +54,6 @@ namespace VALSANO.UniversalDB
                 case DBFTypes.Sharepoint: return Resources.UDB_DBFTypeSharePoint;
                 case DBFTypes.BulkMailer: return Resources.UDB_DBFBulkMailer3;
                 case DBFTypes.ODBC:
-                case DBFTypes.ADODB:
                 case DBFTypes.OLEDB: return Resources.UDB_DBFTypeDatalink;
                 default: return Resources.UDB_DBFTypeUnknown;
             }
@@ -100,34 +99,8 @@ namespace VALSANO.UniversalDB
         }
 
         // Sources whose loaders come with later work: they say so instead of loading anything.
-        public bool OpenExcel() { return NotAvailable(DBFTypes.Excel); }
-        public bool OpenAccess() { return NotAvailable(DBFTypes.Access); }
-        public bool OpenSQLServer() { return NotAvailable(DBFTypes.SQLServer); }
         public bool OpenWindowsContacts() { return NotAvailable(DBFTypes.WindowsContacts); }
         public bool OpenOutlook() { return NotAvailable(DBFTypes.Outlook); }
-        public bool OpenBulkMailer3() { return NotAvailable(DBFTypes.BulkMailer); }
-        public bool OpenDotNetDatalink() { return NotAvailable(DBFTypes.ODBC); }
-
-        /// <summary>An open connection, or null.</summary>
-        public SqlConnection OpenSQLServerConnection(Hashtable Params)
-        {
-            NotAvailable(DBFTypes.SQLServer);
-            return null;
-        }
-
-        /// <summary>An open connection, or null.</summary>
-        public DbConnection OpenDotNetDatalinkConnection(Hashtable Params)
-        {
-            NotAvailable(DBFTypes.ODBC);
-            return null;
-        }
-
-        /// <summary>An open connection, or null.</summary>
-        public System.Data.OleDb.OleDbConnection OpenAccessConnection(Hashtable Params)
-        {
-            NotAvailable(DBFTypes.Access);
-            return null;
-        }
 
         private static bool NotAvailable(DBFTypes Type)
         {
@@ -141,6 +114,8 @@ namespace VALSANO.UniversalDB
         /// </summary>
         public bool ReopenDatabase(DBFTypes Type, Hashtable Params, int MaxRecords)
         {
+            if (IsTableSource(Type))
+                return this.ReopenTable(Type, Params, MaxRecords);
             if (Type == DBFTypes.Sharepoint)
                 return this.ReopenSharePoint(Params, MaxRecords);
             if (Type != DBFTypes.CSV)
@@ -203,6 +178,7 @@ namespace VALSANO.UniversalDB
             this.Tablename = Table;
             this.PrimaryKeys = null;
             this.QuotedIdentifiers = "";
+            this.CompleteTablename = Table;
         }
 
         /// <summary>Cancels the load in progress; true when there was one to cancel.</summary>

@@ -55,13 +55,13 @@ namespace VALSANO.UniversalDB
             finally
             {
                 // Both COM objects are released on every path, including after an error, so no
-                // reference to the dialog or connection outlives this call.
-                if (objConnection != null)
+                // reference to the dialog or connection outlives this call (a plain stand-in object needs no release).
+                if (objConnection != null && Marshal.IsComObject(objConnection))
                 {
                     Marshal.ReleaseComObject(objConnection);
                     objConnection = null;
                 }
-                if (objDataLinksDlg != null)
+                if (objDataLinksDlg != null && Marshal.IsComObject(objDataLinksDlg))
                 {
                     Marshal.ReleaseComObject(objDataLinksDlg);
                     objDataLinksDlg = null;

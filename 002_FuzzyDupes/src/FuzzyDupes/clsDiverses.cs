@@ -67,7 +67,7 @@ namespace FuzzyDupes
             get
             {
                 bool flag = false;
-                flag = ((((this.UDB.dbType == UniversalDB.DBFTypes.Access) || (this.UDB.dbType == UniversalDB.DBFTypes.ADODB)) || ((this.UDB.dbType == UniversalDB.DBFTypes.OLEDB) || (this.UDB.dbType == UniversalDB.DBFTypes.SQLServer))) || (this.UDB.dbType == UniversalDB.DBFTypes.Outlook)) || (this.UDB.dbType == UniversalDB.DBFTypes.WindowsContacts);
+                flag = ((((this.UDB.dbType == UniversalDB.DBFTypes.Access) || (this.UDB.dbType == UniversalDB.DBFTypes.ODBC)) || ((this.UDB.dbType == UniversalDB.DBFTypes.OLEDB) || (this.UDB.dbType == UniversalDB.DBFTypes.SQLServer))) || (this.UDB.dbType == UniversalDB.DBFTypes.Outlook)) || (this.UDB.dbType == UniversalDB.DBFTypes.WindowsContacts);
                 return (flag && this.IsProjectOpen);
             }
         }
@@ -161,7 +161,7 @@ namespace FuzzyDupes
                     break;
 
                 case "7":
-                    this.pDBMS = UniversalDB.DBFTypes.ADODB;
+                    this.pDBMS = UniversalDB.DBFTypes.ODBC;
                     str = file.INIRead("Database", "Connection", "");
                     hashtable.Add("Connectionstring", str);
                     str = file.INIRead("Database", "Table", "");
@@ -263,7 +263,7 @@ namespace FuzzyDupes
                     base2 = new EditAccess();
                     break;
 
-                case UniversalDB.DBFTypes.ADODB:
+                case UniversalDB.DBFTypes.ODBC:
                     base2 = new EditADODB();
                     break;
 

@@ -5,7 +5,6 @@ using System.Data.OracleClient;
 
 using System.Windows.Forms;
 using VALSANO.VisualStyles;
-using VALSANO.Wab;
 using VALSANO.Common;
 using Microsoft.Win32;
 using Janus.Windows.GridEX;
