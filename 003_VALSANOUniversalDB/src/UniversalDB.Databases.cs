@@ -175,6 +175,7 @@ namespace VALSANO.UniversalDB
         private DbConnection Connect(DBFTypes Type, Hashtable Params)
         {
             DbConnection conn = null;
+            modGlobal.CursorWait();
             try
             {
                 conn = NewConnection(Type, Params);
@@ -184,8 +185,13 @@ namespace VALSANO.UniversalDB
             catch (Exception ex)
             {
                 conn?.Dispose();
+                modGlobal.CursorDefault();
                 modGlobal.ErrMsgBox(string.Format(Resources.UDB6, SourceName(Type, Params), ex.Message));
                 return null;
+            }
+            finally
+            {
+                modGlobal.CursorDefault();
             }
         }
 
