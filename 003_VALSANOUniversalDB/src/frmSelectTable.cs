@@ -20,10 +20,10 @@ namespace VALSANO.UniversalDB
             this.ClientSize = new Size(360, 320);
             this.StartPosition = FormStartPosition.CenterParent;
             this.MinimizeBox = this.MaximizeBox = this.ShowInTaskbar = false;
-            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(196, 8) };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(277, 8) };
-            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 40 };
-            buttons.Controls.AddRange(new Control[] { ok, cancel });
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(4, 6, 4, 0) };
+            buttons.Controls.AddRange(new Control[] { cancel, ok });
             var list = new Panel { Dock = DockStyle.Fill, Padding = new Padding(8, 0, 8, 0) };
             list.Controls.Add(this.lstTables);
             this.Controls.AddRange(new Control[] { list, buttons, new Label { Text = string.Format(Resources.DBSelS1, Database), Dock = DockStyle.Top, Height = 28, Padding = new Padding(8, 8, 8, 0), AutoEllipsis = true } });

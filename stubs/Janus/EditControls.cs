@@ -121,6 +121,13 @@ namespace Janus.Windows.EditControls
                 TextRenderer.DrawText(e.Graphics, Text, Font, new Point(7, 0), Enabled ? ForeColor : SystemColors.GrayText);
         }
 
+        // Docks its children once it exists, also when they were docked while its layout was suspended.
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            PerformLayout();
+        }
+
         public void BeginInit() { }
         public void EndInit() { }
     }

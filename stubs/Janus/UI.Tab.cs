@@ -169,6 +169,13 @@ namespace Janus.Windows.UI.Tab
             base.OnMouseDown(e);
         }
 
+        // The pages get their bounds once the control exists, also when it was sized while its layout was suspended.
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            PerformLayout();
+        }
+
         public void BeginInit() { }
         public void EndInit() => ShowPages();
     }

@@ -10,7 +10,12 @@ using Xunit;
 
 namespace FuzzyDupes.Tests
 {
+    // Runs apart from the other classes: its message box must not meet their window-clicking tests.
+    [CollectionDefinition("MessageBoxes", DisableParallelization = true)]
+    public class MessageBoxes { }
+
     // An ODBC project on a SQLite file through unixODBC and the SQLite3 driver (libsqliteodbc), loaded and deleted from as the program does.
+    [Collection("MessageBoxes")]
     public class DatabaseSourceTests : IDisposable
     {
         private readonly string File = Path.Combine(Path.GetTempPath(), "FuzzyDupesOdbc" + Guid.NewGuid().ToString("N") + ".db");
@@ -88,11 +93,16 @@ namespace FuzzyDupes.Tests
             string caption = null;
             var closer = new System.Threading.Thread(() =>
             {
-                for (int n = 0; n < 100 && caption == null; n++, System.Threading.Thread.Sleep(50))
+                // The box has the data layer's caption.
+                for (int n = 0; n < 500 && caption == null; n++, System.Threading.Thread.Sleep(10))
                 {
-                    Form f = Application.OpenForms.Cast<Form>().FirstOrDefault();
-                    if (f != null)
-                        f.BeginInvoke(new Action(() => { caption = f.Text; f.Close(); }));
+                    try
+                    {
+                        Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Text == "dbImport");
+                        if (f != null)
+                            f.BeginInvoke(new Action(() => { caption = f.Text; f.Close(); }));
+                    }
+                    catch (InvalidOperationException) { }
                 }
             });
             closer.Start();
