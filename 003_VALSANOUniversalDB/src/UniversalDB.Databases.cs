@@ -79,12 +79,13 @@ namespace VALSANO.UniversalDB
                     return false;
                 try
                 {
+                    string quotes = Quotes(conn);
                     List<CTableName> tables = conn is OdbcConnection ? OdbcTables(Params["Connectionstring"].SafeString()) : conn.GetSchema("Tables").Rows.Cast<DataRow>()
                         .Where(r => r["TABLE_TYPE"].SafeString() == "TABLE" || r["TABLE_TYPE"].SafeString() == "BASE TABLE" || r["TABLE_TYPE"].SafeString() == "VIEW")
                         .Select(r => new CTableName("", r["TABLE_SCHEMA"].SafeString(), r["TABLE_NAME"].SafeString())).ToList();
                     if (Type != DBFTypes.BulkMailer)
                         table = frmSelectTable.Choose(this.ParentForm, name, tables);
-                    else if ((table = tables.FirstOrDefault(t => HasColumns(conn, t.CompleteTableName("", Quotes(conn)), BulkMailerColumns))) == null)
+                    else if ((table = tables.FirstOrDefault(t => HasColumns(conn, t.CompleteTableName("", quotes), BulkMailerColumns))) == null)
                         modGlobal.ErrMsgBox(string.Format(Resources.UDB7, name));
                 }
                 catch (Exception ex)

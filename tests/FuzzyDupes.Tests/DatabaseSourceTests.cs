@@ -88,11 +88,16 @@ namespace FuzzyDupes.Tests
             string caption = null;
             var closer = new System.Threading.Thread(() =>
             {
-                for (int n = 0; n < 100 && caption == null; n++, System.Threading.Thread.Sleep(50))
+                // The box has the data layer's caption.
+                for (int n = 0; n < 500 && caption == null; n++, System.Threading.Thread.Sleep(10))
                 {
-                    Form f = Application.OpenForms.Cast<Form>().FirstOrDefault();
-                    if (f != null)
-                        f.BeginInvoke(new Action(() => { caption = f.Text; f.Close(); }));
+                    try
+                    {
+                        Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Text == "dbImport");
+                        if (f != null)
+                            f.BeginInvoke(new Action(() => { caption = f.Text; f.Close(); }));
+                    }
+                    catch (InvalidOperationException) { }
                 }
             });
             closer.Start();
