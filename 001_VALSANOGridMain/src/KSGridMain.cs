@@ -318,20 +318,6 @@ namespace VALSANO.GridMain
                 case "cmdRequery":
                     AfterRequery?.Invoke();
                     break;
-                case "cmdEditRecord":
-                    GRD.BeginEdit(true);
-                    break;
-                case "cmdNewRecord":
-                    if (AllowAddNew && DS != null)
-                        DS.Tables[0].Rows.Add(DS.Tables[0].NewRow());
-                    break;
-                case "cmdEditGrid":
-                    AllowEdit = !AllowEdit;
-                    e.Command.Checked = AllowEdit ? UIBool.True : UIBool.False;
-                    break;
-                case "cmdDeleteRecord":
-                    GRD.Delete();
-                    break;
                 case "cmdFilter":
                     ToggleFilter();
                     break;

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using VALSANO.UniversalDB;
 using Xunit;
 
@@ -65,6 +66,16 @@ namespace FuzzyDupes.Tests
             Assert.Equal(new DateTime(1980, 5, 17), a["Birthday"]);
             Assert.Equal(DBNull.Value, a["Anniversary"]);
             Assert.Equal(new[] { "Work", "Work" }, t.Select("Folder <> ''").Select(r => (string)r["Folder"]));
+
+            // The wizard presets this source's standard fields: each is a column the reader fills.
+            using (var wizard = new frmProjectWizard())
+            {
+                var project = new clsProject();
+                const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+                typeof(frmProjectWizard).GetField("pProject", Private).SetValue(wizard, project);
+                typeof(frmProjectWizard).GetMethod("SetWindowsContactStandardFields", Private).Invoke(wizard, null);
+                Assert.All(Enumerable.Range(0, project.CollFields.Count), i => Assert.True(t.Columns.Contains(project.CollFields[i].Fieldname), project.CollFields[i].Fieldname));
+            }
         }
 
         [Fact]

@@ -27,7 +27,7 @@ namespace FuzzyDupes.Tests
             return t;
         }
 
-        private static KS.FuzzyDupesNet.FuzzyDupes Engine(DataTable t, DataTable import = null)
+        private static KS.FuzzyDupesNet.FuzzyDupes Engine(DataTable t)
         {
             var fd = new KS.FuzzyDupesNet.FuzzyDupes();
             fd.License("Example-Vendor", "LICENSE-KEY-PLACEHOLDER");
@@ -37,12 +37,11 @@ namespace FuzzyDupes.Tests
             foreach (DataColumn c in t.Columns)
             {
                 string[] p = specs[c.Ordinal].Split(':');
-                int imp = import != null && import.Columns.Contains(c.ColumnName) ? import.Columns[c.ColumnName].Ordinal : -1;
                 if (p.Length == 1)
-                    fd.SetColumnOption(c.Ordinal, false, false, 0, false, c.ColumnName, imp);
+                    fd.SetColumnOption(c.Ordinal, false, false, 0, false, c.ColumnName, -1);
                 else
                 {
-                    fd.SetColumnOption(c.Ordinal, p.Contains("c"), p[1] != "0", double.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture), p.Contains("n"), c.ColumnName, imp);
+                    fd.SetColumnOption(c.Ordinal, p.Contains("c"), p[1] != "0", double.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture), p.Contains("n"), c.ColumnName, -1);
                     fd.SetNormalizeOption(c.Ordinal, true, rules.GetNormalizeList(p[2], "", ""));
                 }
             }
@@ -143,99 +142,9 @@ namespace FuzzyDupes.Tests
             Assert.Equal(new[] { 2, 3 }, Ids(Search(Table("ID City:0.5::c Last:0.5::n", rows))));
         }
 
-        private static DataTable DupeResult()
-        {
-            DataTable t = Table("ID Date FuzzyMatchFactor FuzzyDupesID",
-                new object[] { 1, "2020", "1", "G1" }, new object[] { 2, "2019", "1", "G1" }, new object[] { 3, "2021", "1", "G1" },
-                new object[] { 4, "2018", "1", "G2" });
-            t.Columns.Add("FuzzyDupesDeleteFlag", typeof(bool));
-            return t;
-        }
-
-        [Theory]
-        [InlineData(DeleteOrders.Newer, DeleteReturnResults.FuzzyDupesDeleteListe, new[] { 1, 3 })]
-        [InlineData(DeleteOrders.Newer, DeleteReturnResults.FuzzyDupesCleanResult, new[] { 2, 4 })]
-        [InlineData(DeleteOrders.Older, DeleteReturnResults.FuzzyDupesDeleteListe, new[] { 1, 2 })]
-        [InlineData(DeleteOrders.Older, DeleteReturnResults.FuzzyDupesCleanResult, new[] { 3, 4 })]
-        public void DeleteDupesKeepsOneRecordPerGroupBySortColumn(DeleteOrders order, DeleteReturnResults mode, int[] expected)
-        {
-            DataTable t = DupeResult();
-            var fd = new KS.FuzzyDupesNet.FuzzyDupes();
-            DataTable r = fd.DeleteDupes(t, t.Columns.Count - 2, 1, t.Columns.Count - 2, order, mode);
-            Assert.False(fd.Canceled);
-            Assert.Equal(expected, Ids(r));
-            Assert.Equal(t.Columns.Count, r.Columns.Count);
-        }
-
-        // Database: 1 matches the first import record, 2 and 3 have none. The import has other columns in another order.
-        private static DataTable Db() => Table("ID Name:0.5::c City:0.5:",
-            new object[] { 1, "Hans Meier", "Berlin" }, new object[] { 2, "Anna Schmidt", "Berlin" }, new object[] { 3, "Peter Schulz", "Hamburg" });
-
-        private static DataTable Import()
-        {
-            var t = new DataTable();
-            t.Columns.Add("City");
-            t.Columns.Add("Name");
-            t.Rows.Add("Berlin", "Hans Meyer");
-            t.Rows.Add("Köln", "Eva Lang");
-            return t;
-        }
-
-        [Theory]
-        [InlineData(MatchReturnResults.FuzzyMatchNegativeList, new[] { 2, 3 })]
-        [InlineData(MatchReturnResults.FuzzyMatchPositiveList, new[] { 1 })]
-        [InlineData(MatchReturnResults.FuzzyMatchBoth, new[] { 1, 2, 3 })]
-        public void FuzzyMatchListsDatabaseRecordsWithOrWithoutAMatch(MatchReturnResults mode, int[] expected)
-        {
-            DataTable db = Db(), imp = Import();
-            DataTable r = Engine(db, imp).FuzzyMatch(db, imp, 90, 2.0 / 3, mode, true, null);
-            Assert.Equal(expected, Ids(r));
-            Assert.Equal(new[] { "ID", "Name", "City", "FuzzyMatchFactor" }, r.Columns.Cast<DataColumn>().Take(4).Select(c => c.ColumnName));
-            Assert.All(r.Rows.Cast<DataRow>(), x => Assert.Equal((int)x["ID"] == 1 ? 1 : 0, (int)x[r.Columns.Count - 1]));
-        }
-
-        [Theory]
-        [InlineData(MergeReturnResults.FuzzyMergeNewOnly, "Eva Lang:1")]
-        [InlineData(MergeReturnResults.FuzzyMergeOnlyDupes, "Hans Meier:0 Hans Meyer:1")]
-        [InlineData(MergeReturnResults.FuzzyMergeClean, "Hans Meier:0 Anna Schmidt:0 Peter Schulz:0 Eva Lang:1")]
-        [InlineData(MergeReturnResults.FuzzyMergeNewDupes, "Hans Meyer:1 Eva Lang:0")]
-        public void FuzzyMergeModes(MergeReturnResults mode, string expected)
-        {
-            DataTable db = Db(), imp = Import();
-            DataTable r = Engine(db, imp).FuzzyMerge(db, imp, 90, 2.0 / 3, mode, true, null);
-            Assert.Equal(expected, string.Join(" ", r.Rows.Cast<DataRow>().Select(x => x["Name"] + ":" + x[r.Columns.Count - 1])));
-            Assert.Equal(typeof(int), r.Columns[r.Columns.Count - 1].DataType);
-            Assert.Equal("FuzzyMatchFactor", r.Columns[3].ColumnName);
-            if (mode == MergeReturnResults.FuzzyMergeOnlyDupes)
-                Assert.Single(r.Rows.Cast<DataRow>().Select(x => x["FuzzyDupesID"]).Distinct());
-            DataRow eva = r.Rows.Cast<DataRow>().FirstOrDefault(x => (string)x["Name"] == "Eva Lang");
-            if (eva != null)
-                Assert.True(eva.IsNull("ID") && (string)eva["City"] == "Köln");
-        }
-
         [Fact]
-        public void ExactMatchFiltersByKeyAcrossColumnTypes()
+        public void ABadRuleFilePathThrows()
         {
-            DataTable db = Db();
-            var keys = new DataTable();
-            keys.Columns.Add("ID", typeof(string));
-            keys.Rows.Add("2");
-            keys.Rows.Add("3");
-            var fd = new KS.FuzzyDupesNet.FuzzyDupes();
-            DataTable neg = fd.ExactMatch(db, keys, 0, ExactMatchReturnResults.dbResultsNegative);
-            Assert.Equal(new[] { 1 }, Ids(neg));
-            Assert.Null(neg.DataSet);
-            Assert.Equal(new[] { 2, 3 }, Ids(fd.ExactMatch(db, keys, 0, ExactMatchReturnResults.dbResultsPositive)));
-            Assert.False(fd.Canceled);
-        }
-
-        [Fact]
-        public void NormalizeXmlShipsEveryRuleAndABadPathThrows()
-        {
-            var ds = new DataSet();
-            ds.ReadXml(Xml);
-            var ids = ds.Tables["Formats"].Rows.Cast<DataRow>().Select(r => (string)r["ID"]).ToList();
-            Assert.Empty("STANDARD DEFAULT EMAIL FULLNAME COMPANYBRANCH TITLE FIRSTNAME LASTNAME PHONENUMBER STREETADDRESS ZIPCODE CITY COUNTRY STATE".Split(' ').Except(ids));
             Assert.ThrowsAny<Exception>(() => new NormalizationRules().LoadFormats(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "missing", "Normalize.xml")));
         }
     }

@@ -181,7 +181,14 @@ namespace FuzzyDupes.Tests
         [InlineData(MergeReturnResults.FuzzyMergeOnlyDupes, "1:Anna:0 :Anna:1 6:Klaus:0 :Klaus:1")]
         public void FuzzyMergeGivesEachOfItsFourResults(MergeReturnResults mode, string rows)
         {
-            Assert.Equal(rows, Rows(Import(mode)));
+            DataTable t = Import(mode);
+            Assert.Equal(rows, Rows(t));
+            // Imported records have no ID and keep their own values; in OnlyDupes each one shares the group of its match.
+            DataRow[] imported = t.Select("ID IS NULL");
+            Assert.Equal(rows.Split(' ').Count(r => r.StartsWith(":")), imported.Length);
+            Assert.All(imported, r => Assert.Contains(r["First"] + " " + r["Last"], new[] { "Anna Meyer", "Klaus Becker", "Otto Zimmer" }));
+            if (mode == MergeReturnResults.FuzzyMergeOnlyDupes)
+                Assert.Equal("Anna Anna Klaus Klaus", string.Join(" ", t.Rows.Cast<DataRow>().GroupBy(r => r["FuzzyDupesID"]).SelectMany(g => g.Select(r => r["First"]))));
         }
 
         [Theory]
@@ -195,6 +202,28 @@ namespace FuzzyDupes.Tests
             Call("MatchAfterImport", mode);
             Assert.Equal(ids, Ids(Grid("grdDeleteList")));
             Assert.Equal(state, Main.ProgramState);
+        }
+
+        [Fact]
+        public void ExportWritesTheChosenOptionsToTheFileNamed()
+        {
+            Search(false);
+            string file = Path.Combine(Dir, "export.csv");
+            Menu("mnuExport_Click", ("frmCSVExportOptions", f =>
+            {
+                var o = (frmCSVExportOptions)f;
+                o.optColumnsChecked.PerformClick();
+                for (int i = 0; i < o.LBColumns.Items.Count; i++)
+                    o.LBColumns.SetItemChecked(i, i == 0 || i == 2);
+                o.chkQuotes.Checked = true;
+                Ok(f);
+            }), ("DialogForm", f =>
+            {
+                IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => All(x).Prepend(x));
+                All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                Ok(f);
+            }));
+            Assert.Equal("\"ID\";\"Last\"|\"1\";\"Meier\"|\"2\";\"Maier\"|\"3\";\"Fischer\"|\"4\";\"Fischer\"|\"5\";\"Fischer\"", string.Join("|", File.ReadAllLines(file)));
         }
 
         [Fact]

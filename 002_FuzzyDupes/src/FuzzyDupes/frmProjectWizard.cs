@@ -529,8 +529,8 @@ namespace FuzzyDupes
             this.pProject.CollFields.Add("FirstName", false, true, 1, false, true, "FIRSTNAME", "", "");
             this.pProject.CollFields.Add("MiddleName", false, true, 1, false, true, "FIRSTNAME", "", "");
             this.pProject.CollFields.Add("LastName", true, true, 1, true, true, "LASTNAME", "", "");
-            this.pProject.CollFields.Add("BusinessPhone", false, true, 1, false, true, "PHONENUMBER", "", "");
-            this.pProject.CollFields.Add("PrivatePhone", false, true, 1, false, true, "PHONENUMBER", "", "");
+            this.pProject.CollFields.Add("BusinessTelephoneNumber", false, true, 1, false, true, "PHONENUMBER", "", "");
+            this.pProject.CollFields.Add("HomeTelephoneNumber", false, true, 1, false, true, "PHONENUMBER", "", "");
             this.pProject.CollFields.Add("CompanyName", false, true, 1, false, true, "COMPANYBRANCH", "", "");
             this.pProject.CollFields.Add("Department", false, true, 1, false, true, "", "", "");
             this.pProject.CollFields.Add("OfficeLocation", false, true, 1, false, true, "STREETADDRESS", "", "");

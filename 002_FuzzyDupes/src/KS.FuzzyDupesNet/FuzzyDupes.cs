@@ -35,7 +35,6 @@ namespace KS.FuzzyDupesNet
             public int Ordinal, ImportIndex = -1;
             public bool Cluster, DSearch, CompareNull, Standard = true;
             public double Weight;
-            public string FieldName;
             public NormalizeList Rules;
         }
 
@@ -44,7 +43,6 @@ namespace KS.FuzzyDupesNet
         private const string FactorColumn = "FuzzyMatchFactor", GroupColumn = "FuzzyDupesID", FlagColumn = "FuzzyDupesFlag";
         private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
         private readonly Dictionary<int, ColumnOption> pColumns = new Dictionary<int, ColumnOption>();
-        private string pVendor = "", pKey = "";
         private volatile bool pCancel;
         private volatile int pProgress; // per mille
         private ColumnOption[] pAct;    // the columns of the current run (compared or cluster)
@@ -52,10 +50,9 @@ namespace KS.FuzzyDupesNet
 
         public bool Canceled { get { return pCancel; } }
 
+        // The library's licence-key check is not part of this code: the call is taken and nothing is kept.
         public void License(string vendor, string key)
         {
-            pVendor = vendor ?? "";
-            pKey = key ?? "";
         }
 
         public void SetColumnOption(int columnOrdinal, bool cluster, bool dupeSearch, double weight, bool compareNull, string fieldName, int importFieldIndex)
@@ -65,7 +62,6 @@ namespace KS.FuzzyDupesNet
             o.DSearch = dupeSearch;
             o.Weight = weight;
             o.CompareNull = compareNull;
-            o.FieldName = fieldName;
             o.ImportIndex = importFieldIndex;
         }
 
