@@ -208,7 +208,7 @@ namespace VALSANO.GridMain
                 MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false, FormBorderStyle = FormBorderStyle.SizableToolWindow })
             {
                 var lb = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true, IntegralHeight = false };
-                var ok = new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+                var ok = new Button { Text = Properties.Resources.OK, Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
                 foreach (GridEXColumn c in GRD.RootTable.Columns)
                     lb.Items.Add(c.Caption, c.Visible);
                 f.Controls.AddRange(new Control[] { lb, ok });

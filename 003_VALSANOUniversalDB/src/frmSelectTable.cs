@@ -20,8 +20,8 @@ namespace VALSANO.UniversalDB
             this.ClientSize = new Size(360, 320);
             this.StartPosition = FormStartPosition.CenterParent;
             this.MinimizeBox = this.MaximizeBox = this.ShowInTaskbar = false;
-            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            var ok = new Button { Text = Resources.Import8, DialogResult = DialogResult.OK };
+            var cancel = new Button { Text = Resources.Import9, DialogResult = DialogResult.Cancel };
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(4, 6, 4, 0) };
             buttons.Controls.AddRange(new Control[] { cancel, ok });
             var list = new Panel { Dock = DockStyle.Fill, Padding = new Padding(8, 0, 8, 0) };

@@ -47,6 +47,45 @@ namespace FuzzyDupes.Tests
             }
         }
 
+        // Program.Main takes the language saved by Extras > Language: German texts for "de", English for a language
+        // without translation.
+        [Theory]
+        [InlineData("de", "&Datei", "Alle Datensätze", "Keine Daten geladen")]
+        [InlineData("fr", "&File", "All records", "No data loaded")]
+        public void TheSavedLanguageGivesTheWindowsAndMessagesTheirTexts(string language, string menu, string tab, string message)
+        {
+            object saved = Program.GetMySetting("GUILanguage", "");
+            var culture = System.Threading.Thread.CurrentThread.CurrentUICulture;
+            string dataLayerTitle = VALSANO.UniversalDB.modGlobal.DialogTitle;
+            var seen = new string[3];
+            try
+            {
+                Program.SaveMySetting("GUILanguage", language);
+                using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        var main = System.Windows.Forms.Application.OpenForms.OfType<frmMain>().FirstOrDefault(f => f.Visible);
+                        if (main == null)
+                            return;
+                        timer.Stop();
+                        seen = new[] { Field<UICommand>(main, "mnuFile").Text, Field<Janus.Windows.UI.Tab.UITabPage>(main, "uiTabPage1").Text, Properties.Resources.NoData };
+                        main.Close();
+                    };
+                    timer.Start();
+                    Program.Main();
+                }
+            }
+            finally
+            {
+                Program.SaveMySetting("GUILanguage", saved);
+                System.Threading.Thread.CurrentThread.CurrentUICulture = culture;
+                VALSANO.UniversalDB.modGlobal.DialogTitle = dataLayerTitle;  // Main gives the data layer's boxes the program's title
+            }
+            Assert.Equal(new[] { menu, tab }, seen.Take(2));
+            Assert.StartsWith(message, seen[2]);
+        }
+
         [Fact]
         public void RecentFilesKeepSixNewestFirstWithoutDuplicates()
         {

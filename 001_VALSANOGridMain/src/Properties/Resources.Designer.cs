@@ -136,6 +136,12 @@ namespace VALSANO.GridMain.Properties {
             }
         }
         
+        internal static string OK {
+            get {
+                return ResourceManager.GetString("OK", resourceCulture);
+            }
+        }
+        
         internal static string StatusFindNewRow {
             get {
                 return ResourceManager.GetString("StatusFindNewRow", resourceCulture);

@@ -554,7 +554,7 @@ namespace KS.FuzzyDupesNet
             public ProgressForm(FuzzyDupes fd)
             {
                 var bar = new ProgressBar { Maximum = 1000, Bounds = new Rectangle(12, 12, 296, 20) };
-                var cancel = new Button { Text = "Cancel", Bounds = new Rectangle(233, 44, 75, 25) };
+                var cancel = new Button { Text = global::FuzzyDupes.Properties.Resources.Cancel, Bounds = new Rectangle(233, 44, 75, 25) };
                 Text = "FuzzyDupes";
                 FormBorderStyle = FormBorderStyle.FixedDialog;
                 MaximizeBox = MinimizeBox = ShowInTaskbar = false;
