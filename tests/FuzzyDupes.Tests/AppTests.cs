@@ -1,9 +1,11 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Janus.Windows.UI.CommandBars;
 using KS.FuzzyDupesNet;
 using VALSANO.UniversalDB;
@@ -84,6 +86,29 @@ namespace FuzzyDupes.Tests
             }
             Assert.Equal(new[] { menu, tab }, seen.Take(2));
             Assert.StartsWith(message, seen[2]);
+        }
+
+        // Extras > GUI styles: the menu entry VisualStyleMenuHandler adds saves the style and gives it to this and the next main window.
+        [Fact]
+        public void AChosenGuiStyleIsSavedAndTakenByTheNextMainWindow()
+        {
+            object saved = Program.GetMySetting("GUIStyleV8", "");
+            try
+            {
+                Program.SaveMySetting("GUIStyleV8", "Office2003");
+                using (var main = new frmMain())
+                {
+                    IEnumerable<ToolStripItem> Items(ToolStripItemCollection c) =>
+                        c.Cast<ToolStripItem>().SelectMany(i => (i is ToolStripDropDownItem d ? Items(d.DropDownItems) : Enumerable.Empty<ToolStripItem>()).Prepend(i));
+                    Items(Field<UICommandBar>(main, "MainMenu").Items).First(i => (i.Tag as UICommand)?.Key == "Office2007" && (i.OwnerItem?.Tag as UICommand)?.Key == "mnuGUIStyles").PerformClick();
+                    Assert.Equal("Office2007", Program.GetMySetting("GUIStyleV8", ""));
+                    Assert.Equal((Janus.Windows.UI.VisualStyle.Office2007, Janus.Windows.ExplorerBar.VisualStyle.Office2007),
+                        (Field<UICommandBar>(main, "Toolbar1").VisualStyle, Field<Janus.Windows.ExplorerBar.ExplorerBar>(main, "explorerBar1").VisualStyle));
+                }
+                using (var next = new frmMain())
+                    Assert.Equal(Janus.Windows.UI.VisualStyle.Office2007, Field<UICommandBar>(next, "Toolbar1").VisualStyle);
+            }
+            finally { Program.SaveMySetting("GUIStyleV8", saved); }
         }
 
         [Fact]

@@ -99,5 +99,43 @@ namespace FuzzyDupes.Tests
             Assert.True(project.ReopenProject(0));
             Assert.Equal(anna, project.UDB.DS.Tables[0].Rows.Cast<DataRow>().Single()["FilePath"]);
         }
+
+        // Outlook: the stand-in reads the file OUTLOOK_CONTACTS_FILE names; a project reopens the contact folders it saved.
+        [Fact]
+        public void AnOutlookProjectReadsItsSavedFoldersAndDeletesOneContact()
+        {
+            Directory.CreateDirectory(this.Dir);
+            string xml = Path.Combine(this.Dir, "outlook.xml"), fdp = Path.Combine(this.Dir, "Outlook.fdp");
+            string Contact(string id, string first, string last) => "<Contact EntryID=\"" + id + "\" FirstName=\"" + first + "\" LastName=\"" + last + "\"/>";
+            File.WriteAllText(xml, "<Outlook><Store Name=\"Personal\" EntryID=\"S1\"><Folder Name=\"Inbox\" EntryID=\"F0\" DefaultItemType=\"olMailItem\"/>"
+                + "<Folder Name=\"Contacts\" EntryID=\"F1\"><Contact EntryID=\"C1\" FirstName=\"Anna\" LastName=\"Schmidt\" Gender=\"Female\" "
+                + "Email1Address=\"anna@example.org\" Email1DisplayName=\"Anna Schmidt (E-Mail)\" Birthday=\"1980-05-17\" Anniversary=\"4501-01-01\"/>"
+                + Contact("C2", "Bernd", "Meier") + "</Folder><Folder Name=\"Customers\" EntryID=\"F2\">" + Contact("C3", "Carla", "Huber") + Contact("C4", "Dora", "Lang")
+                + "</Folder></Store><Store Name=\"Archive\" EntryID=\"S2\"><Folder Name=\"Old contacts\" EntryID=\"F3\">" + Contact("C5", "Emil", "Schmitt")
+                + Contact("C6", "Frida", "Kurz") + "</Folder></Store></Outlook>");
+            File.WriteAllText(fdp, "[Version]\r\nMajor=5\r\n[Database]\r\nDBMS=Outlook\r\nID=EntryID\r\n[Connection]\r\nFolder001=F1\r\nFolder002=F3\r\n"
+                + "[Field_001]\r\nFieldname=LastName\r\nCluster=1\r\nDSearch=1\r\n");
+            string saved = Environment.GetEnvironmentVariable("OUTLOOK_CONTACTS_FILE");
+            Environment.SetEnvironmentVariable("OUTLOOK_CONTACTS_FILE", xml);
+            try
+            {
+                var project = new clsProject { ProjPath = fdp };
+                Assert.True(project.OpenProject());
+                Assert.True(project.ReopenProject(0));
+                DataTable t = project.UDB.DS.Tables[0];
+                Assert.Equal("C1;S1 Contacts,C2;S1 Contacts,C5;S2 Old contacts,C6;S2 Old contacts",
+                    string.Join(",", t.Rows.Cast<DataRow>().Select(r => r["EntryID"] + " " + r["Folder"])));
+                DataRow a = t.Rows[0];
+                Assert.Equal(new object[] { "Anna", "Schmidt", "Frau", "anna@example.org", "Anna Schmidt", new DateTime(1980, 5, 17), DBNull.Value },
+                    new[] { a["FirstName"], a["LastName"], a["Gender"], a["Email"], a["DisplayName"], a["Birthday"], a["Anniversary"] });
+
+                Assert.True(project.CanDelete);
+                DataTable dupes = t.Clone();
+                dupes.ImportRow(t.Rows[2]);
+                Assert.Equal(1, project.DeleteRecords(dupes));
+                Assert.Equal(new[] { "C1", "C2", "C3", "C4", "C6" }, System.Xml.Linq.XDocument.Load(xml).Descendants("Contact").Select(c => (string)c.Attribute("EntryID")));
+            }
+            finally { Environment.SetEnvironmentVariable("OUTLOOK_CONTACTS_FILE", saved); }
+        }
     }
 }

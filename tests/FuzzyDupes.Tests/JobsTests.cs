@@ -227,6 +227,64 @@ namespace FuzzyDupes.Tests
         }
 
         [Fact]
+        public void RegisterRefusesAMadeUpKeyAndKeepsTheDialogOpenUntilCancel()
+        {
+            object name = Program.GetMySetting("LicenseName", ""), key = Program.GetMySetting("LicenseKey", "");
+            string message = null;
+            bool openAfterOk = false;
+            try
+            {
+                Menu("mnuRegister_Click", ("frmLicense", f =>
+                {
+                    F<TextBox>(f, "txtName").Text = "Erika Mustermann";
+                    F<TextBox>(f, "txtKey").Text = "ABCD-1234-EFGH-5678";
+                    f.BeginInvoke((Action)(() =>  // outside the timer's tick, which does not run again while it is busy
+                    {
+                        Ok(f);
+                        openAfterOk = f.Visible;
+                        f.CancelButton.PerformClick();
+                    }));
+                }), ("MessageBoxForm", f =>
+                {
+                    message = F<string>(f, "msgbox_text");
+                    Ok(f);
+                }));
+            }
+            finally
+            {
+                Program.SaveMySetting("LicenseName", name);
+                Program.SaveMySetting("LicenseKey", key);
+            }
+            Assert.Equal(FuzzyDupes.Properties.Resources.LicenseKeyInvalid, message);
+            Assert.True(openAfterOk);
+            Assert.False(Program.bLicensed);
+        }
+
+        [Fact]
+        public void SelectAllInvertAndCopyActOnTheRowsOfTheCurrentGrid()
+        {
+            KSGridMain g = Grid("grdDatabase");
+            string Selected() => string.Join(",", g.GRD.SelectedItems.Select(i => i.GetRow().DataRow["ID"]));
+            g.GRD.ClearSelection();
+            g.GRD.SelectedItems.Add(0);
+            g.GRD.SelectedItems.Add(2);
+            Menu("mnuSelectInvert_Click");
+            Assert.Equal("2,4,5,6", Selected());
+
+            Clipboard.SetText("-");
+            // Load (after Main has made the language list) joins the grids' edit state to the Edit menu; entering a grid names it for Copy.
+            Program.LanguageSelection = Program.LanguageSelection ?? new clsLanguageSelection();
+            Call("frmMain_Load", null, EventArgs.Empty);
+            typeof(Control).GetMethod("OnEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g.GRD, new object[] { EventArgs.Empty });
+            Menu("mnuEditCopy_Click");
+            Assert.Equal("ID\tFirst\tLast\tStreet\tCreated|2\tAnna\tMaier\tHauptstr. 12\t2021|4\tTomas\tFischer\tRingweg 4\t2023|5\tThomas\tFischer\tRingweg 4\t2021|"
+                + "6\tKlaus\tBecker\tLindenallee 9\t2020", string.Join("|", Clipboard.GetText().Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l != "")));
+
+            Menu("mnuSelectAll_Click");
+            Assert.Equal("1,2,3,4,5,6", Selected());
+        }
+
+        [Fact]
         public void ARuleSavedInTheEditorChangesTheNextSearch()
         {
             string xml = Strings.ApplicationPath() + "Normalize.xml", saved = File.ReadAllText(xml);
