@@ -115,8 +115,9 @@ namespace FuzzyDupes.Tests
                 + Contact("C6", "Frida", "Kurz") + "</Folder></Store></Outlook>");
             File.WriteAllText(fdp, "[Version]\r\nMajor=5\r\n[Database]\r\nDBMS=Outlook\r\nID=EntryID\r\n[Connection]\r\nFolder001=F1\r\nFolder002=F3\r\n"
                 + "[Field_001]\r\nFieldname=LastName\r\nCluster=1\r\nDSearch=1\r\n");
-            string saved = Environment.GetEnvironmentVariable("OUTLOOK_CONTACTS_FILE");
-            Environment.SetEnvironmentVariable("OUTLOOK_CONTACTS_FILE", xml);
+            const string Setting = Microsoft.Office.Interop.Outlook.Application.FileSetting;
+            string saved = Environment.GetEnvironmentVariable(Setting);
+            Environment.SetEnvironmentVariable(Setting, xml);
             try
             {
                 var project = new clsProject { ProjPath = fdp };
@@ -135,7 +136,7 @@ namespace FuzzyDupes.Tests
                 Assert.Equal(1, project.DeleteRecords(dupes));
                 Assert.Equal(new[] { "C1", "C2", "C3", "C4", "C6" }, System.Xml.Linq.XDocument.Load(xml).Descendants("Contact").Select(c => (string)c.Attribute("EntryID")));
             }
-            finally { Environment.SetEnvironmentVariable("OUTLOOK_CONTACTS_FILE", saved); }
+            finally { Environment.SetEnvironmentVariable(Setting, saved); }
         }
     }
 }
