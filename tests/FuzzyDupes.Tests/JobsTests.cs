@@ -69,6 +69,14 @@ namespace FuzzyDupes.Tests
             }
         }
 
+        // Types the file name into Mono's file dialog and confirms it.
+        private static void ChooseFile(Form f, string file)
+        {
+            IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => All(x).Prepend(x));
+            All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+            Ok(f);
+        }
+
         private void Search(bool all) => Menu("mnuDupeSearch_Click", ("frmDupeSearchOptions", f =>
         {
             F<Janus.Windows.EditControls.UIRadioButton>(f, all ? "radDupesAll" : "radDupesOnly").Checked = true;
@@ -217,12 +225,7 @@ namespace FuzzyDupes.Tests
                     o.LBColumns.SetItemChecked(i, i == 0 || i == 2);
                 o.chkQuotes.Checked = true;
                 Ok(f);
-            }), ("DialogForm", f =>
-            {
-                IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => All(x).Prepend(x));
-                All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                Ok(f);
-            }));
+            }), ("DialogForm", f => ChooseFile(f, file)));
             Assert.Equal("\"ID\";\"Last\"|\"1\";\"Meier\"|\"2\";\"Maier\"|\"3\";\"Fischer\"|\"4\";\"Fischer\"|\"5\";\"Fischer\"", string.Join("|", File.ReadAllLines(file)));
         }
 
@@ -282,6 +285,33 @@ namespace FuzzyDupes.Tests
 
             Menu("mnuSelectAll_Click");
             Assert.Equal("1,2,3,4,5,6", Selected());
+        }
+
+        // Project > Edit: connect to another file, tick Cluster on the Fields tab; leaving the data source tab again keeps it.
+        [Fact]
+        public void EditProjectKeepsTheFieldOptionsSetAfterConnectingToAnotherFile()
+        {
+            string other = Path.Combine(Dir, "other.csv");
+            File.WriteAllText(other, "Vorname;Nachname\r\nAnna;Meier\r\n");
+            object cluster = null;
+            Menu("mnuProjectEdit_Click", ("frmProjectWizard", f => f.BeginInvoke((Action)(() =>
+            {
+                Janus.Windows.EditControls.UIButton Button(string name) => F<Janus.Windows.EditControls.UIButton>(f, name);
+                DataRow Nachname() => F<DataSet>(f, "DSOptions").Tables[0].Select("Field = 'Nachname'")[0];
+                Button("cmdOpenDatabase").PerformClick();
+                Button("cmdNext1").PerformClick();
+                Nachname()["Cluster"] = true;
+                F<Janus.Windows.UI.Tab.UITab>(f, "TabMain").TabPages["tbDatabase"].Selected = true;
+                Button("cmdNext1").PerformClick();
+                cluster = Nachname()["Cluster"];
+                Button("cmdCancel").PerformClick();
+            }))), ("frmCSV", f =>
+            {
+                F<Janus.Windows.EditControls.UICheckBox>(f, "chkSkipFirstLine").Checked = true;
+                F<Janus.Windows.EditControls.UIButton>(f, "cmdTestDelimiter").PerformClick();
+                Ok(f);
+            }), ("DialogForm", f => ChooseFile(f, other)));
+            Assert.Equal(true, cluster);
         }
 
         [Fact]

@@ -52,6 +52,19 @@ namespace FuzzyDupes.Tests
             finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
 
+        // An old-format text-file project keeps its header setting apart from its delimiter.
+        [Fact]
+        public void AnOldTextFileProjectReadsItsHeaderSetting()
+        {
+            File.WriteAllText(this.Path_, "[Version]\r\nMajor=4\r\n[Database]\r\nDBMS=4\r\n[Textfile]\r\nFilename=a.csv\r\nDelimiter=;\r\nHDR=1\r\n"
+                + "[Field_001]\r\nFieldname=Name\r\n");
+            var project = new clsProject { ProjPath = this.Path_ };
+            Assert.True(project.OpenProject());
+            Assert.Equal(UniversalDB.DBFTypes.CSV, project.DBMS);
+            Assert.Equal(";", project.ConnectionParams["Delimiter"]);
+            Assert.Equal(true, project.ConnectionParams["ColumnHeaders"]);
+        }
+
         [Fact]
         public void AFileWithoutFieldSectionsIsRefused()
         {

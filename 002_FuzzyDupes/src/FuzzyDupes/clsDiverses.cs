@@ -142,10 +142,7 @@ namespace FuzzyDupes
                     string str6 = file.INIRead("Textfile", "TextMarker", "");
                     string str7 = file.INIRead("Textfile", "DezimalMarker", "");
                     string str9 = file.INIRead("Textfile", "ConvertFromAscii", "");
-                    // This reads the "Delimiter" key again with "HDR" as the default, so
-                    // ColumnHeaders comes from the delimiter value rather than from any header
-                    // key.
-                    string str8 = file.INIRead("Textfile", "Delimiter", "HDR");
+                    string str8 = file.INIRead("Textfile", "HDR", "");
                     hashtable.Add("Filename", str3);
                     hashtable.Add("Delimiter", str5);
                     hashtable.Add("TextMarker", str6);
@@ -367,8 +364,7 @@ namespace FuzzyDupes
             if (str != "")
             {
                 this.pID = str;
-                // SafeID stays empty when no ID is stored. Reset does not clear it, so it can keep
-                // a value from an earlier project.
+                // SafeID stays empty when no ID is stored; Reset clears it.
                 this.pSafeID = this.Brackets(str);
             }
             str = file.INIRead("Database", "Threshold", "90");
@@ -452,6 +448,7 @@ namespace FuzzyDupes
             this.pDirty = false;
             this.pDBMS = UniversalDB.DBFTypes.NONE;
             this.pID = "";
+            this.pSafeID = "";
             this.pThreshold = 0.0;
             this.pClusterThreshold = 0.0;
             this.pIsProjectOpen = false;

@@ -170,7 +170,14 @@ namespace FuzzyDupes
             // only the table and column names are joined into the SQL text.
             command.Parameters.AddWithValue("@ID", ID);
             command.CommandText = str2 + queryString;
-            command.ExecuteNonQuery();
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                command.Dispose();
+            }
             return true;
         }
 

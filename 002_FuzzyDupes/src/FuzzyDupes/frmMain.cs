@@ -265,6 +265,8 @@ namespace FuzzyDupes
 
         private void SetProjectEventHandlers()
         {
+            Program.Project.UDB.ShowStatus -= new UniversalDB.ShowStatusEventHandler(UDB_ShowStatus);
+            Program.Project.UDB.ProgressChange -= new UniversalDB.ProgressChangeEventHandler(UDB_ProgressChange);
             Program.Project.UDB.ShowStatus += new UniversalDB.ShowStatusEventHandler(UDB_ShowStatus);
             Program.Project.UDB.ProgressChange += new UniversalDB.ProgressChangeEventHandler(UDB_ProgressChange);
             this.Project2Cancel = Program.Project;
@@ -423,11 +425,11 @@ namespace FuzzyDupes
                 grdDatabase.Title3 = "";
                 grdDatabase.ClearGrid();
                 grdDatabase.Enabled = false;
-                EnableControls();
                 ProgramState = ProgramStates.Uninitialized;
                 ProgramState0 = ProgramStates.Uninitialized;
                 ProgramState1 = ProgramStates.Uninitialized;
                 ProgramState2 = ProgramStates.Uninitialized;
+                EnableControls();
                 return false;
             }
             grdDatabase.Enabled = true;
@@ -980,6 +982,8 @@ namespace FuzzyDupes
             mnuDeleteDupes.Enabled = Program.JanusBool(false);
             mnuDeleteList.Enabled = Program.JanusBool(false);
             mnuDeleteChecked.Enabled = Program.JanusBool(false);
+            mnuCheckAll.Enabled = Program.JanusBool(false);
+            mnuUncheckAll.Enabled = Program.JanusBool(false);
             mnuNegativeMatch.Enabled = Program.JanusBool(false);
             mnuPositiveMatch.Enabled = Program.JanusBool(false);
 
@@ -1466,7 +1470,11 @@ namespace FuzzyDupes
             var wUDB = Program.Project.GetEditBase();
 
             if (!wUDB.OpenConnection())
+            {
+                wUDB.Dispose();
+                ShowStatus();
                 return;
+            }
 
             for (int i = 0; i <= GRDDupes.GRD.SelectedItems.Count - 1; i++)
             {
@@ -2570,7 +2578,11 @@ namespace FuzzyDupes
             EditBase wUDB = Program.Project.GetEditBase();
             ShowStatus(FuzzyDupes.Properties.Resources.Status_DeletingRecords, true);
             if (!wUDB.OpenConnection())
+            {
+                wUDB.Dispose();
+                ShowStatus();
                 return;
+            }
 
             int deletedCount = 0;
             ShowProgress(0);
@@ -2593,7 +2605,11 @@ namespace FuzzyDupes
                         Row.Delete();
                     }
                 }
-                catch (Exception) { }
+                catch (Exception ers)
+                {
+                    if (MessageBox.Show(this, ers.Message, Program.DialogTitle, MessageBoxButtons.OKCancel, MessageBoxIcon.Error) == DialogResult.Cancel)
+                        break;
+                }
                 i++;
                 // The percentage uses every row of the result table as the total, not just the
                 // checked rows. The bar can therefore end below 100, and ShowProgress(100) after
@@ -2609,6 +2625,7 @@ namespace FuzzyDupes
                 // pumps messages, so the key is seen between rows.
                 if (bEscPressed) break;
             }
+            wUDB.Dispose();
             ShowProgress(100);
             ShowStatus();
             Program.InfoMsgBox(FuzzyDupes.Properties.Resources.NRecordsDeleted.Replace("{0}", deletedCount.ToString()));

@@ -732,6 +732,11 @@ namespace FuzzyDupes
                 {
                     b = FillGridNormalize();
                 }
+                if (b)
+                {
+                    this.LastDBName = this.pProject.UDB.dbName;
+                    this.LastTableName = this.pProject.UDB.Tablename;
+                }
                 return b;
             }
 
