@@ -190,7 +190,7 @@ namespace VALSANO.GridMain
                 return false;
             }
 
-            if (cboDelimiter.SelectedIndex == 4 && txtDelimiter.Text == "")
+            if (cboDelimiter.SelectedIndex == 4 && txtDelimiter.Text.Trim() == "")
             {
                 modGlobal.ErrMsgBox(Properties.Resources.CSVS1, DialogTitle);
                 txtDelimiter.Focus();
