@@ -12,7 +12,8 @@ namespace SharePointLists
     /// <summary>
     /// The list file: &lt;Lists&gt;&lt;List Title="Contacts" [Description=".."] [ServerTemplate="105"] [Hidden="False"]&gt;
     /// &lt;Row [ID="1"] FirstName="..." Title="..." .../&gt;...&lt;/List&gt;...&lt;/Lists&gt;; each Row attribute is a field
-    /// (ows_ + name in the answer), a missing ID is the row's position. The file is read on every request.
+    /// (ows_ + name in the answer), a missing ID is the row's position. A List's RowLimit is its default view's row limit,
+    /// which caps GetListItems when the request names no rowLimit, as SharePoint's does. The file is read on every request.
     /// </summary>
     public static class Program
     {
@@ -84,6 +85,7 @@ namespace SharePointLists
                 }
                 else if (action == "GetListItems")
                 {
+                    rows = rows.Take((int?)Op.Element(Sp + "rowLimit") ?? (int?)list.Attribute("RowLimit") ?? rows.Length).ToArray();
                     result = new XElement(Sp + "listitems", new XAttribute(XNamespace.Xmlns + "rs", Rs), new XAttribute(XNamespace.Xmlns + "z", Z),
                         new XElement(Rs + "data", new XAttribute("ItemCount", rows.Length), rows.Select((r, i) => new XElement(Z + "row",
                             new XAttribute("ows_ID", (string)r.Attribute("ID") ?? (i + 1).ToString()),
