@@ -69,8 +69,9 @@ namespace VALSANO.UniversalDB
                 return null;
             }
 
-            // The error count covers only the current call.
+            // The error count and a cancel cover only the current call.
             m_ErrorCount = 0;
+            m_Cancel = false;
             modGlobal.CursorWait();
             try
             {

@@ -52,6 +52,7 @@ namespace FuzzyDupes.Tests
 
             Assert.Equal(2, reader.GetDataset(this.Dir, 2).Tables[0].Rows.Count);
             File.WriteAllText(Path.Combine(this.Dir, "broken.contact"), "<c:contact xmlns:c=\"http://schemas.microsoft.com/Contact\"><c:NameCollection>");
+            ((ICancelable)reader).Cancel(); // the cancel of an earlier load stops no later one
             DataTable t = reader.GetDataset(this.Dir, 0).Tables[0];
 
             Assert.Equal(3, t.Rows.Count);
