@@ -936,7 +936,7 @@ namespace VALSANO.UniversalDB
                 foreach (TreeNode oNode in TV.Nodes)
                 {
                     ParentNode = oNode;
-                    if (ParentNode.Checked)
+                    if (ParentNode.Checked && !(bCancel || bCancelMaxRecords))
                     {
                         try
                         {
@@ -956,8 +956,8 @@ namespace VALSANO.UniversalDB
                                 // Items are read with GetFirst and GetNext. Each item is released
                                 // in finally before the next one is fetched, so only one item
                                 // proxy is held at a time. The first item is handled outside the
-                                // loop, so it is added even if the row limit was already reached
-                                // before this folder.
+                                // loop; a folder after a cancel or the reached row limit is not
+                                // read at all (checked with Checked above).
                                 Item = Items.GetFirst();
                                 if (Item != null)
                                 {
@@ -1051,7 +1051,7 @@ namespace VALSANO.UniversalDB
                 foreach (TreeNode oSubNode in ParentNode.Nodes)
                 {
                     SubNode = oSubNode;
-                    if (SubNode.Checked)
+                    if (SubNode.Checked && !(bCancel || bCancelMaxRecords))
                     {
                         try
                         {

@@ -103,7 +103,7 @@ namespace FuzzyDupes.Tests
 
         // Outlook: the stand-in reads the file OUTLOOK_CONTACTS_FILE names; a project reopens the contact folders it saved.
         [Fact]
-        public void AnOutlookProjectReadsItsSavedFoldersAndDeletesOneContact()
+        public void AnOutlookProjectReadsItsSavedFoldersUpToTheLimitAndDeletesOneContact()
         {
             Directory.CreateDirectory(this.Dir);
             string xml = Path.Combine(this.Dir, "outlook.xml"), fdp = Path.Combine(this.Dir, "Outlook.fdp");
@@ -136,6 +136,10 @@ namespace FuzzyDupes.Tests
                 dupes.ImportRow(t.Rows[2]);
                 Assert.Equal(1, project.DeleteRecords(dupes));
                 Assert.Equal(new[] { "C1", "C2", "C3", "C4", "C6" }, System.Xml.Linq.XDocument.Load(xml).Descendants("Contact").Select(c => (string)c.Attribute("EntryID")));
+
+                // A limit reached in the first folder reads nothing of the next.
+                Assert.True(project.ReopenProject(1));
+                Assert.Equal(new object[] { "C1;S1" }, project.UDB.DS.Tables[0].Rows.Cast<DataRow>().Select(r => r["EntryID"]));
             }
             finally { Environment.SetEnvironmentVariable(Setting, saved); }
         }
