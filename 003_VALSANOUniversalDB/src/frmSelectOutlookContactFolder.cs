@@ -323,14 +323,19 @@ namespace VALSANO.UniversalDB
         }
 
         /// <summary>
-        /// OK is refused when the checked folders hold no items. Otherwise the import runs
-        /// synchronously with the MaxRows limit before the form closes, and bOK tells the caller it
-        /// succeeded.
+        /// OK is refused when the checked folders hold no items, unless SetError made it the only
+        /// exit: then it closes the form. Otherwise the import runs synchronously with the MaxRows
+        /// limit before the form closes, and bOK tells the caller it succeeded.
         /// </summary>
         private void cmdOK_Click(object sender, EventArgs e)
         {
             if (GetContactCount() == 0)
             {
+                if (this.CancelButton == cmdOK)
+                {
+                    this.Close();
+                    return;
+                }
                 modGlobal.ErrMsgBox(global::VALSANO.UniversalDB.Properties.Resources.NoContactsSelected);
                 return;
             }

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using VALSANO.UniversalDB;
 using Xunit;
 
@@ -140,6 +142,48 @@ namespace FuzzyDupes.Tests
                 // A limit reached in the first folder reads nothing of the next.
                 Assert.True(project.ReopenProject(1));
                 Assert.Equal(new object[] { "C1;S1" }, project.UDB.DS.Tables[0].Rows.Cast<DataRow>().Select(r => r["EntryID"]));
+            }
+            finally { Environment.SetEnvironmentVariable(Setting, saved); }
+        }
+
+        // Without contact folders the dialog says so, and its one button closes it.
+        [Fact]
+        public void TheOutlookDialogWithoutContactFoldersClosesWithItsButton()
+        {
+            Directory.CreateDirectory(this.Dir);
+            string xml = Path.Combine(this.Dir, "outlook.xml");
+            File.WriteAllText(xml, "<Outlook><Store Name=\"Personal\" EntryID=\"S1\"><Folder Name=\"Inbox\" EntryID=\"F0\" DefaultItemType=\"olMailItem\"/></Store></Outlook>");
+            const string Setting = Microsoft.Office.Interop.Outlook.Application.FileSetting;
+            string saved = Environment.GetEnvironmentVariable(Setting);
+            Environment.SetEnvironmentVariable(Setting, xml);
+            var boxes = new HashSet<Form>();
+            bool pressed = false;
+            int ticks = 0;
+            try
+            {
+                using (var frm = new frmSelectOutlookContactFolder())
+                using (var timer = new Timer { Interval = 50 })
+                {
+                    // Each message box is confirmed; after the first, OK is pressed once; a dialog still open a second later is closed.
+                    timer.Tick += (s, e) =>
+                    {
+                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                        if (box != null && boxes.Add(box))
+                            box.AcceptButton.PerformClick();
+                        else if (box == null && boxes.Count == 1 && !pressed)
+                        {
+                            pressed = true;
+                            frm.BeginInvoke((Action)frm.cmdOK.PerformClick);
+                        }
+                        else if (box == null && pressed && ++ticks > 20)
+                            frm.Close();
+                    };
+                    timer.Start();
+                    frm.ShowDialog();
+                    Assert.False(frm.bOK);
+                }
+                Assert.True(pressed);
+                Assert.Single(boxes);
             }
             finally { Environment.SetEnvironmentVariable(Setting, saved); }
         }
