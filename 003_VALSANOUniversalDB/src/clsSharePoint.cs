@@ -281,8 +281,10 @@ namespace VALSANO.UniversalDB
 
             try
             {
-                // Only SOAP faults are caught here. Any other exception reaches the caller.
-                listData = this.WebService.GetListItems(ListName, null, null, queryFields, null, null);
+                // Only SOAP faults are caught here. Any other exception reaches the caller. The empty
+                // Query and the row limit replace the default view's filter and row limit, which the
+                // server applies when they are null.
+                listData = this.WebService.GetListItems(ListName, null, new XmlDocument().CreateElement("Query"), queryFields, (MaxRows > 0 ? MaxRows : int.MaxValue).ToString(), null);
             }
             catch (SoapException e)
             {

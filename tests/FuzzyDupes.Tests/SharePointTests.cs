@@ -7,14 +7,15 @@ using Xunit;
 
 namespace FuzzyDupes.Tests
 {
-    // clsSharePoint reads contact lists through the Lists SOAP proxy from the stand-in server on a free loopback port.
+    // clsSharePoint reads contact lists through the Lists SOAP proxy from the stand-in server on a free loopback port;
+    // a load without a limit reads past the default view's row limit.
     public class SharePointTests
     {
         [Fact]
         public void ReadsContactListsThroughTheListsService()
         {
             string file = Path.GetTempFileName();
-            File.WriteAllText(file, "<Lists><List Title='Kontakte'><Row ID='7' Title='Meier' FirstName='Anna' Email='a@m.de'/>"
+            File.WriteAllText(file, "<Lists><List Title='Kontakte' RowLimit='1'><Row ID='7' Title='Meier' FirstName='Anna' Email='a@m.de'/>"
                 + "<Row ID='9' Title='Roth' WebPage='http://roth.de, Roth'/></List><List Title='Docs' ServerTemplate='101'/></Lists>");
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
