@@ -491,6 +491,10 @@ namespace VALSANO.UniversalDB
                 modGlobal.ErrMsgBox(ex.Message);
                 return;
             }
+            finally
+            {
+                conn.Dispose();
+            }
             Cursor.Current = Cursors.Default;
             modGlobal.InfoMsgBox(Resources.SQLLogOn4);
         }
