@@ -519,7 +519,7 @@ namespace VALSANO.UniversalDB
             this.cboDatabase.Items.Clear();
             try
             {
-                SqlConnection conn = new SqlConnection();
+                using SqlConnection conn = new SqlConnection();
                 // No initial catalog is set, so the login's default database is used. With
                 // IntegratedSecurity true, SqlClient ignores UserID and Password.
                 SqlConnectionStringBuilder s = new SqlConnectionStringBuilder();
