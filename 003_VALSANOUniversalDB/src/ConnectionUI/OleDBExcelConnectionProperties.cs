@@ -22,7 +22,8 @@ namespace VALSANO.UniversalDB.ConnectionUI
         protected override void OnDataSourceChanged(object sender, EventArgs e)
         {
             // Reset on every source change, even when the user chose the provider: the first row
-            // is read as column names, and IMEX=1 reads mixed-type columns as text.
+            // is read as column names, and IMEX=1 reads mixed-type columns as text. Jet 4.0 below
+            // knows no Excel 12.0 and gets Excel 8.0.
             this["Extended Properties"] = "Excel 12.0;HDR=Yes;IMEX=1";
             if (!_userChangedProvider)
             {
@@ -46,12 +47,14 @@ namespace VALSANO.UniversalDB.ConnectionUI
                         case "xls":
                             {
                                 this["Provider"] = "Microsoft.Jet.OLEDB.4.0"; 
+                                this["Extended Properties"] = "Excel 8.0;HDR=Yes;IMEX=1";
                                 break;
                             }
                         // Any other or missing extension falls back to Jet, the same as xls.
                         default:
                             {
                                 this["Provider"] = "Microsoft.Jet.OLEDB.4.0"; 
+                                this["Extended Properties"] = "Excel 8.0;HDR=Yes;IMEX=1";
                                 break;
                             }
 
