@@ -288,7 +288,7 @@ namespace VALSANO.UniversalDB
             }
             catch (SoapException e)
             {
-                System.Windows.Forms.MessageBox.Show(e.Detail.InnerText);
+                System.Windows.Forms.MessageBox.Show(e.Detail != null ? e.Detail.InnerText : e.Message);
                 return false;
             }
             XmlDocument doc = this.TransformData(listData);
