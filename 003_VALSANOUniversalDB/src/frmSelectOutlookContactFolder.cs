@@ -363,17 +363,17 @@ namespace VALSANO.UniversalDB
         /// </summary>
         private void AddFolders(ref MAPIFolder objFolder, ref TreeNode nodParent)
         {
-            int i = 0;
+            int i = 1;
             TreeNode Node = default(TreeNode);
 
-            // The outer loop retries the whole enumeration of this level when the user chooses
+            // The outer loop retries this level from the folder that failed when the user chooses
             // Retry after an error. Abort sets bCancel, and any other answer gives up this level
             // only.
             while (true)
             {
                 try
                 {
-                    for (i = 1; i <= objFolder.Folders.Count; i++)
+                    for (; i <= objFolder.Folders.Count; i++)
                     {
                         MAPIFolder itm = null;
                         bool bRetry = true;
