@@ -60,23 +60,29 @@ namespace VALSANO.UniversalDB
             // instance.
             WAB.ProgressChange += new VALSANO.Wab.Wab.ProgressChangeEventHandler(WAB_ProgressChange);
             modGlobal.CursorWait();
-            DataSet obj = WAB.GetDataSet(MaxRecords, Constants.C_STR_Herr, Constants.C_STR_Frau);
-
+            DataSet obj;
             try
             {
-                // Errors on close are ignored so the data already read is still returned. Clearing
-                // WAB afterwards makes CloseWab, DeleteItem and Cancel do nothing until OpenWab is
-                // called.
-                WAB.CloseWab();
-            }
-            catch
-            {
+                obj = WAB.GetDataSet(MaxRecords, Constants.C_STR_Herr, Constants.C_STR_Frau);
             }
             finally
             {
-                WAB = null;
+                try
+                {
+                    // Runs also when reading throws. Errors on close are ignored so the data
+                    // already read is still returned. Clearing WAB afterwards makes CloseWab,
+                    // DeleteItem and Cancel do nothing until OpenWab is called.
+                    WAB.CloseWab();
+                }
+                catch
+                {
+                }
+                finally
+                {
+                    WAB = null;
+                }
+                modGlobal.CursorDefault();
             }
-            modGlobal.CursorDefault();
             return obj;
         }
 
