@@ -491,6 +491,10 @@ namespace VALSANO.UniversalDB
                 modGlobal.ErrMsgBox(ex.Message);
                 return;
             }
+            finally
+            {
+                conn.Dispose();
+            }
             Cursor.Current = Cursors.Default;
             modGlobal.InfoMsgBox(Resources.SQLLogOn4);
         }
@@ -515,7 +519,7 @@ namespace VALSANO.UniversalDB
             this.cboDatabase.Items.Clear();
             try
             {
-                SqlConnection conn = new SqlConnection();
+                using SqlConnection conn = new SqlConnection();
                 // No initial catalog is set, so the login's default database is used. With
                 // IntegratedSecurity true, SqlClient ignores UserID and Password.
                 SqlConnectionStringBuilder s = new SqlConnectionStringBuilder();

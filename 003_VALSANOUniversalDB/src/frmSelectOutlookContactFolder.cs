@@ -323,14 +323,19 @@ namespace VALSANO.UniversalDB
         }
 
         /// <summary>
-        /// OK is refused when the checked folders hold no items. Otherwise the import runs
-        /// synchronously with the MaxRows limit before the form closes, and bOK tells the caller it
-        /// succeeded.
+        /// OK is refused when the checked folders hold no items, unless SetError made it the only
+        /// exit: then it closes the form. Otherwise the import runs synchronously with the MaxRows
+        /// limit before the form closes, and bOK tells the caller it succeeded.
         /// </summary>
         private void cmdOK_Click(object sender, EventArgs e)
         {
             if (GetContactCount() == 0)
             {
+                if (this.CancelButton == cmdOK)
+                {
+                    this.Close();
+                    return;
+                }
                 modGlobal.ErrMsgBox(global::VALSANO.UniversalDB.Properties.Resources.NoContactsSelected);
                 return;
             }
@@ -358,17 +363,17 @@ namespace VALSANO.UniversalDB
         /// </summary>
         private void AddFolders(ref MAPIFolder objFolder, ref TreeNode nodParent)
         {
-            int i = 0;
+            int i = 1;
             TreeNode Node = default(TreeNode);
 
-            // The outer loop retries the whole enumeration of this level when the user chooses
+            // The outer loop retries this level from the folder that failed when the user chooses
             // Retry after an error. Abort sets bCancel, and any other answer gives up this level
             // only.
             while (true)
             {
                 try
                 {
-                    for (i = 1; i <= objFolder.Folders.Count; i++)
+                    for (; i <= objFolder.Folders.Count; i++)
                     {
                         MAPIFolder itm = null;
                         bool bRetry = true;
@@ -936,7 +941,7 @@ namespace VALSANO.UniversalDB
                 foreach (TreeNode oNode in TV.Nodes)
                 {
                     ParentNode = oNode;
-                    if (ParentNode.Checked)
+                    if (ParentNode.Checked && !(bCancel || bCancelMaxRecords))
                     {
                         try
                         {
@@ -956,8 +961,8 @@ namespace VALSANO.UniversalDB
                                 // Items are read with GetFirst and GetNext. Each item is released
                                 // in finally before the next one is fetched, so only one item
                                 // proxy is held at a time. The first item is handled outside the
-                                // loop, so it is added even if the row limit was already reached
-                                // before this folder.
+                                // loop; a folder after a cancel or the reached row limit is not
+                                // read at all (checked with Checked above).
                                 Item = Items.GetFirst();
                                 if (Item != null)
                                 {
@@ -1051,7 +1056,7 @@ namespace VALSANO.UniversalDB
                 foreach (TreeNode oSubNode in ParentNode.Nodes)
                 {
                     SubNode = oSubNode;
-                    if (SubNode.Checked)
+                    if (SubNode.Checked && !(bCancel || bCancelMaxRecords))
                     {
                         try
                         {

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using VALSANO.UniversalDB;
 using Xunit;
 
@@ -52,6 +54,7 @@ namespace FuzzyDupes.Tests
 
             Assert.Equal(2, reader.GetDataset(this.Dir, 2).Tables[0].Rows.Count);
             File.WriteAllText(Path.Combine(this.Dir, "broken.contact"), "<c:contact xmlns:c=\"http://schemas.microsoft.com/Contact\"><c:NameCollection>");
+            ((ICancelable)reader).Cancel(); // the cancel of an earlier load stops no later one
             DataTable t = reader.GetDataset(this.Dir, 0).Tables[0];
 
             Assert.Equal(3, t.Rows.Count);
@@ -102,7 +105,7 @@ namespace FuzzyDupes.Tests
 
         // Outlook: the stand-in reads the file OUTLOOK_CONTACTS_FILE names; a project reopens the contact folders it saved.
         [Fact]
-        public void AnOutlookProjectReadsItsSavedFoldersAndDeletesOneContact()
+        public void AnOutlookProjectReadsItsSavedFoldersUpToTheLimitAndDeletesOneContact()
         {
             Directory.CreateDirectory(this.Dir);
             string xml = Path.Combine(this.Dir, "outlook.xml"), fdp = Path.Combine(this.Dir, "Outlook.fdp");
@@ -135,6 +138,52 @@ namespace FuzzyDupes.Tests
                 dupes.ImportRow(t.Rows[2]);
                 Assert.Equal(1, project.DeleteRecords(dupes));
                 Assert.Equal(new[] { "C1", "C2", "C3", "C4", "C6" }, System.Xml.Linq.XDocument.Load(xml).Descendants("Contact").Select(c => (string)c.Attribute("EntryID")));
+
+                // A limit reached in the first folder reads nothing of the next.
+                Assert.True(project.ReopenProject(1));
+                Assert.Equal(new object[] { "C1;S1" }, project.UDB.DS.Tables[0].Rows.Cast<DataRow>().Select(r => r["EntryID"]));
+            }
+            finally { Environment.SetEnvironmentVariable(Setting, saved); }
+        }
+
+        // Without contact folders the dialog says so, and its one button closes it.
+        [Fact]
+        public void TheOutlookDialogWithoutContactFoldersClosesWithItsButton()
+        {
+            Directory.CreateDirectory(this.Dir);
+            string xml = Path.Combine(this.Dir, "outlook.xml");
+            File.WriteAllText(xml, "<Outlook><Store Name=\"Personal\" EntryID=\"S1\"><Folder Name=\"Inbox\" EntryID=\"F0\" DefaultItemType=\"olMailItem\"/></Store></Outlook>");
+            const string Setting = Microsoft.Office.Interop.Outlook.Application.FileSetting;
+            string saved = Environment.GetEnvironmentVariable(Setting);
+            Environment.SetEnvironmentVariable(Setting, xml);
+            var boxes = new HashSet<Form>();
+            bool pressed = false;
+            int ticks = 0;
+            try
+            {
+                using (var frm = new frmSelectOutlookContactFolder())
+                using (var timer = new Timer { Interval = 50 })
+                {
+                    // Each message box is confirmed; after the first, OK is pressed once; a dialog still open a second later is closed.
+                    timer.Tick += (s, e) =>
+                    {
+                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                        if (box != null && boxes.Add(box))
+                            box.AcceptButton.PerformClick();
+                        else if (box == null && boxes.Count == 1 && !pressed)
+                        {
+                            pressed = true;
+                            frm.BeginInvoke((Action)frm.cmdOK.PerformClick);
+                        }
+                        else if (box == null && pressed && ++ticks > 20)
+                            frm.Close();
+                    };
+                    timer.Start();
+                    frm.ShowDialog();
+                    Assert.False(frm.bOK);
+                }
+                Assert.True(pressed);
+                Assert.Single(boxes);
             }
             finally { Environment.SetEnvironmentVariable(Setting, saved); }
         }
