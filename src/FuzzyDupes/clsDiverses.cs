@@ -66,9 +66,9 @@ namespace FuzzyDupes
         {
             get
             {
-                bool flag = false;
-                flag = ((((this.UDB.dbType == UniversalDB.DBFTypes.Access) || (this.UDB.dbType == UniversalDB.DBFTypes.ODBC)) || ((this.UDB.dbType == UniversalDB.DBFTypes.OLEDB) || (this.UDB.dbType == UniversalDB.DBFTypes.SQLServer))) || (this.UDB.dbType == UniversalDB.DBFTypes.Outlook)) || (this.UDB.dbType == UniversalDB.DBFTypes.WindowsContacts);
-                return (flag && this.IsProjectOpen);
+                bool canDeleteType = false;
+                canDeleteType = ((((this.UDB.dbType == UniversalDB.DBFTypes.Access) || (this.UDB.dbType == UniversalDB.DBFTypes.ODBC)) || ((this.UDB.dbType == UniversalDB.DBFTypes.OLEDB) || (this.UDB.dbType == UniversalDB.DBFTypes.SQLServer))) || (this.UDB.dbType == UniversalDB.DBFTypes.Outlook)) || (this.UDB.dbType == UniversalDB.DBFTypes.WindowsContacts);
+                return (canDeleteType && this.IsProjectOpen);
             }
         }
 
@@ -80,89 +80,89 @@ namespace FuzzyDupes
 
         private bool ContinueOpen40Project()
         {
-            Hashtable hashtable = new Hashtable();
-            this.pConnectionParams = hashtable;
-            string str = "";
-            string s = "";
-            string str3 = "";
-            string str4 = "";
+            Hashtable connectionParams = new Hashtable();
+            this.pConnectionParams = connectionParams;
+            string value = "";
+            string dbms = "";
+            string filename = "";
+            string tablename = "";
             INIFile file = new INIFile
             {
                 Filename = this.pProjPath
             };
-            s = file.INIRead("Database", "DBMS", "0");
-            switch (s)
+            dbms = file.INIRead("Database", "DBMS", "0");
+            switch (dbms)
             {
                 case "0":
                     this.pDBMS = UniversalDB.DBFTypes.NONE;
-                    str = file.INIRead("Database", "ConnectionString", "");
+                    value = file.INIRead("Database", "ConnectionString", "");
                     break;
 
                 case "1":
                     this.pDBMS = UniversalDB.DBFTypes.Access;
-                    str = file.INIRead("Database", "Connection", "");
+                    value = file.INIRead("Database", "Connection", "");
                     // Only the file path is taken from the stored connection string; every other
                     // part of it is dropped.
-                    str3 = Strings.FindBlock(str, "Data Source=", ";");
-                    str4 = file.INIRead("Database", "Table", "");
-                    hashtable.Add("Filename", str3);
-                    hashtable.Add("Tablename", str4);
+                    filename = Strings.FindBlock(value, "Data Source=", ";");
+                    tablename = file.INIRead("Database", "Table", "");
+                    connectionParams.Add("Filename", filename);
+                    connectionParams.Add("Tablename", tablename);
                     break;
 
                 case "2":
                     this.pDBMS = UniversalDB.DBFTypes.SQLServer;
-                    str = file.INIRead("Database", "Connection", "");
-                    string text3 = Strings.FindBlock(str, "Data Source=", ";");
-                    string text4 = Strings.FindBlock(str, "Initial Catalog=", ";");
-                    string text5 = Strings.FindBlock(str, "Integrated Security=", ";");
-                    string text9 = Strings.FindBlock(str, "User ID=", ";");
-                    hashtable.Add("Server", text3);
-                    hashtable.Add("Catalog", text4);
+                    value = file.INIRead("Database", "Connection", "");
+                    string server = Strings.FindBlock(value, "Data Source=", ";");
+                    string catalog = Strings.FindBlock(value, "Initial Catalog=", ";");
+                    string integratedSecurity = Strings.FindBlock(value, "Integrated Security=", ";");
+                    string userID = Strings.FindBlock(value, "User ID=", ";");
+                    connectionParams.Add("Server", server);
+                    connectionParams.Add("Catalog", catalog);
                     // Stored as a bool, not a string: true only when the connection string says
                     // "Integrated Security=SSPI", in any letter case.
-                    hashtable.Add("Trusted", text5.ToUpper() == "SSPI");
-                    hashtable.Add("UserID", text9);
-                    str4 = file.INIRead("Database", "Table", "");
-                    hashtable.Add("Tablename", str4);
+                    connectionParams.Add("Trusted", integratedSecurity.ToUpper() == "SSPI");
+                    connectionParams.Add("UserID", userID);
+                    tablename = file.INIRead("Database", "Table", "");
+                    connectionParams.Add("Tablename", tablename);
                     break;
 
                 case "3":
                     this.pDBMS = UniversalDB.DBFTypes.Excel;
-                    str = file.INIRead("Database", "Connection", "");
-                    str3 = Strings.FindBlock(str, "Data Source=", ";");
-                    str4 = file.INIRead("Database", "Table", "");
-                    hashtable.Add("Filename", str3);
-                    hashtable.Add("Tablename", str4);
+                    value = file.INIRead("Database", "Connection", "");
+                    filename = Strings.FindBlock(value, "Data Source=", ";");
+                    tablename = file.INIRead("Database", "Table", "");
+                    connectionParams.Add("Filename", filename);
+                    connectionParams.Add("Tablename", tablename);
                     break;
 
                 case "4":
                     this.pDBMS = UniversalDB.DBFTypes.CSV;
-                    str3 = file.INIRead("Textfile", "Filename", "");
-                    string str5 = file.INIRead("Textfile", "Delimiter", "");
-                    string str6 = file.INIRead("Textfile", "TextMarker", "");
-                    string str7 = file.INIRead("Textfile", "DezimalMarker", "");
-                    string str9 = file.INIRead("Textfile", "ConvertFromAscii", "");
-                    string str8 = file.INIRead("Textfile", "HDR", "");
-                    hashtable.Add("Filename", str3);
-                    hashtable.Add("Delimiter", str5);
-                    hashtable.Add("TextMarker", str6);
-                    hashtable.Add("DecimalMarker", str7);
-                    hashtable.Add("ConvertFromAscii", Strings.ParseBool(str9));
-                    hashtable.Add("ColumnHeaders", Strings.ParseBool(str8));
+                    filename = file.INIRead("Textfile", "Filename", "");
+                    string delimiter = file.INIRead("Textfile", "Delimiter", "");
+                    string textMarker = file.INIRead("Textfile", "TextMarker", "");
+                    string decimalMarker = file.INIRead("Textfile", "DezimalMarker", "");
+                    string convertFromAscii = file.INIRead("Textfile", "ConvertFromAscii", "");
+                    string columnHeaders = file.INIRead("Textfile", "HDR", "");
+                    connectionParams.Add("Filename", filename);
+                    connectionParams.Add("Delimiter", delimiter);
+                    connectionParams.Add("TextMarker", textMarker);
+                    connectionParams.Add("DecimalMarker", decimalMarker);
+                    connectionParams.Add("ConvertFromAscii", Strings.ParseBool(convertFromAscii));
+                    connectionParams.Add("ColumnHeaders", Strings.ParseBool(columnHeaders));
                     break;
 
                 case "5":
                     this.pDBMS = UniversalDB.DBFTypes.Outlook;
-                    str = file.INIRead("Outlook", "OutlookFolder", "");
-                    hashtable.Add("Folder001", str);
+                    value = file.INIRead("Outlook", "OutlookFolder", "");
+                    connectionParams.Add("Folder001", value);
                     break;
 
                 case "7":
                     this.pDBMS = UniversalDB.DBFTypes.ODBC;
-                    str = file.INIRead("Database", "Connection", "");
-                    hashtable.Add("Connectionstring", str);
-                    str = file.INIRead("Database", "Table", "");
-                    hashtable.Add("Tablename", str);
+                    value = file.INIRead("Database", "Connection", "");
+                    connectionParams.Add("Connectionstring", value);
+                    value = file.INIRead("Database", "Table", "");
+                    connectionParams.Add("Tablename", value);
                     break;
 
                 // Unknown codes, including "6", leave the project with no data source but still
@@ -173,7 +173,7 @@ namespace FuzzyDupes
             }
             // The table was already assigned when the method started, so this assignment changes
             // nothing; the method always returns true.
-            this.pConnectionParams = hashtable;
+            this.pConnectionParams = connectionParams;
             return true;
         }
 
@@ -197,14 +197,14 @@ namespace FuzzyDupes
             // the loop starts.
             this.bCancelDelete = false;
             this.IsDeleting = true;
-            int num = 0;
+            int deletedCount = 0;
             if (this.ProgressChangeEvent != null)
             {
                 this.ProgressChangeEvent(0);
             }
             int PercentDone = 0;
-            int num3 = TBLDelete.Rows.Count;
-            int num4 = 0;
+            int rowCount = TBLDelete.Rows.Count;
+            int rowsDone = 0;
             foreach (DataRow row in TBLDelete.Rows)
             {
                 try
@@ -213,23 +213,23 @@ namespace FuzzyDupes
                     // returned count shows the failure.
                     if (editBase.DeleteRecord(row[this.ID]))
                     {
-                        num++;
+                        deletedCount++;
                     }
                 }
                 catch (Exception)
                 {
                 }
-                num4++;
+                rowsDone++;
                 if (this.ProgressChangeEvent != null)
                 {
                     // Progress is reported only when the whole percentage changes. For example,
                     // with 250 rows, row 3 gives 3*100/250 = 1. The loop only runs when there is
                     // at least one row, so the division never sees zero.
-                    int num2 = (num4 * 100) / num3;
-                    if (num2 != PercentDone)
+                    int percent = (rowsDone * 100) / rowCount;
+                    if (percent != PercentDone)
                     {
-                        this.ProgressChangeEvent(num2);
-                        PercentDone = num2;
+                        this.ProgressChangeEvent(percent);
+                        PercentDone = percent;
                     }
                 }
                 // Cancelling stops after the current row, so rows already deleted stay deleted.
@@ -244,7 +244,7 @@ namespace FuzzyDupes
                 this.ProgressChangeEvent(100);
             }
             this.IsDeleting = false;
-            return num;
+            return deletedCount;
         }
 
         /// <summary>
@@ -253,42 +253,42 @@ namespace FuzzyDupes
         /// </summary>
         public EditBase GetEditBase()
         {
-            EditBase base2 = null;
+            EditBase editBase = null;
             switch (this.UDB.dbType)
             {
                 case UniversalDB.DBFTypes.Access:
-                    base2 = new EditAccess();
+                    editBase = new EditAccess();
                     break;
 
                 case UniversalDB.DBFTypes.ODBC:
-                    base2 = new EditADODB();
+                    editBase = new EditADODB();
                     break;
 
                 case UniversalDB.DBFTypes.OLEDB:
-                    base2 = new EditAccess();
+                    editBase = new EditAccess();
                     break;
 
                 case UniversalDB.DBFTypes.SQLServer:
-                    base2 = new EditSQLServer();
+                    editBase = new EditSQLServer();
                     break;
 
                 case UniversalDB.DBFTypes.Outlook:
-                    base2 = new EditOutlook();
+                    editBase = new EditOutlook();
                     break;
 
                 case UniversalDB.DBFTypes.WindowsContacts:
-                    base2 = new EditWindowsContacts();
+                    editBase = new EditWindowsContacts();
                     break;
 
                 default:
                     return null;
             }
-            if (base2 == null)
+            if (editBase == null)
             {
                 return null;
             }
-            base2.Project = this;
-            return base2;
+            editBase.Project = this;
+            return editBase;
         }
 
         public bool IsProjectOpen => this.pIsProjectOpen;
@@ -310,13 +310,13 @@ namespace FuzzyDupes
             {
                 Filename = this.pProjPath
             };
-            string str = "";
+            string entry = "";
             this.pVersionMajor = 0;
             this.pVersionMinor = 0;
-            str = file.INIRead("Version", "Major", "0");
-            this.pVersionMajor = str.SafeInt();
-            str = file.INIRead("Version", "Minor", "0");
-            this.pVersionMinor = str.SafeInt();
+            entry = file.INIRead("Version", "Major", "0");
+            this.pVersionMajor = entry.SafeInt();
+            entry = file.INIRead("Version", "Minor", "0");
+            this.pVersionMinor = entry.SafeInt();
             // A missing Version section reads as major version 0, so files without it take the
             // old-format path.
             if (this.pVersionMajor < 5)
@@ -328,12 +328,12 @@ namespace FuzzyDupes
             }
             else
             {
-                str = file.INIRead("Database", "DBMS", "0");
+                entry = file.INIRead("Database", "DBMS", "0");
                 try
                 {
                     // Version 5 and later files store the enum name. The parse ignores letter
                     // case, and a numeric string is also accepted as the underlying value.
-                    this.pDBMS = (UniversalDB.DBFTypes)Enum.Parse(typeof(UniversalDB.DBFTypes), str, true);
+                    this.pDBMS = (UniversalDB.DBFTypes)Enum.Parse(typeof(UniversalDB.DBFTypes), entry, true);
                 }
                 catch (Exception)
                 {
@@ -348,84 +348,83 @@ namespace FuzzyDupes
                         this.pDBMS = UniversalDB.DBFTypes.Access;
                     }
                 }
-                Hashtable hashtable = new Hashtable();
-                ArrayList list = file.INIReadKeys("Connection");
-                foreach (string str2 in list)
+                Hashtable connectionParams = new Hashtable();
+                ArrayList keys = file.INIReadKeys("Connection");
+                foreach (string key in keys)
                 {
-                    string str3 = file.INIRead("Connection", str2, "");
+                    string value = file.INIRead("Connection", key, "");
                     // Every key in the Connection section comes back as a string, while the
                     // old-format path can store bool values such as Trusted. Passwords are never
                     // saved, so the caller has to supply them again.
-                    hashtable.Add(str2, str3);
+                    connectionParams.Add(key, value);
                 }
-                this.pConnectionParams = hashtable;
+                this.pConnectionParams = connectionParams;
             }
-            str = file.INIRead("Database", "ID", "");
-            if (str != "")
+            entry = file.INIRead("Database", "ID", "");
+            if (entry != "")
             {
-                this.pID = str;
+                this.pID = entry;
                 // SafeID stays empty when no ID is stored; Reset clears it.
-                this.pSafeID = this.Brackets(str);
+                this.pSafeID = this.Brackets(entry);
             }
-            str = file.INIRead("Database", "Threshold", "90");
-            this.pThreshold = str.SafeDouble();
-            str = file.INIRead("Database", "ClusterThreshold", "0.666666666666667");
+            entry = file.INIRead("Database", "Threshold", "90");
+            this.pThreshold = entry.SafeDouble();
+            entry = file.INIRead("Database", "ClusterThreshold", "0.666666666666667");
             // Old files wrote the cluster threshold in the machine's number format, while newer
             // ones use en-US. Group separators are blanked so that "1,000" cannot be read as a
             // thousands-grouped number.
             NumberFormatInfo provider = this.pVersionMajor < 5 ? new CultureInfo(CultureInfo.CurrentCulture.LCID).NumberFormat : new CultureInfo("en-US", false).NumberFormat;
             provider.NumberGroupSeparator = "";
-            NumberFormatInfo format = provider;
             try
             {
-                this.pClusterThreshold = double.Parse(str, format);
+                this.pClusterThreshold = double.Parse(entry, provider);
             }
             catch (Exception)
             {
                 this.pClusterThreshold = 0.6666666666667;
             }
-            int num = 0;
-            bool flag = true;
+            int fieldNumber = 0;
+            bool found = true;
             // Field sections are numbered without gaps, starting at Field_001, and reading stops
             // at the first section with an empty Fieldname. Any sections after a gap are ignored.
-            while (flag)
+            while (found)
             {
-                bool flag3;
-                bool flag4;
-                num++;
-                str = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "Fieldname", "");
-                flag = str.Length > 0;
-                if (flag)
+                bool cluster;
+                bool dSearch;
+                fieldNumber++;
+                entry = file.INIRead("Field_" + Strings.LeadingZero(fieldNumber.ToString(), 3), "Fieldname", "");
+                found = entry.Length > 0;
+                if (found)
                 {
-                    string fieldname = str;
+                    string fieldname = entry;
                     // Version 0 files have no Cluster or DSearch keys, so every field is switched
                     // on for both.
                     if (this.pVersionMajor == 0)
                     {
-                        flag3 = true;
-                        flag4 = true;
+                        cluster = true;
+                        dSearch = true;
                     }
                     else
                     {
-                        flag3 = false;
-                        str = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "Cluster", "");
-                        flag3 = Strings.ParseBool(str);
-                        flag4 = false;
-                        str = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "DSearch", "");
-                        flag4 = Strings.ParseBool(str);
+                        cluster = false;
+                        entry = file.INIRead("Field_" + Strings.LeadingZero(fieldNumber.ToString(), 3), "Cluster", "");
+                        cluster = Strings.ParseBool(entry);
+                        dSearch = false;
+                        entry = file.INIRead("Field_" + Strings.LeadingZero(fieldNumber.ToString(), 3), "DSearch", "");
+                        dSearch = Strings.ParseBool(entry);
                     }
-                    str = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "Weight", "1");
+                    entry = file.INIRead("Field_" + Strings.LeadingZero(fieldNumber.ToString(), 3), "Weight", "1");
                     // A missing or non-numeric Weight is read as 1, and any fractional part is
                     // lost before it is stored as a double.
-                    int defaultValue = Convert.ToInt32(str.SafeInt(1));
-                    str = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "CompareNull", "0");
-                    bool flag5 = Strings.ParseBool(str);
-                    str = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "NormalizeStandard", "1");
-                    bool flag6 = Strings.ParseBool(str);
-                    string str4 = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "NormalizeRule1", "DEFAULT");
-                    string str5 = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "NormalizeRule2", "");
-                    string str6 = file.INIRead("Field_" + Strings.LeadingZero(num.ToString(), 3), "NormalizeRule3", "");
-                    this.pCollFields.Add(fieldname, flag3, flag4, defaultValue, flag5, flag6, str4, str5, str6);
+                    int weight = entry.SafeInt(1);
+                    entry = file.INIRead("Field_" + Strings.LeadingZero(fieldNumber.ToString(), 3), "CompareNull", "0");
+                    bool compareNull = Strings.ParseBool(entry);
+                    entry = file.INIRead("Field_" + Strings.LeadingZero(fieldNumber.ToString(), 3), "NormalizeStandard", "1");
+                    bool normalizeStandard = Strings.ParseBool(entry);
+                    string normalizeRule1 = file.INIRead("Field_" + Strings.LeadingZero(fieldNumber.ToString(), 3), "NormalizeRule1", "DEFAULT");
+                    string normalizeRule2 = file.INIRead("Field_" + Strings.LeadingZero(fieldNumber.ToString(), 3), "NormalizeRule2", "");
+                    string normalizeRule3 = file.INIRead("Field_" + Strings.LeadingZero(fieldNumber.ToString(), 3), "NormalizeRule3", "");
+                    this.pCollFields.Add(fieldname, cluster, dSearch, weight, compareNull, normalizeStandard, normalizeRule1, normalizeRule2, normalizeRule3);
                 }
             }
             // A project with no fields is rejected after showing a message, and it stays marked as
@@ -524,12 +523,12 @@ namespace FuzzyDupes
             file.INIWrite("Database", "DBMS", this.pDBMS.ToString());
             if (this.pConnectionParams != null)
             {
-                foreach (string str in this.pConnectionParams.Keys)
+                foreach (string key in this.pConnectionParams.Keys)
                 {
                     // Passwords are never written to the file.
-                    if ((str != "Password") && (str != "DBPassword"))
+                    if ((key != "Password") && (key != "DBPassword"))
                     {
-                        file.INIWrite("Connection", str, this.pConnectionParams[str].ToString());
+                        file.INIWrite("Connection", key, this.pConnectionParams[key].ToString());
                     }
                 }
             }
@@ -538,17 +537,16 @@ namespace FuzzyDupes
             // with en-US rules for version 5 and later files.
             file.INIWrite("Database", "Threshold", Strings.SQLDouble(this.pThreshold));
             file.INIWrite("Database", "ClusterThreshold", Strings.SQLDouble(this.pClusterThreshold));
-            int num = 0;
-            int num3 = this.pCollFields.Count - 1;
-            for (int i = 0; i <= num3; i++)
+            int fieldNumber = 0;
+            for (int i = 0; i < this.pCollFields.Count; i++)
             {
                 // Fields used for neither search nor clustering are skipped. Saved sections are
                 // renumbered without gaps so that the loader's stop-at-first-gap loop finds all of
                 // them.
                 if (this.pCollFields[i].DSearch || this.pCollFields[i].Cluster)
                 {
-                    num++;
-                    string targetBlock = "Field_" + Strings.LeadingZero(num.ToString(), 3);
+                    fieldNumber++;
+                    string targetBlock = "Field_" + Strings.LeadingZero(fieldNumber.ToString(), 3);
                     file.INIWrite(targetBlock, "Fieldname", this.pCollFields[i].Fieldname);
                     file.INIWrite(targetBlock, "Cluster", Strings.Bool2Int(this.pCollFields[i].Cluster).ToString());
                     file.INIWrite(targetBlock, "DSearch", Strings.Bool2Int(this.pCollFields[i].DSearch).ToString());
@@ -793,8 +791,7 @@ namespace FuzzyDupes
         public FieldOptions GetItem(string Fieldname)
         {
             FieldOptions options = null;
-            int num2 = this.Count - 1;
-            for (int i = 0; i <= num2; i++)
+            for (int i = 0; i < this.Count; i++)
             {
                 options = base[i];
                 if (options.Fieldname == Fieldname)
