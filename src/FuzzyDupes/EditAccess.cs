@@ -36,13 +36,13 @@ namespace FuzzyDupes
             {
                 return false;
             }
-            string str = UniversalDB.QuoteIdentifier(base.pProject.ID, base.pProject.UDB.QuotedIdentifiers);
-            string str2 = "delete from " + base.pProject.UDB.CompleteTablename + " WHERE " + str + "=";
+            string idColumn = UniversalDB.QuoteIdentifier(base.pProject.ID, base.pProject.UDB.QuotedIdentifiers);
+            string deleteSql = "delete from " + base.pProject.UDB.CompleteTablename + " WHERE " + idColumn + "=";
             // OLE DB parameters are positional: "?" takes the key value, typed by the provider.
             OleDbCommand command = null;
             try
             {
-                command = new OleDbCommand(str2 + "?", this.Conn);
+                command = new OleDbCommand(deleteSql + "?", this.Conn);
                 command.Parameters.AddWithValue("@ID", ID);
                 command.ExecuteNonQuery();
             }

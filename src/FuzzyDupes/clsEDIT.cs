@@ -29,7 +29,6 @@ namespace FuzzyDupes
 
         public override bool DeleteRecord(object ID)
         {
-            string cmdString;
             if (base.pProject == null)
             {
                 return false;
@@ -40,26 +39,25 @@ namespace FuzzyDupes
             }
             // The ID column name is quoted the way the database expects; the table name is used
             // exactly as CompleteTablename returns it.
-            string str = UniversalDB.QuoteIdentifier(base.pProject.ID, base.pProject.UDB.QuotedIdentifiers);
-            string str2 = "delete from " + base.pProject.UDB.CompleteTablename + " WHERE " + str + "=";
-            string text3 = "";
+            string idColumn = UniversalDB.QuoteIdentifier(base.pProject.ID, base.pProject.UDB.QuotedIdentifiers);
+            string deleteSql = "delete from " + base.pProject.UDB.CompleteTablename + " WHERE " + idColumn + "=";
+            string idLiteral = "";
             // String keys go in as a quoted literal with single quotes doubled. Other types use
             // ToString, which depends on the current culture for values such as decimals and
             // dates.
             if (ID.GetType() == typeof(string))
             {
-                text3 = "'" + ID.ToString().Replace("'", "''") + "'";
+                idLiteral = "'" + ID.ToString().Replace("'", "''") + "'";
             }
             else
             {
-                text3 = ID.ToString();
+                idLiteral = ID.ToString();
             }
             DbCommand command = null;
             try
             {
                 command = this.Conn.CreateCommand();
-                cmdString = str2 + text3;
-                command.CommandText = cmdString;
+                command.CommandText = deleteSql + idLiteral;
                 command.ExecuteNonQuery();
             }
             catch (Exception exception)
@@ -159,9 +157,9 @@ namespace FuzzyDupes
             {
                 return false;
             }
-            string str = UniversalDB.QuoteIdentifier(base.Project.ID, base.Project.UDB.QuotedIdentifiers);
-            string str2 = "delete from " + base.pProject.UDB.CompleteTablename + " WHERE " + str + "=";
-            string queryString = "@ID";
+            string idColumn = UniversalDB.QuoteIdentifier(base.Project.ID, base.Project.UDB.QuotedIdentifiers);
+            string deleteSql = "delete from " + base.pProject.UDB.CompleteTablename + " WHERE " + idColumn + "=";
+            string idParameter = "@ID";
             SqlCommand command = new SqlCommand
             {
                 Connection = this.Conn
@@ -169,7 +167,7 @@ namespace FuzzyDupes
             // The key is passed as a parameter, so its type and quoting are handled by SqlClient;
             // only the table and column names are joined into the SQL text.
             command.Parameters.AddWithValue("@ID", ID);
-            command.CommandText = str2 + queryString;
+            command.CommandText = deleteSql + idParameter;
             try
             {
                 command.ExecuteNonQuery();
