@@ -335,13 +335,13 @@ namespace FuzzyDupes
             COL.AllowSize = false;
 
             //Normalization Rules
-            System.Data.DataSet d = new System.Data.DataSet();
+            System.Data.DataSet dsRules = new System.Data.DataSet();
             string sXML = Strings.ApplicationPath(true) + "Normalize.xml";
             if (HelperFunctions.FileExists(sXML))
             {
                 try
                 {
-                    d.ReadXml(sXML);
+                    dsRules.ReadXml(sXML);
                 }
                 catch (Exception ex)
                 {
@@ -358,9 +358,9 @@ namespace FuzzyDupes
                 COL.EditType = EditType.Combo;
                 COL.HasValueList = true;
                 COL.ValueList.Add(new GridEXValueListItem("", ""));
-                if (d.Tables.Count > 0)
+                if (dsRules.Tables.Count > 0)
                 {
-                    foreach (DataRow rF in d.Tables["Formats"].Rows)
+                    foreach (DataRow rF in dsRules.Tables["Formats"].Rows)
                     {
                         string ID = rF["ID"].SafeString();
                         string Name = rF["FormatName"].SafeString();
@@ -395,40 +395,40 @@ namespace FuzzyDupes
 
             //Janus doesn't allow Default Value specifications in the valuelist,
             //so we test for validity here
-            GridEXValueListItemCollection myvl = this.grdNormalize.RootTable.Columns["Rule1"].ValueList;
+            GridEXValueListItemCollection ruleValues = this.grdNormalize.RootTable.Columns["Rule1"].ValueList;
 
             FieldOptions mOptions;
-            foreach (DataRow dr1 in DSOptions.Tables[0].Rows)
+            foreach (DataRow drOption in DSOptions.Tables[0].Rows)
             {
-                sField = dr1["Field"].SafeString();
+                sField = drOption["Field"].SafeString();
                 if (!DSNormalize.Tables[0].Rows.Contains(sField))
                 {
-                    bCluster = dr1["Cluster"].SafeBool();
-                    bDSearch = dr1["DSearch"].SafeBool();
-                    bIdentical = dr1["Weight"].SafeDouble(1) > 2.5;
+                    bCluster = drOption["Cluster"].SafeBool();
+                    bDSearch = drOption["DSearch"].SafeBool();
+                    bIdentical = drOption["Weight"].SafeDouble(1) > 2.5;
                     if (bCluster || bDSearch)
                     {
                         if (!bIdentical)
                         {
-                            DataRow dr2 = DSNormalize.Tables[0].NewRow();
-                            dr2["Field"] = sField;
+                            DataRow drNormalize = DSNormalize.Tables[0].NewRow();
+                            drNormalize["Field"] = sField;
                             mOptions = this.pProject.CollFields.GetItem(sField);
                             if (mOptions != null)
                             {
-                                dr2["Standard"] = mOptions.NormalizeStandard;
-                                if (myvl.Contains(mOptions.NormalizeRule1.ConvertNull()))
-                                    dr2["Rule1"] = mOptions.NormalizeRule1.ConvertNull();
-                                if (myvl.Contains(mOptions.NormalizeRule2.ConvertNull()))
-                                    dr2["Rule2"] = mOptions.NormalizeRule2.ConvertNull();
-                                if (myvl.Contains(mOptions.NormalizeRule3.ConvertNull()))
-                                    dr2["Rule3"] = mOptions.NormalizeRule3.ConvertNull();
+                                drNormalize["Standard"] = mOptions.NormalizeStandard;
+                                if (ruleValues.Contains(mOptions.NormalizeRule1.ConvertNull()))
+                                    drNormalize["Rule1"] = mOptions.NormalizeRule1.ConvertNull();
+                                if (ruleValues.Contains(mOptions.NormalizeRule2.ConvertNull()))
+                                    drNormalize["Rule2"] = mOptions.NormalizeRule2.ConvertNull();
+                                if (ruleValues.Contains(mOptions.NormalizeRule3.ConvertNull()))
+                                    drNormalize["Rule3"] = mOptions.NormalizeRule3.ConvertNull();
                             }
                             else
                             {
-                                dr2["Standard"] = true;
-                                dr2["Rule1"] = "DEFAULT";
+                                drNormalize["Standard"] = true;
+                                drNormalize["Rule1"] = "DEFAULT";
                             }
-                            DSNormalize.Tables[0].Rows.Add(dr2);
+                            DSNormalize.Tables[0].Rows.Add(drNormalize);
                         }
                     }
                 }
@@ -436,32 +436,32 @@ namespace FuzzyDupes
 
             //Remove fields that are now neither dupled not clustered
             {
-                System.Collections.ArrayList arr = new ArrayList();
-                DataRow dr2;
-                foreach (DataRow dr1 in DSNormalize.Tables[0].Rows)
+                System.Collections.ArrayList obsoleteRows = new ArrayList();
+                DataRow drOption;
+                foreach (DataRow drNormalize in DSNormalize.Tables[0].Rows)
                 {
-                    sField = dr1["Field"].SafeString();
-                    dr2 = DSOptions.Tables[0].Rows.Find(sField);
-                    if (dr2 == null)
+                    sField = drNormalize["Field"].SafeString();
+                    drOption = DSOptions.Tables[0].Rows.Find(sField);
+                    if (drOption == null)
                     {
-                        arr.Add(dr1);
+                        obsoleteRows.Add(drNormalize);
                     }
                     else
                     {
-                        bCluster = dr2["Cluster"].SafeBool();
-                        bDSearch = dr2["DSearch"].SafeBool();
-                        bIdentical = dr2["Weight"].SafeDouble(1) > 2.5;
+                        bCluster = drOption["Cluster"].SafeBool();
+                        bDSearch = drOption["DSearch"].SafeBool();
+                        bIdentical = drOption["Weight"].SafeDouble(1) > 2.5;
                         if ((bCluster == false && bDSearch == false) || bIdentical)
                         {
-                            arr.Add(dr1);
+                            obsoleteRows.Add(drNormalize);
                         }
                     }
                 }
-                foreach (object o in arr)
+                foreach (object o in obsoleteRows)
                 {
                     DSNormalize.Tables[0].Rows.Remove((DataRow)o);
                 }
-                arr.Clear();
+                obsoleteRows.Clear();
 
                 return true;
             }
@@ -727,17 +727,17 @@ namespace FuzzyDupes
         {
             if (this.LastDBName != this.pProject.UDB.dbName || this.LastTableName != this.pProject.UDB.Tablename || this.bTableChanged)
             {
-                bool b = FillGrid();
-                if (b)
+                bool bFilled = FillGrid();
+                if (bFilled)
                 {
-                    b = FillGridNormalize();
+                    bFilled = FillGridNormalize();
                 }
-                if (b)
+                if (bFilled)
                 {
                     this.LastDBName = this.pProject.UDB.dbName;
                     this.LastTableName = this.pProject.UDB.Tablename;
                 }
-                return b;
+                return bFilled;
             }
 
             return true;
