@@ -187,13 +187,13 @@ namespace VALSANO.UniversalDB
             {
                 builder.Insert(0, "http://");
             }
-            if (!url.EndsWith(@"/_vti_bin/Lists.asmx"))
+            if (!url.EndsWith(ASMX_PATH))
             {
                 if (url.EndsWith("/"))
                 {
                     builder.Remove(builder.Length - 1, 1);
                 }
-                builder.Append(@"/_vti_bin/Lists.asmx");
+                builder.Append(ASMX_PATH);
             }
             url = builder.ToString();
             return url;
@@ -207,41 +207,41 @@ namespace VALSANO.UniversalDB
         /// </summary>
         public ArrayList CreateListNodes(string FolderTemplateID)
         {
-            ArrayList fileNames = new ArrayList();
-            XmlNode list = null;
+            ArrayList lists = new ArrayList();
+            XmlNode listCollection = null;
             try
             {
-                list = this.WebService.GetListCollection();
+                listCollection = this.WebService.GetListCollection();
             }
             catch (System.Exception e)
             {
                 modGlobal.ErrMsgBox(e.Message);
                 return null;
             }
-            if (list == null)
+            if (listCollection == null)
             {
                 return null;
             }
-            foreach (XmlNode list1 in list.ChildNodes)
+            foreach (XmlNode listNode in listCollection.ChildNodes)
             {
-                if (!bool.Parse(list1.Attributes["Hidden"].Value))
+                if (!bool.Parse(listNode.Attributes["Hidden"].Value))
                 {
-                    string templateId = list1.Attributes["ServerTemplate"].Value;
+                    string templateId = listNode.Attributes["ServerTemplate"].Value;
                     if (templateId == FolderTemplateID)
                     {
-                        string displayName = list1.Attributes["Title"].Value;
+                        string displayName = listNode.Attributes["Title"].Value;
                         new ListViewItem(displayName);
 
                         var listData = new SPListData();
-                        listData.name = list1.Attributes["Title"].Value;
-                        listData.description = list1.Attributes["Description"].Value;
-                        listData.templateId = list1.Attributes["ServerTemplate"].Value;
-                        fileNames.Add(listData);
+                        listData.name = listNode.Attributes["Title"].Value;
+                        listData.description = listNode.Attributes["Description"].Value;
+                        listData.templateId = listNode.Attributes["ServerTemplate"].Value;
+                        lists.Add(listData);
                     }
                 }
             }
 
-            return fileNames;
+            return lists;
         }
 
         /// <summary>
@@ -400,7 +400,7 @@ namespace VALSANO.UniversalDB
             }
             // Assumes the first child of the GetList result is the Fields element.
             XmlNode fields = SharePointSchema.FirstChild;
-            XmlNode list = ret.CreateNode(XmlNodeType.Element, "ViewFields", "");
+            XmlNode viewFields = ret.CreateNode(XmlNodeType.Element, "ViewFields", "");
             StringBuilder builder = new StringBuilder();
             foreach (XmlNode node in fields.ChildNodes)
             {
@@ -417,9 +417,9 @@ namespace VALSANO.UniversalDB
                     builder.AppendFormat("<FieldRef Name='{0}' />", node.Attributes["Name"].Value);
                 }
             }
-            list.InnerXml = builder.ToString();
+            viewFields.InnerXml = builder.ToString();
 
-            return list;
+            return viewFields;
         }
 
         /// <summary>
