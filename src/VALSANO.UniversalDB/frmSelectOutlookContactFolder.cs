@@ -482,8 +482,7 @@ namespace VALSANO.UniversalDB
             //Mit Outlook-Objekt verbinden
             try
             {
-                object o = new Microsoft.Office.Interop.Outlook.Application();
-                mobjOutlook = (Microsoft.Office.Interop.Outlook.Application)o;
+                mobjOutlook = new Microsoft.Office.Interop.Outlook.Application();
             }
             catch
             {
@@ -501,7 +500,7 @@ namespace VALSANO.UniversalDB
             //Mit MAPI-Namespace verbinden
             try
             {
-                mobjNamespace = (Microsoft.Office.Interop.Outlook.NameSpace)mobjOutlook.GetNamespace("MAPI");
+                mobjNamespace = mobjOutlook.GetNamespace("MAPI");
                 // Logon(null, null, false, true) uses the default profile without a dialog and
                 // opens a new session.
                 mobjNamespace.Logon(null, null, false, true);
@@ -560,13 +559,11 @@ namespace VALSANO.UniversalDB
             catch
             {
             }
-            TreeNode o1 = null;
             if (TV.GetNodeCount(false) > 0)
             {
                 foreach (TreeNode oNode in TV.Nodes)
                 {
-                    o1 = oNode;
-                    o1.ExpandAll();
+                    oNode.ExpandAll();
                 }
             }
 
@@ -776,12 +773,12 @@ namespace VALSANO.UniversalDB
         private void AddData(ref MAPIFolder Folder, ref System.Data.DataTable DT, ref ContactItem CI)
         {
             System.Data.DataRow DR = DT.NewRow();
-            string str = CI.Email1DisplayName.SafeString();
+            string displayName = CI.Email1DisplayName.SafeString();
             // The display name drops a " (E-Mail)" suffix, matched without regard to case, and is
             // then trimmed. For example "Jane Doe (e-mail)" becomes "Jane Doe".
-            if (VALSANO.Common.Strings.InStr(str.ToUpper(), " (E-Mail)".ToUpper()) > 0)
+            if (VALSANO.Common.Strings.InStr(displayName.ToUpper(), " (E-Mail)".ToUpper()) > 0)
             {
-                str = VALSANO.Common.Strings.ReplaceNoCase(str, " (E-Mail)", "").Trim();
+                displayName = VALSANO.Common.Strings.ReplaceNoCase(displayName, " (E-Mail)", "").Trim();
             }
             // The ID is stored as "EntryID;StoreID", the exact two-part form DeleteItem splits on
             // ";" and passes to GetItemFromID. A change to this format must be made in both
@@ -789,7 +786,7 @@ namespace VALSANO.UniversalDB
             DR["EntryID"] = CI.EntryID + ";" + Folder.StoreID;
             DR["Folder"] = Folder.Name;
             DR["Email"] = CI.Email1Address;
-            DR["DisplayName"] = VALSANO.Common.Strings.ConvertNull(str);
+            DR["DisplayName"] = VALSANO.Common.Strings.ConvertNull(displayName);
             DR["Title"] = CI.Title;
             DR["FirstName"] = CI.FirstName;
             DR["MiddleName"] = CI.MiddleName;
@@ -1242,11 +1239,11 @@ namespace VALSANO.UniversalDB
             modGlobal.CursorDefault();
         }
 
-        private bool FindFolderInList(ref System.Collections.ArrayList Folders, string FolderName)
+        private bool FindFolderInList(ref System.Collections.ArrayList Folders, string FolderID)
         {
-            foreach (string SubNode in Folders)
+            foreach (string ListedID in Folders)
             {
-                if (SubNode == FolderName)
+                if (ListedID == FolderID)
                 {
                     return true;
                 }
