@@ -448,13 +448,13 @@ namespace VALSANO.UniversalDB
             // Repaints the status text now, before the blocking load.
             uiStatusBar1.Update();              
 
-            ArrayList AR = SP.CreateListNodes("105");
-            if (AR != null)
+            ArrayList Lists = SP.CreateListNodes("105");
+            if (Lists != null)
             {
-                foreach (object AR1 in  AR)
+                foreach (object ListData in  Lists)
                 {
                     // Every loaded folder starts ticked.
-                    ListBox1.Items.Add(AR1,true);
+                    ListBox1.Items.Add(ListData,true);
                 }
                 if (ListBox1.Items.Count > 0)
                 {
@@ -480,25 +480,25 @@ namespace VALSANO.UniversalDB
         /// </summary>
         public ArrayList GetFolders()
         {
-            ArrayList AR = new ArrayList();
-            foreach (object AR1 in this.ListBox1.CheckedItems)
+            ArrayList Folders = new ArrayList();
+            foreach (object CheckedItem in this.ListBox1.CheckedItems)
             {
-                AR.Add(AR1.ToString());
+                Folders.Add(CheckedItem.ToString());
             }
-            return AR;
+            return Folders;
         }
 
         /// <summary>
         /// A null list just clears the items. Entries are stored as strings, all ticked.
         /// </summary>
-        public void SetFolders(ArrayList AR)
+        public void SetFolders(ArrayList Folders)
         {
             ListBox1.Items.Clear();
-            if (AR != null)
+            if (Folders != null)
             {
-                foreach (object i in AR)
+                foreach (object Folder in Folders)
                 {
-                    ListBox1.Items.Add(i.ToString(), true);
+                    ListBox1.Items.Add(Folder.ToString(), true);
                 }
                 if (ListBox1.Items.Count > 0)
                 {
