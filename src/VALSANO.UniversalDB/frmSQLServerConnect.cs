@@ -75,8 +75,7 @@ namespace VALSANO.UniversalDB
         {
             get
             {
-                string UserName = this.txtUser.Text;
-                return UserName;
+                return this.txtUser.Text;
             }
             set
             {
@@ -88,8 +87,7 @@ namespace VALSANO.UniversalDB
         {
             get
             {
-                string Password = this.txtPassword.Text;
-                return Password;
+                return this.txtPassword.Text;
             }
             set
             {
@@ -101,8 +99,7 @@ namespace VALSANO.UniversalDB
         {
             get
             {
-                string Server = this.cboServer.Text;
-                return Server;
+                return this.cboServer.Text;
             }
             set
             {
@@ -114,8 +111,7 @@ namespace VALSANO.UniversalDB
         {
             get
             {
-                string Database = this.cboDatabase.Text;
-                return Database;
+                return this.cboDatabase.Text;
             }
             set
             {
@@ -144,8 +140,7 @@ namespace VALSANO.UniversalDB
             }
             set
             {
-                SQLAuthTypes Auth = value;
-                if (Auth == SQLAuthTypes.SQLAuth_Win)
+                if (value == SQLAuthTypes.SQLAuth_Win)
                 {
                     this.optAuthWin.Checked = true;
                 }
@@ -164,8 +159,7 @@ namespace VALSANO.UniversalDB
         {
             get
             {
-                string ConnectionString = VALSANO.Common.DatabaseHelpers.GetSQLServerConnectionString(cboServer.Text, cboDatabase.Text, optAuthWin.Checked, txtUser.Text, txtPassword.Text, 20);
-                return ConnectionString;
+                return VALSANO.Common.DatabaseHelpers.GetSQLServerConnectionString(cboServer.Text, cboDatabase.Text, optAuthWin.Checked, txtUser.Text, txtPassword.Text, 20);
             }
         }
 
@@ -438,7 +432,6 @@ namespace VALSANO.UniversalDB
         /// </summary>
         private bool IsValid(bool CheckDatabase, bool ShowMessages)
         {
-            bool functionReturnValue = false;
             if (cboServer.Text == "")
             {
                 if (ShowMessages)
@@ -446,7 +439,7 @@ namespace VALSANO.UniversalDB
                     modGlobal.ErrMsgBox(Resources.SQLLogOn1);
                     cboServer.Focus();
                 }
-                return functionReturnValue;
+                return false;
             }
             if (optAuthSQL.Checked && txtUser.Text == "")
             {
@@ -455,7 +448,7 @@ namespace VALSANO.UniversalDB
                     modGlobal.ErrMsgBox(Resources.SQLLogOn2);
                     txtUser.Focus();
                 }
-                return functionReturnValue;
+                return false;
             }
             if (CheckDatabase && cboDatabase.Text == "")
             {
@@ -464,10 +457,9 @@ namespace VALSANO.UniversalDB
                     modGlobal.ErrMsgBox(Resources.SQLLogOn3);
                     cboDatabase.Focus();
                 }
-                return functionReturnValue;
+                return false;
             }
-            functionReturnValue = true;
-            return functionReturnValue;
+            return true;
         }
 
         private void cmdTestConnection_Click(System.Object sender, System.EventArgs e)
@@ -522,13 +514,13 @@ namespace VALSANO.UniversalDB
                 using SqlConnection conn = new SqlConnection();
                 // No initial catalog is set, so the login's default database is used. With
                 // IntegratedSecurity true, SqlClient ignores UserID and Password.
-                SqlConnectionStringBuilder s = new SqlConnectionStringBuilder();
-                s.DataSource = cboServer.Text;
-                s.IntegratedSecurity = optAuthWin.Checked;
-                s.UserID = txtUser.Text;
-                s.Password = txtPassword.Text;
-                s.ConnectTimeout = 20;
-                conn.ConnectionString = s.ConnectionString;
+                SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
+                builder.DataSource = cboServer.Text;
+                builder.IntegratedSecurity = optAuthWin.Checked;
+                builder.UserID = txtUser.Text;
+                builder.Password = txtPassword.Text;
+                builder.ConnectTimeout = 20;
+                conn.ConnectionString = builder.ConnectionString;
                 conn.Open();
                 DataTable dt = new DataTable();
                 string sDatabase;
