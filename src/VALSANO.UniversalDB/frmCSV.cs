@@ -143,38 +143,38 @@ namespace VALSANO.UniversalDB
 		/// </summary>
 		public string GetTextMarker()
 		{
-			string functionResult = "";
+			string marker = "";
 			switch (this.cboTextMarker.SelectedIndex)
 			{
 				case 0:
-					functionResult = "";
+					marker = "";
 					break;
 				case 1:
-					functionResult = "\"";
+					marker = "\"";
 					break;
 				case 2:
-					functionResult = "'";
+					marker = "'";
 					break;
 			}
-			return functionResult;
+			return marker;
 		}
 
 		public string GetDezimalMarker()
 		{
-			string functionResult = "";
+			string marker = "";
 			switch (this.cboDezimalMarker.SelectedIndex)
 			{
 				case 0:
-					functionResult = ".";
+					marker = ".";
 					break;
 				case 1:
-					functionResult = ",";
+					marker = ",";
 					break;
 				case 2:
-					functionResult = "";
+					marker = "";
 					break;
 			}
-			return functionResult;
+			return marker;
 		}
 
 		private void EnableDisabletxtDelimiter()
@@ -184,10 +184,10 @@ namespace VALSANO.UniversalDB
 			this.txtDelimiter.Enabled = (this.cboDelimiter.SelectedIndex == 4);
 		}
 
-		private void SetTextMarker(string TM)
+		private void SetTextMarker(string Marker)
 		{
 			// A marker outside these three leaves the current selection unchanged.
-			switch (TM)
+			switch (Marker)
 			{
 				case "":
 					this.cboTextMarker.SelectedIndex = 0;
@@ -259,10 +259,10 @@ namespace VALSANO.UniversalDB
 			{
 				return;
 			}
-			foreach (Janus.Windows.GridEX.GridEXColumn tmpCol in this.GRD.RootTable.Columns)
+			foreach (Janus.Windows.GridEX.GridEXColumn column in this.GRD.RootTable.Columns)
 			{
-				tmpCol.Selectable = true;
-				tmpCol.SelectableCells = Janus.Windows.GridEX.SelectableCells.SingleColumn;
+				column.Selectable = true;
+				column.SelectableCells = Janus.Windows.GridEX.SelectableCells.SingleColumn;
 			}
 		}
 
