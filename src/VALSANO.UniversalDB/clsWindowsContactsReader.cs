@@ -94,29 +94,29 @@ namespace VALSANO.UniversalDB
             // previous call.
             InitDataset();
             string folder;
-            int n = 0;
+            int filesTried = 0;
             Contact item;
             string strID;
             DataTable dt;
             DataRow dr;
 
             //Create the DataSet now...
-            foreach (string f in FE.FileList)
+            foreach (string filePath in FE.FileList)
             {                
                 try
                 {
                     // A null result means the file is skipped without counting as an error. It
                     // still advances progress and the MaxRecords count.
-                    item = Contact.ReadFromFile(f);
+                    item = Contact.ReadFromFile(filePath);
                     if (item == null)
                     {
                         continue;
                     }
-                    item.FileName = f;
+                    item.FileName = filePath;
 
                     // Drops the root Path and the character after it from the file's folder, so
                     // Folder holds the subfolder relative to the scanned root.
-                    folder = VALSANO.Common.Strings.StrMid(VALSANO.Common.Strings.GetPathName(f), Path.Length + 2);
+                    folder = VALSANO.Common.Strings.StrMid(VALSANO.Common.Strings.GetPathName(filePath), Path.Length + 2);
                     
                     strID = item.ContactID;
                     // Contacts without an ID get a row but no entry, so only DeleteItemByFilePath
@@ -127,7 +127,7 @@ namespace VALSANO.UniversalDB
                         // ignored. Entries are kept across calls to GetDataset.
                         if (dicContacts.ContainsKey(strID) == false)
                         {
-                            dicContacts.Add(strID, f);
+                            dicContacts.Add(strID, filePath);
                         }
                     }
 
@@ -135,7 +135,7 @@ namespace VALSANO.UniversalDB
                     dr = dt.NewRow();
 
                     dr["EntryID"] = strID;
-                    dr["FilePath"] = f;
+                    dr["FilePath"] = filePath;
                     dr["Folder"] = folder;
 
                     dr["Email"] = item.Email;
@@ -209,15 +209,15 @@ namespace VALSANO.UniversalDB
                     //Weiter
                 }
 
-                n += 1;
+                filesTried += 1;
                 // The count is converted to double so the division is not integer division, which
                 // would give 0 until the last file. For example, 3 of 12 files gives 25.
-                RaiseProgressChange((int)((n / Convert.ToDouble(FE.FileList.Count())) * 100));
+                RaiseProgressChange((int)((filesTried / Convert.ToDouble(FE.FileList.Count())) * 100));
 
-                // n counts every file tried, including skipped and failed ones, so MaxRecords
-                // limits files read, not rows added. A MaxRecords of 0 or less means no limit.
+                // filesTried counts skipped and failed files too, so MaxRecords limits files read,
+                // not rows added. A MaxRecords of 0 or less means no limit.
                 // Cancellation takes effect only after the current file.
-                if ((MaxRecords > 0 && n >= MaxRecords) || m_Cancel == true)
+                if ((MaxRecords > 0 && filesTried >= MaxRecords) || m_Cancel == true)
                 {
                     break;
                 }
