@@ -43,40 +43,40 @@ namespace VALSANO.UniversalDB
 
 		public string CompleteTableName(string DBMSName, string Quotes)
 		{
-			string r = "";
+			string completeName = "";
 			// A case-insensitive substring match, so any DBMS name containing "postgres" drops the
 			// catalog. A null DBMSName throws here.
 			if (DBMSName.ToUpperInvariant().IndexOf("POSTGRES") >= 0)
 			{
 				if (TableSchema != "")
-					r += UniversalDB.QuoteIdentifier(TableSchema, Quotes);
+					completeName += UniversalDB.QuoteIdentifier(TableSchema, Quotes);
 				if (TableName != "")
 				{
 					// A dot only goes between present parts, so an empty schema gives just the
 					// quoted name and all empty parts give "".
-					if (r != "")
-						r += ".";
-					r += UniversalDB.QuoteIdentifier(TableName, Quotes);
+					if (completeName != "")
+						completeName += ".";
+					completeName += UniversalDB.QuoteIdentifier(TableName, Quotes);
 				}
 			}
 			else
 			{
 				if (TableCatalog != "")
-					r += UniversalDB.QuoteIdentifier(TableCatalog, Quotes);
+					completeName += UniversalDB.QuoteIdentifier(TableCatalog, Quotes);
 				if (TableSchema != "")
 				{
-					if (r != "")
-						r += ".";
-					r += UniversalDB.QuoteIdentifier(TableSchema, Quotes);
+					if (completeName != "")
+						completeName += ".";
+					completeName += UniversalDB.QuoteIdentifier(TableSchema, Quotes);
 				}
 				if (TableName != "")
 				{
-					if (r != "")
-						r += ".";
-					r += UniversalDB.QuoteIdentifier(TableName, Quotes);
+					if (completeName != "")
+						completeName += ".";
+					completeName += UniversalDB.QuoteIdentifier(TableName, Quotes);
 				}
 			}
-			return r;
+			return completeName;
 		}
 	}
 }

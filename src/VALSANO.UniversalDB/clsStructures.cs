@@ -64,28 +64,28 @@ namespace VALSANO.UniversalDB
         /// </summary>
         public ImportFieldEntry FindDisplayname(string Displayname)
         {
-            foreach (ImportFieldEntry ifErrdes in Items)
-                if (ifErrdes.Displayname == Displayname)
+            foreach (ImportFieldEntry ifEntry in Items)
+                if (ifEntry.Displayname == Displayname)
                 {
-                    return ifErrdes;
+                    return ifEntry;
                 }
             return null;
         }
 
         public ImportFieldEntry Add(string Fieldname, string Displayname, bool Required)
         {
-            ImportFieldEntry ifTemp = new ImportFieldEntry();
-            ifTemp.Fieldname = Fieldname;
-            ifTemp.Displayname = Displayname;
-            ifTemp.Required = Required;
+            ImportFieldEntry ifEntry = new ImportFieldEntry();
+            ifEntry.Fieldname = Fieldname;
+            ifEntry.Displayname = Displayname;
+            ifEntry.Required = Required;
 
             // A duplicate Fieldname is still added to the list, but the hash keeps the first
             // entry. Only this Add and ClearItems keep the hash in step with the items.
             if (!this.FieldnameHash.ContainsKey(Fieldname))
-                this.FieldnameHash.Add(Fieldname, ifTemp);
-            base.Add(ifTemp);
+                this.FieldnameHash.Add(Fieldname, ifEntry);
+            base.Add(ifEntry);
 
-            return ifTemp;
+            return ifEntry;
         }
 
         protected override void ClearItems()
@@ -99,19 +99,19 @@ namespace VALSANO.UniversalDB
         /// </summary>
         public bool AssignField(string Fieldname, string AssignedFieldname)
         {
-            ImportFieldEntry ifTemp = this.FindFieldname(Fieldname);
-            if (ifTemp == null)
+            ImportFieldEntry ifEntry = this.FindFieldname(Fieldname);
+            if (ifEntry == null)
                 return false;
-            ifTemp.AssignField(AssignedFieldname);
+            ifEntry.AssignField(AssignedFieldname);
             return true;
         }
 
         public void ClearAssignments()
         {
-            foreach (ImportFieldEntry ifTemp in Items)
+            foreach (ImportFieldEntry ifEntry in Items)
             {
-                ifTemp.assigned = false;
-                ifTemp.AssignedField = "";
+                ifEntry.assigned = false;
+                ifEntry.AssignedField = "";
             }
         }
 
