@@ -6,7 +6,7 @@ namespace VALSANO.UniversalDB.ConnectionUI
     public interface IDataConnectionConfiguration
     {
         string GetSelectedSource();
-        void SaveSelectedSource(string provider);
+        void SaveSelectedSource(string source);
         string GetSelectedProvider();
         void SaveSelectedProvider(string provider);
     }

@@ -34,8 +34,8 @@ namespace VALSANO.UniversalDB.ConnectionUI
                 {
                     string path = this["Data Source"] as string;
                     path = path.Trim();
-                    string s2 = VALSANO.Common.Strings.GetExtension(path, false).ToLowerInvariant();
-                    switch (s2)
+                    string extension = VALSANO.Common.Strings.GetExtension(path, false).ToLowerInvariant();
+                    switch (extension)
                     {
                         case "xlsx":
                         case "xlsm":
