@@ -101,7 +101,7 @@ namespace VALSANO.UniversalDB.WindowsContacts
                 if (EmailAddressCollection != null && EmailAddressCollection.Count > 0)
                 {
                     string sDefaultEmail = null;
-                    string sFirstEmail = null;
+                    string sPreferredEmail = null;
                     foreach (EmailAddress oEmail in EmailAddressCollection)
                     {
                         if (oEmail != null && oEmail.Type == "SMTP")
@@ -112,7 +112,7 @@ namespace VALSANO.UniversalDB.WindowsContacts
                             if (EmailAddressCollection.Count == 1)
                             {
                                 //If only one email address is provided, then use it.
-                                sFirstEmail = oEmail.Address;
+                                sPreferredEmail = oEmail.Address;
                                 break;
                             }
                             else
@@ -120,7 +120,7 @@ namespace VALSANO.UniversalDB.WindowsContacts
                                 if (oEmail.IsPreferred)
                                 {
                                     //If one of the emails has the preferred label, then use that.
-                                    sFirstEmail = oEmail.Address;
+                                    sPreferredEmail = oEmail.Address;
                                     // A preferred entry with a null address still ends the search;
                                     // the result then falls back to an earlier default, if any.
                                     break;
@@ -135,9 +135,9 @@ namespace VALSANO.UniversalDB.WindowsContacts
                             }
                         }
                     }
-                    if (sFirstEmail != null)
+                    if (sPreferredEmail != null)
                     {
-                        return sFirstEmail; 
+                        return sPreferredEmail; 
                     }
                     else
                     {
