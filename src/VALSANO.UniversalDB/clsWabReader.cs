@@ -60,10 +60,10 @@ namespace VALSANO.UniversalDB
             // instance.
             WAB.ProgressChange += new VALSANO.Wab.Wab.ProgressChangeEventHandler(WAB_ProgressChange);
             modGlobal.CursorWait();
-            DataSet obj;
+            DataSet ds;
             try
             {
-                obj = WAB.GetDataSet(MaxRecords, Constants.C_STR_Herr, Constants.C_STR_Frau);
+                ds = WAB.GetDataSet(MaxRecords, Constants.C_STR_Herr, Constants.C_STR_Frau);
             }
             finally
             {
@@ -83,7 +83,7 @@ namespace VALSANO.UniversalDB
                 }
                 modGlobal.CursorDefault();
             }
-            return obj;
+            return ds;
         }
 
         /// <summary>
