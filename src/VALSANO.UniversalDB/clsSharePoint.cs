@@ -384,7 +384,7 @@ namespace VALSANO.UniversalDB
         private XmlNode GetListFieldSchema(string listName)
         {
             XmlNode SharePointSchema;
-            XmlDocument ret = new XmlDocument();
+            XmlDocument doc = new XmlDocument();
             try
             {
                 SharePointSchema = this.WebService.GetList(listName);
@@ -400,7 +400,7 @@ namespace VALSANO.UniversalDB
             }
             // Assumes the first child of the GetList result is the Fields element.
             XmlNode fields = SharePointSchema.FirstChild;
-            XmlNode viewFields = ret.CreateNode(XmlNodeType.Element, "ViewFields", "");
+            XmlNode viewFields = doc.CreateNode(XmlNodeType.Element, "ViewFields", "");
             StringBuilder builder = new StringBuilder();
             foreach (XmlNode node in fields.ChildNodes)
             {
