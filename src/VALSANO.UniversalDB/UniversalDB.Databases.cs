@@ -209,13 +209,13 @@ namespace VALSANO.UniversalDB
                 p["Data Source"] = Params["Filename"].SafeString();
                 return new OleDbConnection(p.ToFullString());
             }
-            string s = Params["Connectionstring"].SafeString();
-            var keys = new DbConnectionStringBuilder(true) { ConnectionString = s };
+            string connectionString = Params["Connectionstring"].SafeString();
+            var keys = new DbConnectionStringBuilder(true) { ConnectionString = connectionString };
             if (keys.ContainsKey("Provider"))
-                return new OleDbConnection(new OleDbConnectionStringBuilder(s).ConnectionString);
+                return new OleDbConnection(new OleDbConnectionStringBuilder(connectionString).ConnectionString);
             if (keys.ContainsKey("Driver") || keys.ContainsKey("DSN") || keys.ContainsKey("FileDSN"))
-                return new OdbcConnection(s);
-            return new SqlConnection(s);
+                return new OdbcConnection(connectionString);
+            return new SqlConnection(connectionString);
         }
 
         /// <summary>Opening and closing quote of the DBMS's identifiers.</summary>
@@ -307,12 +307,12 @@ namespace VALSANO.UniversalDB
                     throw new InvalidOperationException(Resources.OdbcConnectionUIControl_SQLDriverConnectFailed);
                 if (SQLAllocHandle(3, dbc, out stmt) < 0 || SQLTables(stmt, null, 0, null, 0, null, 0, "TABLE,VIEW", -3) < 0)
                     return tables;
-                var s = new StringBuilder(256);
+                var buffer = new StringBuilder(256);
                 for (short rc; (rc = SQLFetch(stmt)) == 0 || rc == 1;)
                 {
                     var parts = new string[3];
                     for (ushort i = 0; i < 3; i++)
-                        parts[i] = SQLGetData(stmt, (ushort)(i + 1), 1, s, (IntPtr)s.Capacity, out IntPtr indicator) >= 0 && indicator.ToInt64() >= 0 ? s.ToString() : "";
+                        parts[i] = SQLGetData(stmt, (ushort)(i + 1), 1, buffer, (IntPtr)buffer.Capacity, out IntPtr indicator) >= 0 && indicator.ToInt64() >= 0 ? buffer.ToString() : "";
                     tables.Add(new CTableName("", parts[1], parts[2]));
                 }
                 return tables;

@@ -71,8 +71,8 @@ namespace VALSANO.UniversalDB
         /// <summary>True when an ODBC/datalink source names an Excel workbook.</summary>
         public static bool IsExcelDB(string dbName)
         {
-            string s = dbName.SafeString().ToLowerInvariant();
-            return s.Contains(".xls") || s.Contains("excel");
+            string name = dbName.SafeString().ToLowerInvariant();
+            return name.Contains(".xls") || name.Contains("excel");
         }
 
         public bool OpenCSV()
@@ -210,11 +210,11 @@ namespace VALSANO.UniversalDB
         /// <summary>A copy with the same source and parameters (and subscribers); the data only with CloneDataset.</summary>
         public UniversalDB Clone(bool CloneDataset)
         {
-            var c = (UniversalDB)this.MemberwiseClone();
-            c.ConnectionParams = (Hashtable)this.ConnectionParams.Clone();
-            c.DS = CloneDataset && this.DS != null ? this.DS.Copy() : null;
-            c.Running = null;
-            return c;
+            var copy = (UniversalDB)this.MemberwiseClone();
+            copy.ConnectionParams = (Hashtable)this.ConnectionParams.Clone();
+            copy.DS = CloneDataset && this.DS != null ? this.DS.Copy() : null;
+            copy.Running = null;
+            return copy;
         }
     }
 }
