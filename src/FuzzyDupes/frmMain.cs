@@ -641,7 +641,7 @@ namespace FuzzyDupes
         private KSGridMain CurrentGrid()
         //--------------------------------------------------------------------------------------
         {
-            var retval = (KSGridMain)null;
+            KSGridMain retval = null;
             // Tab order is fixed: 0 is the data grid, 1 is duplicates, 2 is the deletion list. Any
             // other index returns null, and callers check for that.
             switch (tabMain.SelectedIndex)
@@ -1360,7 +1360,7 @@ namespace FuzzyDupes
                 wListe = global::KS.FuzzyDupesNet.DeleteReturnResults.FuzzyDupesDeleteListe;
             else
                 wListe = global::KS.FuzzyDupesNet.DeleteReturnResults.FuzzyDupesCleanResult;
-            var wResult = (DataTable)null;
+            DataTable wResult = null;
             var FD = new KS.FuzzyDupesNet.FuzzyDupes();
             LicenseFD(FD);
 
@@ -2549,7 +2549,7 @@ namespace FuzzyDupes
                     // Before this line, UpdateData commits a checkbox that is still being edited;
                     // otherwise the last click would not be counted. Only record rows count,
                     // because group header rows have no flag.
-                    if (row.RowType == RowType.Record && (((Object)row.Cells["FuzzyDupesDeleteFlag"].Value).SafeBool()))
+                    if (row.RowType == RowType.Record && row.Cells["FuzzyDupesDeleteFlag"].Value.SafeBool())
                     {
                         var r2 = deleteTable.NewRow();
                         if (Program.Project.ID != "")
@@ -2568,7 +2568,7 @@ namespace FuzzyDupes
             for (int iRow = 0; iRow < GRDDupes.GRD.RowCount; iRow++)
             {
                 GridEXRow row2 = GRDDupes.GRD.GetRow(iRow);
-                if (row2.RowType == RowType.Record && (((Object)row2.Cells["FuzzyDupesDeleteFlag"].Value).SafeBool()))
+                if (row2.RowType == RowType.Record && row2.Cells["FuzzyDupesDeleteFlag"].Value.SafeBool())
                     rows.Add(row2);
             }
             Program.CursorDefault();
@@ -2945,8 +2945,7 @@ namespace FuzzyDupes
                 double f = e.Row.Cells["FuzzyMatchFactor"].Value.SafeDouble();
 
                 e.PaintBackground();
-                Color c = Color.LightGreen;
-                SolidBrush brush = new SolidBrush(c);
+                SolidBrush brush = new SolidBrush(Color.LightGreen);
                 try
                 {
                     Rectangle r1, r2;
