@@ -1595,13 +1595,13 @@ namespace FuzzyDupes
         private void DeleteMemory(DataTable TDelete)
         //--------------------------------------------------------------------------------------
         {
-            int i;
-            i = -1;
+            int keyColumn;
+            keyColumn = -1;
             if (Program.Project.ID != "")
             {
                 try
                 {
-                    i = grdDatabase.DS.Tables[0].Columns[Program.Project.ID].Ordinal;
+                    keyColumn = grdDatabase.DS.Tables[0].Columns[Program.Project.ID].Ordinal;
                 }
                 catch (Exception)
                 {
@@ -1613,7 +1613,7 @@ namespace FuzzyDupes
             {
                 try
                 {
-                    i = grdDatabase.DS.Tables[0].Columns["_Line#"].Ordinal;
+                    keyColumn = grdDatabase.DS.Tables[0].Columns["_Line#"].Ordinal;
                 }
                 catch (Exception)
                 {
@@ -1652,9 +1652,9 @@ namespace FuzzyDupes
             try
             {
                 // Negative exact match returns the full table minus the rows whose key column
-                // (index i) appears in TDelete. That is the cleaned data, and the database is not
-                // touched.
-                wResult = FD.ExactMatch(wDS.Tables[0], TDelete, i, global::KS.FuzzyDupesNet.ExactMatchReturnResults.dbResultsNegative);
+                // (index keyColumn) appears in TDelete. That is the cleaned data, and the database
+                // is not touched.
+                wResult = FD.ExactMatch(wDS.Tables[0], TDelete, keyColumn, global::KS.FuzzyDupesNet.ExactMatchReturnResults.dbResultsNegative);
             }
             catch (Exception ex)
             {
@@ -2721,13 +2721,13 @@ namespace FuzzyDupes
         private void MatchAfterImport(KS.FuzzyDupesNet.ExactMatchReturnResults MatchResult)
         //--------------------------------------------------------------------------------------
         {
-            int i;
-            i = -1;
+            int keyColumn;
+            keyColumn = -1;
             if (Program.Project.ID != "")
             {
                 try
                 {
-                    i = grdDatabase.DS.Tables[0].Columns[Program.Project.ID].Ordinal;
+                    keyColumn = grdDatabase.DS.Tables[0].Columns[Program.Project.ID].Ordinal;
                 }
                 catch (Exception)
                 {
@@ -2739,7 +2739,7 @@ namespace FuzzyDupes
             {
                 try
                 {
-                    i = grdDatabase.DS.Tables[0].Columns["_Line#"].Ordinal;
+                    keyColumn = grdDatabase.DS.Tables[0].Columns["_Line#"].Ordinal;
                 }
                 catch (Exception)
                 {
@@ -2795,7 +2795,7 @@ namespace FuzzyDupes
             bool wCancel = true;
             try
             {
-                wResult = FD.ExactMatch(wDS.Tables[0], wNew, i, MatchResult);
+                wResult = FD.ExactMatch(wDS.Tables[0], wNew, keyColumn, MatchResult);
             }
             catch (Exception ex)
             {
