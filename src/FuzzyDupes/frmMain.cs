@@ -1690,10 +1690,10 @@ namespace FuzzyDupes
             GC.Collect();
 
             ShowStatus(FuzzyDupes.Properties.Resources.StatusShowData, true);
-            var wDS2 = new DataSet();
-            wDS2.Tables.Add(wResult);
+            var wResultDS = new DataSet();
+            wResultDS.Tables.Add(wResult);
             tabMain.TabPages[2].Text = FuzzyDupes.Properties.Resources.CleanData;
-            grdDeleteList.SetDataset(wDS2);
+            grdDeleteList.SetDataset(wResultDS);
             grdDeleteList.SetSelectable();
             ProgramState = ProgramStates.AfterDeleteMemory;
             ProgramState2 = ProgramStates.AfterDeleteMemory;
@@ -1876,14 +1876,14 @@ namespace FuzzyDupes
                 return;
 
             DataTable TSource = wDS.Tables[0];
-            DataTable Result1 = null;
+            DataTable ResultTable = null;
             ShowStatus(FuzzyDupes.Properties.Resources.Status_DupeSearchRunning, false);
             EnableGUI(false);
             bool wCancel = true;
             DateTime wStartTime = DateTime.Now;
             try
             {
-                Result1 = FD.DupeSearch(TSource, NewThreshold, NewClusterThreshold, Result, true, this);
+                ResultTable = FD.DupeSearch(TSource, NewThreshold, NewClusterThreshold, Result, true, this);
             }
             catch (Exception ex)
             {
@@ -1908,24 +1908,24 @@ namespace FuzzyDupes
             }
             ShowStatus(FuzzyDupes.Properties.Resources.StatusShowData, true);
 
-            if (Result1 != null)
+            if (ResultTable != null)
             {
                 // DupeSearch does not return a delete flag. It is added as the last column, which
                 // leaves the group id at Columns.Count - 2. Both GroupByColumn below and
                 // CleanDubletten rely on that position.
-                Result1.Columns.Add("FuzzyDupesDeleteFlag", Type.GetType("System.Boolean"));
+                ResultTable.Columns.Add("FuzzyDupesDeleteFlag", Type.GetType("System.Boolean"));
                 // DefaultValue only covers rows added later, so the loop below sets existing rows
                 // explicitly and the checkbox never sees DBNull.
-                Result1.Columns["FuzzyDupesDeleteFlag"].DefaultValue = false;
-                foreach (DataRow iRow in Result1.Rows)
+                ResultTable.Columns["FuzzyDupesDeleteFlag"].DefaultValue = false;
+                foreach (DataRow iRow in ResultTable.Rows)
                 {
                     iRow["FuzzyDupesDeleteFlag"] = false;
                 }
 
-                var wDS1 = new DataSet();
-                wDS1.Tables.Add(Result1);
+                var wResultDS = new DataSet();
+                wResultDS.Tables.Add(ResultTable);
                 Program.CursorWait();
-                GRDDupes.SetDataset(wDS1);
+                GRDDupes.SetDataset(wResultDS);
 
                 // Fix Display
                 int i;
@@ -1959,25 +1959,25 @@ namespace FuzzyDupes
                     wCol.Width = 72;
                 }
 
-                GridEXColumn wColX;
-                wColX = GRDDupes.GRD.RootTable.Columns["FuzzyDupesDeleteFlag"];
-                wColX.Position = 0;
-                wColX.EditType = EditType.CheckBox;
-                wColX.FilterEditType = FilterEditType.CheckBox;
-                wColX.CheckBoxTrueValue = true;
-                wColX.CheckBoxFalseValue = false;
-                wColX.CheckBoxNullValue = false;
-                wColX.Caption = Properties.Resources.Caption_Delete;
-                wColX.Width = 72;
-                wColX.AllowSize = true;
-                wColX.HeaderImage = imlDupeGrid.Images["icoDelete"];
+                GridEXColumn wDeleteCol;
+                wDeleteCol = GRDDupes.GRD.RootTable.Columns["FuzzyDupesDeleteFlag"];
+                wDeleteCol.Position = 0;
+                wDeleteCol.EditType = EditType.CheckBox;
+                wDeleteCol.FilterEditType = FilterEditType.CheckBox;
+                wDeleteCol.CheckBoxTrueValue = true;
+                wDeleteCol.CheckBoxFalseValue = false;
+                wDeleteCol.CheckBoxNullValue = false;
+                wDeleteCol.Caption = Properties.Resources.Caption_Delete;
+                wDeleteCol.Width = 72;
+                wDeleteCol.AllowSize = true;
+                wDeleteCol.HeaderImage = imlDupeGrid.Images["icoDelete"];
 
 
                 // Mark (colour red) all deleted ensuing records
-                GridEXFormatCondition wForm = new GridEXFormatCondition(wColX, ConditionOperator.Equal, true);
-                wForm.FormatStyle.ForeColor = Color.Red;
-                wForm.FormatStyle.FontStrikeout = Janus.Windows.GridEX.TriState.False;
-                GRDDupes.GRD.RootTable.FormatConditions.Add(wForm);
+                GridEXFormatCondition wCondition = new GridEXFormatCondition(wDeleteCol, ConditionOperator.Equal, true);
+                wCondition.FormatStyle.ForeColor = Color.Red;
+                wCondition.FormatStyle.FontStrikeout = Janus.Windows.GridEX.TriState.False;
+                GRDDupes.GRD.RootTable.FormatConditions.Add(wCondition);
 
                 GRDDupes.AllowEdit = true;
                 GRDDupes.SetSelectable();
@@ -2133,7 +2133,7 @@ namespace FuzzyDupes
 
             DataTable TSource = wDS.Tables[0];
             DataTable TNew = DS.Tables[0];
-            DataTable Result1 = null;
+            DataTable ResultTable = null;
             ShowStatus(FuzzyDupes.Properties.Resources.Status_FuzzyMatchRunning, false);
 
             EnableGUI(false);
@@ -2141,7 +2141,7 @@ namespace FuzzyDupes
             DateTime wStartTime = DateTime.Now;
             try
             {
-                Result1 = FD.FuzzyMatch(TSource, TNew, NewThreshold, NewClusterThreshold, Result, true, this);
+                ResultTable = FD.FuzzyMatch(TSource, TNew, NewThreshold, NewClusterThreshold, Result, true, this);
             }
             catch (Exception ex)
             {
@@ -2165,12 +2165,12 @@ namespace FuzzyDupes
                 Update();
             }
 
-            if (Result1 != null)
+            if (ResultTable != null)
             {
-                var wDS1 = new DataSet();
-                wDS1.Tables.Add(Result1);
+                var wResultDS = new DataSet();
+                wResultDS.Tables.Add(ResultTable);
                 Program.CursorWait();
-                GRDDupes.SetDataset(wDS1);
+                GRDDupes.SetDataset(wResultDS);
                 GRDDupes.AllowEdit = false;
                 GRDDupes.SetSelectable();
                 GRDDupes.Title = Properties.Resources.MatchResult;
@@ -2199,17 +2199,17 @@ namespace FuzzyDupes
 
                 GRDDupes.ClearGroups();
                 GRDDupes.GRD.MoveFirst();
-                GridEXFormatCondition wForm = null;
+                GridEXFormatCondition wCondition = null;
                 if (GRDDupes.GRD.RootTable != null && GRDDupes.GRD.RootTable.Columns.Count > 0)
                 {
                     GRDDupes.GRD.RootTable.FormatConditions.Clear();
-                    wForm = new GridEXFormatCondition();
+                    wCondition = new GridEXFormatCondition();
                     // Match results flag rows in the last column. In the combined list, rows whose
                     // flag is not 0 are shown in blue.
-                    wForm.Column = GRDDupes.GRD.RootTable.Columns[GRDDupes.GRD.RootTable.Columns.Count - 1];
-                    wForm.ConditionOperator = ConditionOperator.NotEqual;
-                    wForm.Value1 = 0;
-                    wForm.FormatStyle.ForeColor = Color.Blue;
+                    wCondition.Column = GRDDupes.GRD.RootTable.Columns[GRDDupes.GRD.RootTable.Columns.Count - 1];
+                    wCondition.ConditionOperator = ConditionOperator.NotEqual;
+                    wCondition.Value1 = 0;
+                    wCondition.FormatStyle.ForeColor = Color.Blue;
                 }
                 switch (Result)
                 {
@@ -2217,7 +2217,7 @@ namespace FuzzyDupes
                         ProgramState = ProgramStates.MatchAll;
                         ProgramState1 = ProgramStates.MatchAll;
                         if (GRDDupes.GRD.RootTable != null && GRDDupes.GRD.RootTable.Columns.Count > 0)
-                            GRDDupes.GRD.RootTable.FormatConditions.Add(wForm);
+                            GRDDupes.GRD.RootTable.FormatConditions.Add(wCondition);
                         break;
                     case global::KS.FuzzyDupesNet.MatchReturnResults.FuzzyMatchNegativeList:
                         ProgramState = ProgramStates.MatchNegative;
@@ -2357,7 +2357,7 @@ namespace FuzzyDupes
 
             DataTable TSource = wDS.Tables[0];
             DataTable TNew = DS.Tables[0];
-            DataTable Result1 = null;
+            DataTable ResultTable = null;
 
             ShowStatus(FuzzyDupes.Properties.Resources.Status_FuzzyMergeRunning, false);
 
@@ -2366,7 +2366,7 @@ namespace FuzzyDupes
             DateTime wStartTime = DateTime.Now;
             try
             {
-                Result1 = FD.FuzzyMerge(TSource, TNew, NewThreshold, NewClusterThreshold, Result, true, this);
+                ResultTable = FD.FuzzyMerge(TSource, TNew, NewThreshold, NewClusterThreshold, Result, true, this);
             }
             catch (Exception ex)
             {
@@ -2389,12 +2389,12 @@ namespace FuzzyDupes
                 EnableGUI(true);
                 Update();
             }
-            if (Result1 != null)
+            if (ResultTable != null)
             {
-                var wDS1 = new DataSet();
-                wDS1.Tables.Add(Result1);
+                var wResultDS = new DataSet();
+                wResultDS.Tables.Add(ResultTable);
                 Program.CursorWait();
-                GRDDupes.SetDataset(wDS1);
+                GRDDupes.SetDataset(wResultDS);
                 GRDDupes.AllowEdit = false;
                 GRDDupes.SetSelectable();
                 GRDDupes.Title = Properties.Resources.MergeResult;
@@ -2422,17 +2422,17 @@ namespace FuzzyDupes
                 }
 
                 GRDDupes.ClearGroups();
-                GridEXFormatCondition wForm = null;
+                GridEXFormatCondition wCondition = null;
                 if (GRDDupes.GRD.RootTable != null && GRDDupes.GRD.RootTable.Columns.Count > 0)
                 {
                     GRDDupes.GRD.RootTable.FormatConditions.Clear();
-                    wForm = new GridEXFormatCondition();
+                    wCondition = new GridEXFormatCondition();
                     // Merge results mark rows with the value 1 in their last column, and those
                     // rows are shown in blue.
-                    wForm.Column = GRDDupes.GRD.RootTable.Columns[GRDDupes.GRD.RootTable.Columns.Count - 1];
-                    wForm.ConditionOperator = ConditionOperator.Equal;
-                    wForm.Value1 = 1;
-                    wForm.FormatStyle.ForeColor = Color.Blue;
+                    wCondition.Column = GRDDupes.GRD.RootTable.Columns[GRDDupes.GRD.RootTable.Columns.Count - 1];
+                    wCondition.ConditionOperator = ConditionOperator.Equal;
+                    wCondition.Value1 = 1;
+                    wCondition.FormatStyle.ForeColor = Color.Blue;
                 }
                 switch (Result)
                 {
@@ -2441,23 +2441,23 @@ namespace FuzzyDupes
                         ProgramState1 = ProgramStates.MergeAll;
                         // For these merge modes, the last column is the grouping key. In OnlyDupes
                         // mode it is the second-to-last column instead.
-                        GRDDupes.GroupByColumn(Result1.Columns.Count - 1);
+                        GRDDupes.GroupByColumn(ResultTable.Columns.Count - 1);
                         if (GRDDupes.GRD.RootTable != null && GRDDupes.GRD.RootTable.Columns.Count > 0)
-                            GRDDupes.GRD.RootTable.FormatConditions.Add(wForm);
+                            GRDDupes.GRD.RootTable.FormatConditions.Add(wCondition);
                         break;
                     case global::KS.FuzzyDupesNet.MergeReturnResults.FuzzyMergeClean:
                         ProgramState = ProgramStates.MergeClean;
                         ProgramState1 = ProgramStates.MergeClean;
-                        GRDDupes.GroupByColumn(Result1.Columns.Count - 1);
+                        GRDDupes.GroupByColumn(ResultTable.Columns.Count - 1);
                         if (GRDDupes.GRD.RootTable != null && GRDDupes.GRD.RootTable.Columns.Count > 0)
-                            GRDDupes.GRD.RootTable.FormatConditions.Add(wForm);
+                            GRDDupes.GRD.RootTable.FormatConditions.Add(wCondition);
                         break;
                     case global::KS.FuzzyDupesNet.MergeReturnResults.FuzzyMergeOnlyDupes:
                         ProgramState = ProgramStates.MergeDupes;
                         ProgramState1 = ProgramStates.MergeDupes;
-                        GRDDupes.GroupByColumn(Result1.Columns.Count - 2);
+                        GRDDupes.GroupByColumn(ResultTable.Columns.Count - 2);
                         if (GRDDupes.GRD.RootTable != null && GRDDupes.GRD.RootTable.Columns.Count > 0)
-                            GRDDupes.GRD.RootTable.FormatConditions.Add(wForm);
+                            GRDDupes.GRD.RootTable.FormatConditions.Add(wCondition);
                         break;
                     case global::KS.FuzzyDupesNet.MergeReturnResults.FuzzyMergeNewOnly:
                         ProgramState = ProgramStates.MergeImport;
@@ -2836,10 +2836,10 @@ namespace FuzzyDupes
 
             ShowStatus(FuzzyDupes.Properties.Resources.StatusShowData, true);
 
-            var wDS2 = new DataSet();
-            wDS2.Tables.Add(wResult);
+            var wResultDS = new DataSet();
+            wResultDS.Tables.Add(wResult);
             tabMain.TabPages[2].Text = FuzzyDupes.Properties.Resources.CleanData;
-            grdDeleteList.SetDataset(wDS2);
+            grdDeleteList.SetDataset(wResultDS);
             grdDeleteList.SetSelectable();
             switch (MatchResult)
             {
