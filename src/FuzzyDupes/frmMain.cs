@@ -1548,8 +1548,8 @@ namespace FuzzyDupes
                 return;
             }
 
-            int n = grdDeleteList.DS.Tables[0].Rows.Count;
-            if (Program.QuestionMsgBox(FuzzyDupes.Properties.Resources.QDeleteNRecorde.Replace("{0}", n.ToString())) != DialogResult.Yes)
+            int listCount = grdDeleteList.DS.Tables[0].Rows.Count;
+            if (Program.QuestionMsgBox(FuzzyDupes.Properties.Resources.QDeleteNRecorde.Replace("{0}", listCount.ToString())) != DialogResult.Yes)
                 return;
 
             Update();
@@ -1574,7 +1574,7 @@ namespace FuzzyDupes
             int Errors = 0;
             // Any list entry that was not deleted is reported as an error. For example, 10 listed
             // and 8 deleted gives 2.
-            Errors = n - DeletedCount;
+            Errors = listCount - DeletedCount;
             if (Errors > 0)
                 ReportMsg = ReportMsg + "\r\n" + FuzzyDupes.Properties.Resources.NRecordsDeletedErrors.Replace("{0}", Errors.ToString());
 
@@ -2551,12 +2551,12 @@ namespace FuzzyDupes
                     // because group header rows have no flag.
                     if (row.RowType == RowType.Record && row.Cells["FuzzyDupesDeleteFlag"].Value.SafeBool())
                     {
-                        var r2 = deleteTable.NewRow();
+                        var keyRow = deleteTable.NewRow();
                         if (Program.Project.ID != "")
-                            r2[Program.Project.ID] = row.Cells[Program.Project.ID].Value;
+                            keyRow[Program.Project.ID] = row.Cells[Program.Project.ID].Value;
                         else
-                            r2["_Line#"] = row.Cells["_Line#"].Value;
-                        deleteTable.Rows.Add(r2);
+                            keyRow["_Line#"] = row.Cells["_Line#"].Value;
+                        deleteTable.Rows.Add(keyRow);
                     }
                 }
                 DeleteMemory(deleteTable);
@@ -2567,9 +2567,9 @@ namespace FuzzyDupes
             var rows = new System.Collections.ArrayList();
             for (int iRow = 0; iRow < GRDDupes.GRD.RowCount; iRow++)
             {
-                GridEXRow row2 = GRDDupes.GRD.GetRow(iRow);
-                if (row2.RowType == RowType.Record && row2.Cells["FuzzyDupesDeleteFlag"].Value.SafeBool())
-                    rows.Add(row2);
+                GridEXRow row = GRDDupes.GRD.GetRow(iRow);
+                if (row.RowType == RowType.Record && row.Cells["FuzzyDupesDeleteFlag"].Value.SafeBool())
+                    rows.Add(row);
             }
             Program.CursorDefault();
             if (Program.QuestionMsgBox(FuzzyDupes.Properties.Resources.QDeleteNRecorde.Replace("{0}", rows.Count.ToString())) != DialogResult.Yes)
@@ -2589,7 +2589,7 @@ namespace FuzzyDupes
             int OldPercent = 0;
             int Percent;
             int NTotal = GRDDupes.DS.Tables[0].Rows.Count;
-            int i = 0;
+            int processedCount = 0;
             object _ID = null;
             bEscPressed = false;
             foreach (GridEXRow Row in rows)
@@ -2610,11 +2610,11 @@ namespace FuzzyDupes
                     if (MessageBox.Show(this, ers.Message, Program.DialogTitle, MessageBoxButtons.OKCancel, MessageBoxIcon.Error) == DialogResult.Cancel)
                         break;
                 }
-                i++;
+                processedCount++;
                 // The percentage uses every row of the result table as the total, not just the
                 // checked rows. The bar can therefore end below 100, and ShowProgress(100) after
                 // the loop is what hides it.
-                Percent = i * 100 / NTotal;
+                Percent = processedCount * 100 / NTotal;
                 if (Percent != OldPercent)
                 {
                     ShowProgress(Percent);
