@@ -162,17 +162,17 @@ namespace FuzzyDupes
 
             if (!DesignMode)
             {
-                Janus.Windows.UI.CommandBars.UICommand _c;
+                Janus.Windows.UI.CommandBars.UICommand wCommand;
                 foreach (string s in Program.LanguageSelection.LanguageCodes)
                 {
-                    _c = new Janus.Windows.UI.CommandBars.UICommand(s, Program.LanguageSelection.LanguageNames[s]);
-                    mnuLanguage.Commands.Add(_c);
-                    _c.Click += new Janus.Windows.UI.CommandBars.CommandEventHandler(cmdLanguage_Click);
+                    wCommand = new Janus.Windows.UI.CommandBars.UICommand(s, Program.LanguageSelection.LanguageNames[s]);
+                    mnuLanguage.Commands.Add(wCommand);
+                    wCommand.Click += new Janus.Windows.UI.CommandBars.CommandEventHandler(cmdLanguage_Click);
                     // Only the first two letters of each code are compared with the current UI
                     // culture, so a regional variant such as de-AT also checks the de entry.
                     if (System.Threading.Thread.CurrentThread.CurrentUICulture.Name.StartsWith(Strings.StrLeft(s, 2)))
                     {
-                        _c.Checked = Program.JanusBool(true);
+                        wCommand.Checked = Program.JanusBool(true);
                     }
                 }
             }
@@ -196,9 +196,9 @@ namespace FuzzyDupes
             // The new language is only saved to settings and takes effect after a restart. Only
             // the check marks change now.
             Program.InfoMsgBox(FuzzyDupes.Properties.Resources.RestartApplication);
-            foreach (Janus.Windows.UI.CommandBars.UICommand _c in mnuLanguage.Commands)
+            foreach (Janus.Windows.UI.CommandBars.UICommand wCommand in mnuLanguage.Commands)
             {
-                _c.Checked = Program.JanusBool(_c.Key == GUILanguage);
+                wCommand.Checked = Program.JanusBool(wCommand.Key == GUILanguage);
             }
         }
 
@@ -1219,14 +1219,14 @@ namespace FuzzyDupes
 
             IntArray retval = new IntArray(10);
             int j = GRD.GRD.Row;
-            int i = j;      // Position merken
+            int startRow = j;      // Position merken
 
             // Wir suchen den Gruppenbeginn
-            for (; !(j <= 0 || GRD.GRD.GetRow(j).RowType == RowType.GroupHeader); j += -1)
+            for (; !(j <= 0 || GRD.GRD.GetRow(j).RowType == RowType.GroupHeader); j--)
                 retval.Add(j);
 
             // Wir suchen das Gruppenende
-            j = i + 1;  // Start bei der nächsten Zeile
+            j = startRow + 1;  // Start bei der nächsten Zeile
             if (j >= 0)
             {
                 for (; !(j >= GRD.GRD.RowCount || GRD.GRD.GetRow(j).RowType == RowType.GroupHeader); j++)
@@ -2948,17 +2948,17 @@ namespace FuzzyDupes
                 SolidBrush brush = new SolidBrush(Color.LightGreen);
                 try
                 {
-                    Rectangle r1, r2;
-                    r1 = new Rectangle(e.Bounds.Location, e.Bounds.Size);
-                    r1.Inflate(-4, -4);
+                    Rectangle barRect, textRect;
+                    barRect = new Rectangle(e.Bounds.Location, e.Bounds.Size);
+                    barRect.Inflate(-4, -4);
                     // Bar width scales the match factor between the last search threshold and
                     // 100%. With a threshold of 0.9 and f = 0.95, the factor is 1 - 0.05/0.1 =
                     // 0.5, so the bar fills half the inset cell. At f = 1 it fills the whole cell,
                     // and at f = 0.9 it has no width.
-                    r1.Width = (int)(r1.Width * (1 - (1 - f) / (1 - LastDupeSearchThreshold)));
-                    e.Graphics.FillRectangle(brush, r1);
-                    r2 = new Rectangle(e.Bounds.Location, e.Bounds.Size);
-                    e.Graphics.DrawString(f.ToString("#0.##%"), e.Font, e.ForeBrush, r2, e.StringFormat);
+                    barRect.Width = (int)(barRect.Width * (1 - (1 - f) / (1 - LastDupeSearchThreshold)));
+                    e.Graphics.FillRectangle(brush, barRect);
+                    textRect = new Rectangle(e.Bounds.Location, e.Bounds.Size);
+                    e.Graphics.DrawString(f.ToString("#0.##%"), e.Font, e.ForeBrush, textRect, e.StringFormat);
                 }
                 catch { }
                 brush.Dispose();
