@@ -1482,13 +1482,13 @@ namespace FuzzyDupes
                     rows.Add(GRDDupes.GRD.SelectedItems[i].GetRow());
             }
 
-            object _ID = null;
+            object keyValue = null;
             foreach (GridEXRow Row in rows)
             {
-                _ID = Row.Cells[Program.Project.ID].Value;
+                keyValue = Row.Cells[Program.Project.ID].Value;
                 // A row without a key value cannot be deleted in the database. OK skips it, and
                 // Cancel stops the remaining rows.
-                if (_ID == null || _ID.ToString() == "")
+                if (keyValue == null || keyValue.ToString() == "")
                 {
                     if (MessageBox.Show(this, FuzzyDupes.Properties.Resources.UnableToDelete, Program.DialogTitle, MessageBoxButtons.OKCancel, MessageBoxIcon.Error) == DialogResult.Cancel)
                         break;
@@ -1499,7 +1499,7 @@ namespace FuzzyDupes
                 {
                     // The grid row is removed only after the database confirms the delete, so the
                     // grid never shows a deletion that did not happen.
-                    if (wUDB.DeleteRecord(_ID))
+                    if (wUDB.DeleteRecord(keyValue))
                         Row.Delete();
                 }
                 catch (Exception ers)
@@ -2590,16 +2590,16 @@ namespace FuzzyDupes
             int Percent;
             int NTotal = GRDDupes.DS.Tables[0].Rows.Count;
             int processedCount = 0;
-            object _ID = null;
+            object keyValue = null;
             bEscPressed = false;
             foreach (GridEXRow Row in rows)
             {
                 // This uses Project.ID without checking it. That is reachable only when physical
                 // delete was enabled, which requires a non-empty ID.
-                _ID = Row.Cells[Program.Project.ID].Value;
+                keyValue = Row.Cells[Program.Project.ID].Value;
                 try
                 {
-                    if (wUDB.DeleteRecord(_ID))
+                    if (wUDB.DeleteRecord(keyValue))
                     {
                         deletedCount++;
                         Row.Delete();
