@@ -681,8 +681,7 @@ namespace FuzzyDupes
             switch (e.Command.Key)
             {
                 case "MRU":
-                    string wFilename = e.Command.TagString;
-                    OpenProject(wFilename);
+                    OpenProject(e.Command.TagString);
                     break;
             }
         }
