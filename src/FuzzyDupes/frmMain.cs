@@ -162,17 +162,17 @@ namespace FuzzyDupes
 
             if (!DesignMode)
             {
-                Janus.Windows.UI.CommandBars.UICommand _c;
+                Janus.Windows.UI.CommandBars.UICommand wCommand;
                 foreach (string s in Program.LanguageSelection.LanguageCodes)
                 {
-                    _c = new Janus.Windows.UI.CommandBars.UICommand(s, Program.LanguageSelection.LanguageNames[s]);
-                    mnuLanguage.Commands.Add(_c);
-                    _c.Click += new Janus.Windows.UI.CommandBars.CommandEventHandler(cmdLanguage_Click);
+                    wCommand = new Janus.Windows.UI.CommandBars.UICommand(s, Program.LanguageSelection.LanguageNames[s]);
+                    mnuLanguage.Commands.Add(wCommand);
+                    wCommand.Click += new Janus.Windows.UI.CommandBars.CommandEventHandler(cmdLanguage_Click);
                     // Only the first two letters of each code are compared with the current UI
                     // culture, so a regional variant such as de-AT also checks the de entry.
                     if (System.Threading.Thread.CurrentThread.CurrentUICulture.Name.StartsWith(Strings.StrLeft(s, 2)))
                     {
-                        _c.Checked = Program.JanusBool(true);
+                        wCommand.Checked = Program.JanusBool(true);
                     }
                 }
             }
@@ -196,9 +196,9 @@ namespace FuzzyDupes
             // The new language is only saved to settings and takes effect after a restart. Only
             // the check marks change now.
             Program.InfoMsgBox(FuzzyDupes.Properties.Resources.RestartApplication);
-            foreach (Janus.Windows.UI.CommandBars.UICommand _c in mnuLanguage.Commands)
+            foreach (Janus.Windows.UI.CommandBars.UICommand wCommand in mnuLanguage.Commands)
             {
-                _c.Checked = Program.JanusBool(_c.Key == GUILanguage);
+                wCommand.Checked = Program.JanusBool(wCommand.Key == GUILanguage);
             }
         }
 
@@ -641,7 +641,7 @@ namespace FuzzyDupes
         private KSGridMain CurrentGrid()
         //--------------------------------------------------------------------------------------
         {
-            var retval = (KSGridMain)null;
+            KSGridMain retval = null;
             // Tab order is fixed: 0 is the data grid, 1 is duplicates, 2 is the deletion list. Any
             // other index returns null, and callers check for that.
             switch (tabMain.SelectedIndex)
@@ -681,8 +681,7 @@ namespace FuzzyDupes
             switch (e.Command.Key)
             {
                 case "MRU":
-                    string wFilename = e.Command.TagString;
-                    OpenProject(wFilename);
+                    OpenProject(e.Command.TagString);
                     break;
             }
         }
@@ -1219,14 +1218,14 @@ namespace FuzzyDupes
 
             IntArray retval = new IntArray(10);
             int j = GRD.GRD.Row;
-            int i = j;      // Position merken
+            int startRow = j;      // Position merken
 
             // Wir suchen den Gruppenbeginn
-            for (; !(j <= 0 || GRD.GRD.GetRow(j).RowType == RowType.GroupHeader); j += -1)
+            for (; !(j <= 0 || GRD.GRD.GetRow(j).RowType == RowType.GroupHeader); j--)
                 retval.Add(j);
 
             // Wir suchen das Gruppenende
-            j = i + 1;  // Start bei der nächsten Zeile
+            j = startRow + 1;  // Start bei der nächsten Zeile
             if (j >= 0)
             {
                 for (; !(j >= GRD.GRD.RowCount || GRD.GRD.GetRow(j).RowType == RowType.GroupHeader); j++)
@@ -1360,7 +1359,7 @@ namespace FuzzyDupes
                 wListe = global::KS.FuzzyDupesNet.DeleteReturnResults.FuzzyDupesDeleteListe;
             else
                 wListe = global::KS.FuzzyDupesNet.DeleteReturnResults.FuzzyDupesCleanResult;
-            var wResult = (DataTable)null;
+            DataTable wResult = null;
             var FD = new KS.FuzzyDupesNet.FuzzyDupes();
             LicenseFD(FD);
 
@@ -1482,13 +1481,13 @@ namespace FuzzyDupes
                     rows.Add(GRDDupes.GRD.SelectedItems[i].GetRow());
             }
 
-            object _ID = null;
+            object keyValue = null;
             foreach (GridEXRow Row in rows)
             {
-                _ID = Row.Cells[Program.Project.ID].Value;
+                keyValue = Row.Cells[Program.Project.ID].Value;
                 // A row without a key value cannot be deleted in the database. OK skips it, and
                 // Cancel stops the remaining rows.
-                if (_ID == null || _ID.ToString() == "")
+                if (keyValue == null || keyValue.ToString() == "")
                 {
                     if (MessageBox.Show(this, FuzzyDupes.Properties.Resources.UnableToDelete, Program.DialogTitle, MessageBoxButtons.OKCancel, MessageBoxIcon.Error) == DialogResult.Cancel)
                         break;
@@ -1499,7 +1498,7 @@ namespace FuzzyDupes
                 {
                     // The grid row is removed only after the database confirms the delete, so the
                     // grid never shows a deletion that did not happen.
-                    if (wUDB.DeleteRecord(_ID))
+                    if (wUDB.DeleteRecord(keyValue))
                         Row.Delete();
                 }
                 catch (Exception ers)
@@ -1548,8 +1547,8 @@ namespace FuzzyDupes
                 return;
             }
 
-            int n = grdDeleteList.DS.Tables[0].Rows.Count;
-            if (Program.QuestionMsgBox(FuzzyDupes.Properties.Resources.QDeleteNRecorde.Replace("{0}", n.ToString())) != DialogResult.Yes)
+            int listCount = grdDeleteList.DS.Tables[0].Rows.Count;
+            if (Program.QuestionMsgBox(FuzzyDupes.Properties.Resources.QDeleteNRecorde.Replace("{0}", listCount.ToString())) != DialogResult.Yes)
                 return;
 
             Update();
@@ -1574,7 +1573,7 @@ namespace FuzzyDupes
             int Errors = 0;
             // Any list entry that was not deleted is reported as an error. For example, 10 listed
             // and 8 deleted gives 2.
-            Errors = n - DeletedCount;
+            Errors = listCount - DeletedCount;
             if (Errors > 0)
                 ReportMsg = ReportMsg + "\r\n" + FuzzyDupes.Properties.Resources.NRecordsDeletedErrors.Replace("{0}", Errors.ToString());
 
@@ -1595,13 +1594,13 @@ namespace FuzzyDupes
         private void DeleteMemory(DataTable TDelete)
         //--------------------------------------------------------------------------------------
         {
-            int i;
-            i = -1;
+            int keyColumn;
+            keyColumn = -1;
             if (Program.Project.ID != "")
             {
                 try
                 {
-                    i = grdDatabase.DS.Tables[0].Columns[Program.Project.ID].Ordinal;
+                    keyColumn = grdDatabase.DS.Tables[0].Columns[Program.Project.ID].Ordinal;
                 }
                 catch (Exception)
                 {
@@ -1613,7 +1612,7 @@ namespace FuzzyDupes
             {
                 try
                 {
-                    i = grdDatabase.DS.Tables[0].Columns["_Line#"].Ordinal;
+                    keyColumn = grdDatabase.DS.Tables[0].Columns["_Line#"].Ordinal;
                 }
                 catch (Exception)
                 {
@@ -1652,9 +1651,9 @@ namespace FuzzyDupes
             try
             {
                 // Negative exact match returns the full table minus the rows whose key column
-                // (index i) appears in TDelete. That is the cleaned data, and the database is not
-                // touched.
-                wResult = FD.ExactMatch(wDS.Tables[0], TDelete, i, global::KS.FuzzyDupesNet.ExactMatchReturnResults.dbResultsNegative);
+                // (index keyColumn) appears in TDelete. That is the cleaned data, and the database
+                // is not touched.
+                wResult = FD.ExactMatch(wDS.Tables[0], TDelete, keyColumn, global::KS.FuzzyDupesNet.ExactMatchReturnResults.dbResultsNegative);
             }
             catch (Exception ex)
             {
@@ -1690,10 +1689,10 @@ namespace FuzzyDupes
             GC.Collect();
 
             ShowStatus(FuzzyDupes.Properties.Resources.StatusShowData, true);
-            var wDS2 = new DataSet();
-            wDS2.Tables.Add(wResult);
+            var wResultDS = new DataSet();
+            wResultDS.Tables.Add(wResult);
             tabMain.TabPages[2].Text = FuzzyDupes.Properties.Resources.CleanData;
-            grdDeleteList.SetDataset(wDS2);
+            grdDeleteList.SetDataset(wResultDS);
             grdDeleteList.SetSelectable();
             ProgramState = ProgramStates.AfterDeleteMemory;
             ProgramState2 = ProgramStates.AfterDeleteMemory;
@@ -1876,14 +1875,14 @@ namespace FuzzyDupes
                 return;
 
             DataTable TSource = wDS.Tables[0];
-            DataTable Result1 = null;
+            DataTable ResultTable = null;
             ShowStatus(FuzzyDupes.Properties.Resources.Status_DupeSearchRunning, false);
             EnableGUI(false);
             bool wCancel = true;
             DateTime wStartTime = DateTime.Now;
             try
             {
-                Result1 = FD.DupeSearch(TSource, NewThreshold, NewClusterThreshold, Result, true, this);
+                ResultTable = FD.DupeSearch(TSource, NewThreshold, NewClusterThreshold, Result, true, this);
             }
             catch (Exception ex)
             {
@@ -1908,24 +1907,24 @@ namespace FuzzyDupes
             }
             ShowStatus(FuzzyDupes.Properties.Resources.StatusShowData, true);
 
-            if (Result1 != null)
+            if (ResultTable != null)
             {
                 // DupeSearch does not return a delete flag. It is added as the last column, which
                 // leaves the group id at Columns.Count - 2. Both GroupByColumn below and
                 // CleanDubletten rely on that position.
-                Result1.Columns.Add("FuzzyDupesDeleteFlag", Type.GetType("System.Boolean"));
+                ResultTable.Columns.Add("FuzzyDupesDeleteFlag", Type.GetType("System.Boolean"));
                 // DefaultValue only covers rows added later, so the loop below sets existing rows
                 // explicitly and the checkbox never sees DBNull.
-                Result1.Columns["FuzzyDupesDeleteFlag"].DefaultValue = false;
-                foreach (DataRow iRow in Result1.Rows)
+                ResultTable.Columns["FuzzyDupesDeleteFlag"].DefaultValue = false;
+                foreach (DataRow iRow in ResultTable.Rows)
                 {
                     iRow["FuzzyDupesDeleteFlag"] = false;
                 }
 
-                var wDS1 = new DataSet();
-                wDS1.Tables.Add(Result1);
+                var wResultDS = new DataSet();
+                wResultDS.Tables.Add(ResultTable);
                 Program.CursorWait();
-                GRDDupes.SetDataset(wDS1);
+                GRDDupes.SetDataset(wResultDS);
 
                 // Fix Display
                 int i;
@@ -1959,25 +1958,25 @@ namespace FuzzyDupes
                     wCol.Width = 72;
                 }
 
-                GridEXColumn wColX;
-                wColX = GRDDupes.GRD.RootTable.Columns["FuzzyDupesDeleteFlag"];
-                wColX.Position = 0;
-                wColX.EditType = EditType.CheckBox;
-                wColX.FilterEditType = FilterEditType.CheckBox;
-                wColX.CheckBoxTrueValue = true;
-                wColX.CheckBoxFalseValue = false;
-                wColX.CheckBoxNullValue = false;
-                wColX.Caption = Properties.Resources.Caption_Delete;
-                wColX.Width = 72;
-                wColX.AllowSize = true;
-                wColX.HeaderImage = imlDupeGrid.Images["icoDelete"];
+                GridEXColumn wDeleteCol;
+                wDeleteCol = GRDDupes.GRD.RootTable.Columns["FuzzyDupesDeleteFlag"];
+                wDeleteCol.Position = 0;
+                wDeleteCol.EditType = EditType.CheckBox;
+                wDeleteCol.FilterEditType = FilterEditType.CheckBox;
+                wDeleteCol.CheckBoxTrueValue = true;
+                wDeleteCol.CheckBoxFalseValue = false;
+                wDeleteCol.CheckBoxNullValue = false;
+                wDeleteCol.Caption = Properties.Resources.Caption_Delete;
+                wDeleteCol.Width = 72;
+                wDeleteCol.AllowSize = true;
+                wDeleteCol.HeaderImage = imlDupeGrid.Images["icoDelete"];
 
 
                 // Mark (colour red) all deleted ensuing records
-                GridEXFormatCondition wForm = new GridEXFormatCondition(wColX, ConditionOperator.Equal, true);
-                wForm.FormatStyle.ForeColor = Color.Red;
-                wForm.FormatStyle.FontStrikeout = Janus.Windows.GridEX.TriState.False;
-                GRDDupes.GRD.RootTable.FormatConditions.Add(wForm);
+                GridEXFormatCondition wCondition = new GridEXFormatCondition(wDeleteCol, ConditionOperator.Equal, true);
+                wCondition.FormatStyle.ForeColor = Color.Red;
+                wCondition.FormatStyle.FontStrikeout = Janus.Windows.GridEX.TriState.False;
+                GRDDupes.GRD.RootTable.FormatConditions.Add(wCondition);
 
                 GRDDupes.AllowEdit = true;
                 GRDDupes.SetSelectable();
@@ -2133,7 +2132,7 @@ namespace FuzzyDupes
 
             DataTable TSource = wDS.Tables[0];
             DataTable TNew = DS.Tables[0];
-            DataTable Result1 = null;
+            DataTable ResultTable = null;
             ShowStatus(FuzzyDupes.Properties.Resources.Status_FuzzyMatchRunning, false);
 
             EnableGUI(false);
@@ -2141,7 +2140,7 @@ namespace FuzzyDupes
             DateTime wStartTime = DateTime.Now;
             try
             {
-                Result1 = FD.FuzzyMatch(TSource, TNew, NewThreshold, NewClusterThreshold, Result, true, this);
+                ResultTable = FD.FuzzyMatch(TSource, TNew, NewThreshold, NewClusterThreshold, Result, true, this);
             }
             catch (Exception ex)
             {
@@ -2165,12 +2164,12 @@ namespace FuzzyDupes
                 Update();
             }
 
-            if (Result1 != null)
+            if (ResultTable != null)
             {
-                var wDS1 = new DataSet();
-                wDS1.Tables.Add(Result1);
+                var wResultDS = new DataSet();
+                wResultDS.Tables.Add(ResultTable);
                 Program.CursorWait();
-                GRDDupes.SetDataset(wDS1);
+                GRDDupes.SetDataset(wResultDS);
                 GRDDupes.AllowEdit = false;
                 GRDDupes.SetSelectable();
                 GRDDupes.Title = Properties.Resources.MatchResult;
@@ -2199,17 +2198,17 @@ namespace FuzzyDupes
 
                 GRDDupes.ClearGroups();
                 GRDDupes.GRD.MoveFirst();
-                GridEXFormatCondition wForm = null;
+                GridEXFormatCondition wCondition = null;
                 if (GRDDupes.GRD.RootTable != null && GRDDupes.GRD.RootTable.Columns.Count > 0)
                 {
                     GRDDupes.GRD.RootTable.FormatConditions.Clear();
-                    wForm = new GridEXFormatCondition();
+                    wCondition = new GridEXFormatCondition();
                     // Match results flag rows in the last column. In the combined list, rows whose
                     // flag is not 0 are shown in blue.
-                    wForm.Column = GRDDupes.GRD.RootTable.Columns[GRDDupes.GRD.RootTable.Columns.Count - 1];
-                    wForm.ConditionOperator = ConditionOperator.NotEqual;
-                    wForm.Value1 = 0;
-                    wForm.FormatStyle.ForeColor = Color.Blue;
+                    wCondition.Column = GRDDupes.GRD.RootTable.Columns[GRDDupes.GRD.RootTable.Columns.Count - 1];
+                    wCondition.ConditionOperator = ConditionOperator.NotEqual;
+                    wCondition.Value1 = 0;
+                    wCondition.FormatStyle.ForeColor = Color.Blue;
                 }
                 switch (Result)
                 {
@@ -2217,7 +2216,7 @@ namespace FuzzyDupes
                         ProgramState = ProgramStates.MatchAll;
                         ProgramState1 = ProgramStates.MatchAll;
                         if (GRDDupes.GRD.RootTable != null && GRDDupes.GRD.RootTable.Columns.Count > 0)
-                            GRDDupes.GRD.RootTable.FormatConditions.Add(wForm);
+                            GRDDupes.GRD.RootTable.FormatConditions.Add(wCondition);
                         break;
                     case global::KS.FuzzyDupesNet.MatchReturnResults.FuzzyMatchNegativeList:
                         ProgramState = ProgramStates.MatchNegative;
@@ -2357,7 +2356,7 @@ namespace FuzzyDupes
 
             DataTable TSource = wDS.Tables[0];
             DataTable TNew = DS.Tables[0];
-            DataTable Result1 = null;
+            DataTable ResultTable = null;
 
             ShowStatus(FuzzyDupes.Properties.Resources.Status_FuzzyMergeRunning, false);
 
@@ -2366,7 +2365,7 @@ namespace FuzzyDupes
             DateTime wStartTime = DateTime.Now;
             try
             {
-                Result1 = FD.FuzzyMerge(TSource, TNew, NewThreshold, NewClusterThreshold, Result, true, this);
+                ResultTable = FD.FuzzyMerge(TSource, TNew, NewThreshold, NewClusterThreshold, Result, true, this);
             }
             catch (Exception ex)
             {
@@ -2389,12 +2388,12 @@ namespace FuzzyDupes
                 EnableGUI(true);
                 Update();
             }
-            if (Result1 != null)
+            if (ResultTable != null)
             {
-                var wDS1 = new DataSet();
-                wDS1.Tables.Add(Result1);
+                var wResultDS = new DataSet();
+                wResultDS.Tables.Add(ResultTable);
                 Program.CursorWait();
-                GRDDupes.SetDataset(wDS1);
+                GRDDupes.SetDataset(wResultDS);
                 GRDDupes.AllowEdit = false;
                 GRDDupes.SetSelectable();
                 GRDDupes.Title = Properties.Resources.MergeResult;
@@ -2422,17 +2421,17 @@ namespace FuzzyDupes
                 }
 
                 GRDDupes.ClearGroups();
-                GridEXFormatCondition wForm = null;
+                GridEXFormatCondition wCondition = null;
                 if (GRDDupes.GRD.RootTable != null && GRDDupes.GRD.RootTable.Columns.Count > 0)
                 {
                     GRDDupes.GRD.RootTable.FormatConditions.Clear();
-                    wForm = new GridEXFormatCondition();
+                    wCondition = new GridEXFormatCondition();
                     // Merge results mark rows with the value 1 in their last column, and those
                     // rows are shown in blue.
-                    wForm.Column = GRDDupes.GRD.RootTable.Columns[GRDDupes.GRD.RootTable.Columns.Count - 1];
-                    wForm.ConditionOperator = ConditionOperator.Equal;
-                    wForm.Value1 = 1;
-                    wForm.FormatStyle.ForeColor = Color.Blue;
+                    wCondition.Column = GRDDupes.GRD.RootTable.Columns[GRDDupes.GRD.RootTable.Columns.Count - 1];
+                    wCondition.ConditionOperator = ConditionOperator.Equal;
+                    wCondition.Value1 = 1;
+                    wCondition.FormatStyle.ForeColor = Color.Blue;
                 }
                 switch (Result)
                 {
@@ -2441,23 +2440,23 @@ namespace FuzzyDupes
                         ProgramState1 = ProgramStates.MergeAll;
                         // For these merge modes, the last column is the grouping key. In OnlyDupes
                         // mode it is the second-to-last column instead.
-                        GRDDupes.GroupByColumn(Result1.Columns.Count - 1);
+                        GRDDupes.GroupByColumn(ResultTable.Columns.Count - 1);
                         if (GRDDupes.GRD.RootTable != null && GRDDupes.GRD.RootTable.Columns.Count > 0)
-                            GRDDupes.GRD.RootTable.FormatConditions.Add(wForm);
+                            GRDDupes.GRD.RootTable.FormatConditions.Add(wCondition);
                         break;
                     case global::KS.FuzzyDupesNet.MergeReturnResults.FuzzyMergeClean:
                         ProgramState = ProgramStates.MergeClean;
                         ProgramState1 = ProgramStates.MergeClean;
-                        GRDDupes.GroupByColumn(Result1.Columns.Count - 1);
+                        GRDDupes.GroupByColumn(ResultTable.Columns.Count - 1);
                         if (GRDDupes.GRD.RootTable != null && GRDDupes.GRD.RootTable.Columns.Count > 0)
-                            GRDDupes.GRD.RootTable.FormatConditions.Add(wForm);
+                            GRDDupes.GRD.RootTable.FormatConditions.Add(wCondition);
                         break;
                     case global::KS.FuzzyDupesNet.MergeReturnResults.FuzzyMergeOnlyDupes:
                         ProgramState = ProgramStates.MergeDupes;
                         ProgramState1 = ProgramStates.MergeDupes;
-                        GRDDupes.GroupByColumn(Result1.Columns.Count - 2);
+                        GRDDupes.GroupByColumn(ResultTable.Columns.Count - 2);
                         if (GRDDupes.GRD.RootTable != null && GRDDupes.GRD.RootTable.Columns.Count > 0)
-                            GRDDupes.GRD.RootTable.FormatConditions.Add(wForm);
+                            GRDDupes.GRD.RootTable.FormatConditions.Add(wCondition);
                         break;
                     case global::KS.FuzzyDupesNet.MergeReturnResults.FuzzyMergeNewOnly:
                         ProgramState = ProgramStates.MergeImport;
@@ -2549,14 +2548,14 @@ namespace FuzzyDupes
                     // Before this line, UpdateData commits a checkbox that is still being edited;
                     // otherwise the last click would not be counted. Only record rows count,
                     // because group header rows have no flag.
-                    if (row.RowType == RowType.Record && (((Object)row.Cells["FuzzyDupesDeleteFlag"].Value).SafeBool()))
+                    if (row.RowType == RowType.Record && row.Cells["FuzzyDupesDeleteFlag"].Value.SafeBool())
                     {
-                        var r2 = deleteTable.NewRow();
+                        var keyRow = deleteTable.NewRow();
                         if (Program.Project.ID != "")
-                            r2[Program.Project.ID] = row.Cells[Program.Project.ID].Value;
+                            keyRow[Program.Project.ID] = row.Cells[Program.Project.ID].Value;
                         else
-                            r2["_Line#"] = row.Cells["_Line#"].Value;
-                        deleteTable.Rows.Add(r2);
+                            keyRow["_Line#"] = row.Cells["_Line#"].Value;
+                        deleteTable.Rows.Add(keyRow);
                     }
                 }
                 DeleteMemory(deleteTable);
@@ -2567,9 +2566,9 @@ namespace FuzzyDupes
             var rows = new System.Collections.ArrayList();
             for (int iRow = 0; iRow < GRDDupes.GRD.RowCount; iRow++)
             {
-                GridEXRow row2 = GRDDupes.GRD.GetRow(iRow);
-                if (row2.RowType == RowType.Record && (((Object)row2.Cells["FuzzyDupesDeleteFlag"].Value).SafeBool()))
-                    rows.Add(row2);
+                GridEXRow row = GRDDupes.GRD.GetRow(iRow);
+                if (row.RowType == RowType.Record && row.Cells["FuzzyDupesDeleteFlag"].Value.SafeBool())
+                    rows.Add(row);
             }
             Program.CursorDefault();
             if (Program.QuestionMsgBox(FuzzyDupes.Properties.Resources.QDeleteNRecorde.Replace("{0}", rows.Count.ToString())) != DialogResult.Yes)
@@ -2589,17 +2588,17 @@ namespace FuzzyDupes
             int OldPercent = 0;
             int Percent;
             int NTotal = GRDDupes.DS.Tables[0].Rows.Count;
-            int i = 0;
-            object _ID = null;
+            int processedCount = 0;
+            object keyValue = null;
             bEscPressed = false;
             foreach (GridEXRow Row in rows)
             {
                 // This uses Project.ID without checking it. That is reachable only when physical
                 // delete was enabled, which requires a non-empty ID.
-                _ID = Row.Cells[Program.Project.ID].Value;
+                keyValue = Row.Cells[Program.Project.ID].Value;
                 try
                 {
-                    if (wUDB.DeleteRecord(_ID))
+                    if (wUDB.DeleteRecord(keyValue))
                     {
                         deletedCount++;
                         Row.Delete();
@@ -2610,11 +2609,11 @@ namespace FuzzyDupes
                     if (MessageBox.Show(this, ers.Message, Program.DialogTitle, MessageBoxButtons.OKCancel, MessageBoxIcon.Error) == DialogResult.Cancel)
                         break;
                 }
-                i++;
+                processedCount++;
                 // The percentage uses every row of the result table as the total, not just the
                 // checked rows. The bar can therefore end below 100, and ShowProgress(100) after
                 // the loop is what hides it.
-                Percent = i * 100 / NTotal;
+                Percent = processedCount * 100 / NTotal;
                 if (Percent != OldPercent)
                 {
                     ShowProgress(Percent);
@@ -2721,13 +2720,13 @@ namespace FuzzyDupes
         private void MatchAfterImport(KS.FuzzyDupesNet.ExactMatchReturnResults MatchResult)
         //--------------------------------------------------------------------------------------
         {
-            int i;
-            i = -1;
+            int keyColumn;
+            keyColumn = -1;
             if (Program.Project.ID != "")
             {
                 try
                 {
-                    i = grdDatabase.DS.Tables[0].Columns[Program.Project.ID].Ordinal;
+                    keyColumn = grdDatabase.DS.Tables[0].Columns[Program.Project.ID].Ordinal;
                 }
                 catch (Exception)
                 {
@@ -2739,7 +2738,7 @@ namespace FuzzyDupes
             {
                 try
                 {
-                    i = grdDatabase.DS.Tables[0].Columns["_Line#"].Ordinal;
+                    keyColumn = grdDatabase.DS.Tables[0].Columns["_Line#"].Ordinal;
                 }
                 catch (Exception)
                 {
@@ -2795,7 +2794,7 @@ namespace FuzzyDupes
             bool wCancel = true;
             try
             {
-                wResult = FD.ExactMatch(wDS.Tables[0], wNew, i, MatchResult);
+                wResult = FD.ExactMatch(wDS.Tables[0], wNew, keyColumn, MatchResult);
             }
             catch (Exception ex)
             {
@@ -2836,10 +2835,10 @@ namespace FuzzyDupes
 
             ShowStatus(FuzzyDupes.Properties.Resources.StatusShowData, true);
 
-            var wDS2 = new DataSet();
-            wDS2.Tables.Add(wResult);
+            var wResultDS = new DataSet();
+            wResultDS.Tables.Add(wResult);
             tabMain.TabPages[2].Text = FuzzyDupes.Properties.Resources.CleanData;
-            grdDeleteList.SetDataset(wDS2);
+            grdDeleteList.SetDataset(wResultDS);
             grdDeleteList.SetSelectable();
             switch (MatchResult)
             {
@@ -2945,21 +2944,20 @@ namespace FuzzyDupes
                 double f = e.Row.Cells["FuzzyMatchFactor"].Value.SafeDouble();
 
                 e.PaintBackground();
-                Color c = Color.LightGreen;
-                SolidBrush brush = new SolidBrush(c);
+                SolidBrush brush = new SolidBrush(Color.LightGreen);
                 try
                 {
-                    Rectangle r1, r2;
-                    r1 = new Rectangle(e.Bounds.Location, e.Bounds.Size);
-                    r1.Inflate(-4, -4);
+                    Rectangle barRect, textRect;
+                    barRect = new Rectangle(e.Bounds.Location, e.Bounds.Size);
+                    barRect.Inflate(-4, -4);
                     // Bar width scales the match factor between the last search threshold and
                     // 100%. With a threshold of 0.9 and f = 0.95, the factor is 1 - 0.05/0.1 =
                     // 0.5, so the bar fills half the inset cell. At f = 1 it fills the whole cell,
                     // and at f = 0.9 it has no width.
-                    r1.Width = (int)(r1.Width * (1 - (1 - f) / (1 - LastDupeSearchThreshold)));
-                    e.Graphics.FillRectangle(brush, r1);
-                    r2 = new Rectangle(e.Bounds.Location, e.Bounds.Size);
-                    e.Graphics.DrawString(f.ToString("#0.##%"), e.Font, e.ForeBrush, r2, e.StringFormat);
+                    barRect.Width = (int)(barRect.Width * (1 - (1 - f) / (1 - LastDupeSearchThreshold)));
+                    e.Graphics.FillRectangle(brush, barRect);
+                    textRect = new Rectangle(e.Bounds.Location, e.Bounds.Size);
+                    e.Graphics.DrawString(f.ToString("#0.##%"), e.Font, e.ForeBrush, textRect, e.StringFormat);
                 }
                 catch { }
                 brush.Dispose();
